@@ -1,0 +1,7 @@
+namespace com.branevia.display
+{
+	/// <summary>
+	/// Paired states: visibility and enabled status.
+	/// </summary>
+	public enum ActivityState { VISIBLE, INVISIBLE, ENABLED, DISABLED }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace com.branevia.display
+{
+	/// <summary>
+	/// Empty MonoBehaviour.
+	/// </summary>
+	public class Stage : MonoBehaviour
+    {
+	}
+}

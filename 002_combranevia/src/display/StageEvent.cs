@@ -1,0 +1,7 @@
+namespace com.branevia.display
+{
+/// <summary>
+/// Stage state.
+/// </summary>
+    public enum StageEvent{ RESIZE = 0};
+}

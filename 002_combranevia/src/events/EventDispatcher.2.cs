@@ -1,0 +1,7 @@
+namespace com.branevia.events
+{
+    //Event->Int; Callback->Delegate
+    public class EventDispatcher : EventDispatcher<int, BaseEventHandler>
+    {
+    }
+}

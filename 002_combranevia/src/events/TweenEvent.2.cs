@@ -1,0 +1,20 @@
+namespace com.branevia.events
+{
+	public enum TweenEventType
+	{
+		/// <summary>
+		/// Tween lifecycle from creation through delay, running, pausing and cancel or completion.
+		/// </summary>
+		CREATED,
+		START,
+		AWAKE,
+		DELAY,
+		UPDATE,
+		PAUSE,
+		UNPAUSE,
+		CANCEL,
+		COMPLETE
+	}
+
+	public delegate void TweenEventHandler( TweenEvent ev );
+}

@@ -1,0 +1,21 @@
+using System;
+using com.branevia.motion.tween;
+
+namespace com.branevia.events {
+
+	/// <summary>
+	/// Event raised for a tween node. The constructor sets neither target nor type, so callers
+	/// assign both after construction.
+	/// </summary>
+	public class TweenEvent : com.branevia.events.BaseEvent {
+
+		public TweenNode target;
+		public TweenEventType type;
+
+		/// <summary>
+		/// The enum value is passed to the base as an int and used as the event id.
+		/// </summary>
+		public TweenEvent(TweenEventType p_type, params Object[] p_args) 
+		: base((int) p_type, p_args) {}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.branevia.gui
+{
+	public enum TextFieldAligment
+	{
+		/// <summary>
+		/// Values start at 0x6 rather than zero, so a zero-initialized field matches no alignment.
+		/// </summary>
+		LEFT    = 0x6,
+		CENTER  = 0x7,
+		RIGHT   = 0x8,
+    }
+}

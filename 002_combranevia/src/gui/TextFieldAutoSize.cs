@@ -1,0 +1,13 @@
+namespace com.branevia.gui
+{
+	public enum TextFieldAutoSize
+	{
+		/// <summary>
+		/// ALL equals 3, which is WIDTH (1) combined with HEIGHT (2) as bits.
+		/// </summary>
+		NONE    = 0,
+		WIDTH   = 1,
+		HEIGHT  = 2,
+		ALL     = 3,
+	}
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace com.branevia.system.collections.generic
+{
+	/// <summary>
+	/// FIFO queue built on the list: items are added at the end and taken from index 0.
+	/// </summary>
+	public class XQueue<T> : XList<T>
+    {
+        public XQueue() : base() {  }
+        public XQueue(int capacity) : base(capacity) {  }
+        public XQueue(IEnumerable<T> collection) : base(collection) { }
+
+        public void Enqueue(T p_item)
+        {
+            Add(p_item);
+        }
+
+        /// <summary>
+        /// Throws on an empty queue. Removing index 0 shifts every remaining item, so each call
+        /// costs O(n).
+        /// </summary>
+        public T Dequeue()
+        {
+            T obj = this[0];
+            RemoveAt(0);
+            return obj;
+        }
+
+        public new string ToString()
+        {
+            string r = "[";
+            for (int i = 0; i < Count; i++)
+            {
+                // Throws if an item is null. An empty queue gives "[" only.
+                r += this[i].ToString() + (i < Count - 1 ? "," : "]");
+            }
+
+            return r;
+        }
+    }
+}
