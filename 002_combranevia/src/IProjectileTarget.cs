@@ -1,4 +1,4 @@
-using com.branevia.com.branevia.physics;
+using com.branevia.physics;
 
 /// <summary>
 /// Projectile target interface.

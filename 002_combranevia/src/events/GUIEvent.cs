@@ -41,5 +41,4 @@ namespace com.branevia.events
 		TEXT_FIELD_ERASE = 0x3e,
 	}
 
-	public delegate void GUIEventHandler( GUIBaseEvent ev );
 }

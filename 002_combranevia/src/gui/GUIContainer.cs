@@ -5,10 +5,7 @@ using UnityEngine;
 
 using com.branevia.events;
 using com.branevia.display;
-using com.branevia.system.constants;
 using com.branevia.motion.tween;
-using com.branevia.motion.displacement;
-using com.branevia.motion.transformation;
 using com.branevia.system.collections.generic;
 
 namespace com.branevia.gui {

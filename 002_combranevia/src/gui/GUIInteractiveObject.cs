@@ -2,8 +2,6 @@ using UnityEngine;
 
 using com.branevia.events;
 using com.branevia.motion.tween;
-using com.branevia.motion.displacement;
-using com.branevia.motion.transformation;
 using com.branevia.system.collections.generic;
 
 namespace com.branevia.gui {

@@ -120,10 +120,10 @@ namespace com.branevia.gui
 
         public virtual TextFieldAligment    aligment {
             get {
-                return style.alignment;
+                return (TextFieldAligment)style.alignment;
             }
             set {
-                style.alignment = value;
+                style.alignment = (TextAnchor)value;
             }
         }
 

@@ -1,7 +1,6 @@
 using UnityEngine;    
 
 using com.branevia.math;
-using com.branevia.math.curve;
 using com.branevia.system.collections.generic;
 
 namespace com.branevia.replay

@@ -21,10 +21,10 @@ namespace com.branevia.system
         private bool _paused;
         public bool paused {
             get { return _paused;  }
-            // PAUSE or RESUME is dispatched on every assignment, even when the value is unchanged.
+            // PAUSE or UNPAUSE is dispatched on every assignment, even when the value is unchanged.
             set {
                 _paused = value;
-                this.Dispatch(value ? TimerEventType.PAUSE : TimerEventType.RESUME);
+                this.Dispatch(value ? TimerEventType.PAUSE : TimerEventType.UNPAUSE);
             }
         }
 

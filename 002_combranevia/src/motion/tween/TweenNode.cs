@@ -54,7 +54,7 @@ namespace com.branevia.motion.tween
             {
                 _paused = value;
                 // Dispatches even when the value does not change.
-                Dispatch(value ? TweenEventType.PAUSE : TweenEventType.RESUME);
+                Dispatch(value ? TweenEventType.PAUSE : TweenEventType.UNPAUSE);
             }
         }
 

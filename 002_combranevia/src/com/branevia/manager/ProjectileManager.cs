@@ -2,9 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using com.branevia.system.collections.generic;
-using com.branevia.com.branevia.physics;
+using com.branevia.physics;
 
-namespace com.branevia.com.branevia.manager
+namespace com.branevia.manager
 {
     /// <summary>
     /// Static list of projectiles stepped with Time.fixedDeltaTime, so FixedUpdate belongs in a

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using com.branevia.events;
 
-namespace com.branevia.com.branevia.physics
+namespace com.branevia.physics
 {
 	/// <summary>
 	/// Event type used by projectiles.

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-namespace com.branevia.com.branevia.math.algebra
+namespace com.branevia.math.algebra
 {
     public class LinearSystem
     {

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
-using com.branevia.com.branevia.math.algebra;
+using com.branevia.math.algebra;
 
-namespace com.branevia.com.branevia.math.analysis {
+namespace com.branevia.math.analysis {
 	public class Interpolation {
 
 		/// <summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
-namespace com.branevia.com.branevia.math.analysis {
+namespace com.branevia.math.analysis {
 	/// <summary>
 	/// Coefficients are stored lowest power first: {1, 0, 3} is 1 + 3x^2, degree 2. The derivative
 	/// is cached as {0, 6}.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace com.branevia.com.branevia.math.analysis {
+namespace com.branevia.math.analysis {
 	public class RootMethod {
 		
 		/// <summary>
