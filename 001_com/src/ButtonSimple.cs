@@ -11,7 +11,7 @@ public class ButtonSimple : ButtonBase
     private float _changeDuration;
     private TransitionHandler _transition;
 
-    public ButtonSimple(Texture2D p_texture_enabled, Texture2D p_texture_over, Texture2D p_texture_down, RectGuide p_rect_guide)
+    public ButtonSimple(Texture2D p_texture_enabled, Texture2D p_texture_over, Texture2D p_texture_down, RectGuide p_rect_guide = default(RectGuide))
     : base(new ButtonSimpleBackground(p_texture_enabled, p_texture_over, p_texture_down, p_rect_guide))
     {
         // Runs before the fields below are set, so its tweens use a zero duration; the alphas

@@ -3,6 +3,7 @@ using com.branevia.motion.tween; //Package para tween.
 using com.branevia.motion.tween.transition;
 using com.branevia.manager;
 using com.branevia.system; //Package para o Timer.
+using com.branevia.mesh;
 
 public class Car : MonoBehaviour
 {

@@ -1,25 +1,10 @@
 using System;
-using SystemImports;
-using _Imports;
-using _Imports.Actors.Cars;
-using _Imports.Actors.ColorPaletteActors;
-using _Imports.Actors.Meshes;
-using _Imports.Actors.Textures;
-using _Imports.Effects;
-using _Imports.Loader;
-using _Imports.Managers;
-using _Imports.Texts;
-using _ScriptsGlobal.Game;
 using com.branevia.events;
 using com.branevia.gui;
-using com.branevia.motion.easing;
 using com.branevia.motion.tween;
-using com.branevia.motion.tweeing;
-using com.branevia.motion.tweeing.transition;
 using com.branevia.motion.tween.transition;
 using com.branevia.screen;
 using com.branevia.system;
-using com.branevia.utils;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

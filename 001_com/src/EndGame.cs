@@ -1,15 +1,10 @@
 using com.branevia.events;
-using com.branevia.events.XIOEvents;
 using com.branevia.gui;
-using com.branevia.net.IO;
-using com.branevia.net.PhotonEngine;
 using com.branevia.math;
 using com.branevia.motion;
 using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.system;
-using com.branevia.sound;
-using com.branevia.utils;
 
 class EndGame : GUIContainer
 {

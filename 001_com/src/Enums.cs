@@ -20,7 +20,17 @@ internal enum IconsInterfaceEvents
 
 internal enum EndCorridaEvents
 {
-    END, TWEENING
+    END, TWEENING,
+    OK = END
+}
+
+/// <summary>
+/// Posicoes raises FINISH once its rows have shown or hidden. It bubbles up to EndCorrida, so its
+/// id stays apart from EndCorridaEvents.
+/// </summary>
+internal enum RocknrollGUIEvent
+{
+    FINISH = 3000
 }
 
 internal enum SelectQualityEvents

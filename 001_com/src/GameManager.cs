@@ -2,7 +2,6 @@ using com.branevia.gui;
 using com.branevia.events;
 using System.Collections.Generic;
 using UnityEngine;
-using com.branevia.components;
 using com.branevia.manager;
 
 

@@ -28,7 +28,7 @@ class Interfaces : GUIPrototype
 
 		GameManager.ScreenControl = _gui;
 
-		GUIStage.stage.AddListener(GUIStageEvent.RESIZE, delegate (GUIBaseEvent be)
+		GUIStage.stage.AddListener(GUIStageEventType.RESIZE, delegate (GUIBaseEvent be)
         {
 			// Centers a 900-wide layout, e.g. a stage 1280 wide gives x = 190.
 			_gui.x = (GUIStage.stage.width - 900.0f) / 2.0f;
@@ -50,7 +50,7 @@ class Interfaces : GUIPrototype
 		});
 
 		// One dispatch applies the layout immediately, without waiting for a real resize.
-		GUIStage.stage.Dispatch(GUIStageEvent.RESIZE);
+		GUIStage.stage.Dispatch(GUIStageEventType.RESIZE);
 		GameManager.Border.visible = !Screen.fullScreen;
 		GameManager.BorderFullScreen.visible = Screen.fullScreen;
 	}

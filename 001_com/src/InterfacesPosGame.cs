@@ -27,7 +27,7 @@ class InterfacesPosGame : GUIPrototype
 		GameManager.Border.visible = !Screen.fullScreen;
 		GameManager.BorderFullScreen.visible = Screen.fullScreen;
 		
-		GUIStage.stage.AddListener(GUIStageEvent.RESIZE, delegate (GUIBaseEvent be)
+		GUIStage.stage.AddListener(GUIStageEventType.RESIZE, delegate (GUIBaseEvent be)
 		{
 			// Same centering and camera fit as Interfaces, but Border is not repositioned here.
 			_gui.x = (GUIStage.stage.width - 900.0f) / 2.0f;
@@ -44,7 +44,7 @@ class InterfacesPosGame : GUIPrototype
 		});
 
 		// Applies the layout once at start.
-		GUIStage.stage.Dispatch(GUIStageEvent.RESIZE);
+		GUIStage.stage.Dispatch(GUIStageEventType.RESIZE);
 
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.branevia.gui;
-using com.branevia.utilities.gui;
 using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.events;

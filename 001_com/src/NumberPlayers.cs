@@ -4,6 +4,7 @@ using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.system;
 using com.branevia.screen;
+using com.branevia.events;
 
 /// <summary>
 /// Menu for picking one or two players; sets GameManager.NumPlayers and dispatches event 1000 when

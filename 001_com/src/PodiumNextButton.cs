@@ -1,5 +1,4 @@
 using com.branevia.events;
-using com.branevia.events.custom;
 using com.branevia.gui;
 using UnityEngine;
 

@@ -274,7 +274,7 @@ class Posicoes : GUIContainer {
 			com.branevia.system.Timer.TimedFunction(0.2f, () => {	this.pos4.Hide(false);	});	
 		}
 		// FINISH is dispatched after 1.5 s even when isNow hides the rows immediately.
-		this.Dispatch(RocknrollGUIEvent.FINISH,1.5f);
+		com.branevia.system.Timer.TimedFunction(1.5f, () => {	this.Dispatch((int)RocknrollGUIEvent.FINISH);	});
 	}
 
 	public void Show(){
@@ -285,7 +285,7 @@ class Posicoes : GUIContainer {
 		com.branevia.system.Timer.TimedFunction(0.4f, () => {	pos2.Show();	});
 		com.branevia.system.Timer.TimedFunction(0.6f, () => {	pos3.Show();	});
 		com.branevia.system.Timer.TimedFunction(0.8f, () => {	pos4.Show();	});	
-		this.Dispatch(RocknrollGUIEvent.FINISH,0.8f);
+		com.branevia.system.Timer.TimedFunction(0.8f, () => {	this.Dispatch((int)RocknrollGUIEvent.FINISH);	});
 	}
 
 }

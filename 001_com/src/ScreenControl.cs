@@ -6,6 +6,7 @@ using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.events;
 using com.branevia.system;
+using MouseEvent = com.branevia.events.GUIMouseEventType;
 
 /// <summary>
 /// Controla o quadro de fundo do jogo, controlando a exibição dos cenários
@@ -134,7 +135,7 @@ internal class ScreenControl: GUIContainer {
 
         _buttonOk.AddListener(MouseEvent.CLICK, ChangeScene);
         _buttonPlay.AddListener(MouseEvent.CLICK, ChangeScene);
-        _buttonHowToPlay.AddListener(MouseEvent.ROLL_OVER, delegate(GUIBaseEvent be)
+        _buttonHowToPlay.AddListener(MouseEvent.OVER, delegate(GUIBaseEvent be)
         {
             how_to_play.Show();
 
@@ -143,11 +144,11 @@ internal class ScreenControl: GUIContainer {
             HideOk();
 
             // The buttons are made invisible only when the fade ends, so they fade out first.
-            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEvent.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonRank.visible = false;
             });
-            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEvent.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonHowToPlay.visible = false;
             });
@@ -228,11 +229,11 @@ internal class ScreenControl: GUIContainer {
             HideOk();
             ShowVoltar();
 
-            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEvent.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonRank.visible = false;
             });
-            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEvent.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonHowToPlay.visible = false;
             });

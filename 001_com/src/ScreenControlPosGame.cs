@@ -5,6 +5,7 @@ using com.branevia.gui;
 using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.system;
+using com.branevia.events;
 
 
 /// <summary>

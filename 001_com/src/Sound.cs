@@ -1,7 +1,7 @@
 using com.branevia.events;
 using UnityEngine;
 
-public class Sound : EventDispatcher<SoundEventType, Sound>
+public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 {
 	public AudioSource content;
 	private GameObject container;

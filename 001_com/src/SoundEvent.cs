@@ -10,5 +10,6 @@ public class SoundEvent : BaseEvent
 	/// </summary>
 	public SoundEvent(SoundEventType p_type, params object[] p_args) : base((int)p_type, p_args)
 	{
+		type = p_type;
 	}
 }

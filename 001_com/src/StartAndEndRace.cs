@@ -4,9 +4,7 @@ using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 using com.branevia.events;
 using com.branevia.manager;
-using com.branevia.framework.classes;
 using com.branevia.gui;
-using com.branevia.framework;
 using System;
 /// <summary>
 /// Drives the start lights, ends the race once every human player has finished, ranks the four cars

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using com.branevia.gui;
-using com.branevia.utilities.gui;
 using com.branevia.events;
 using com.branevia.net;
 using UnityEngine;

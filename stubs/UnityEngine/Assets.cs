@@ -171,6 +171,8 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public RenderTexture targetTexture;
         public static Camera main { get { Object o = Object.FindObjectOfType(typeof(Camera)); return o as Camera; } }
+        public float pixelWidth { get { return pixelRect.width; } }
+        public float pixelHeight { get { return pixelRect.height; } }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
     }
 
@@ -302,6 +304,15 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
         internal void Awake() { if (playOnAwake && clip != null) Play(); }
+        /// <summary>The clip plays on with the frames: a loop wraps, else it stops at its end.</summary>
+        internal void Advance(float dt)
+        {
+            if (!isPlaying || !enabled || !gameObject.active) return;
+            time += dt * pitch;
+            if (time < clip.length) return;
+            if (loop && clip.length > 0) time %= clip.length;
+            else { isPlaying = false; time = 0; }
+        }
     }
 
     public class AudioListener : Behaviour

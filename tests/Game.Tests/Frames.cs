@@ -5,8 +5,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Each test starts from an empty engine; the frames come from Engine.Frame.</summary>
-    public abstract class EngineTest
+    /// <summary>Each test starts from an empty engine; the frames come from Engine.Frame. A script
+    /// that throws fails the test.</summary>
+    public abstract class EngineTest : System.IDisposable
     {
         protected EngineTest()
         {
@@ -14,6 +15,22 @@ namespace Game.Tests
             Engine.frameTime = 1f / 30f;
         }
 
+        public virtual void Dispose() { Assert.Empty(Engine.errors); }
+
         protected static void Run(float seconds) { Engine.Run(seconds); }
+
+        /// <summary>Moves the mouse to a GUI point (top-left origin).</summary>
+        protected static void Point(float x, float y) { Input.SetMouse(x, Screen.height - y); }
+
+        /// <summary>Holds the left button for a few frames, then lets go.</summary>
+        protected static void Press(float x, float y)
+        {
+            Point(x, y);
+            Run(0.1f);
+            Input.SetKey(KeyCode.Mouse0, true);
+            Run(0.1f);
+            Input.SetKey(KeyCode.Mouse0, false);
+            Run(0.1f);
+        }
     }
 }

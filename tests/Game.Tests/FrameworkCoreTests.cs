@@ -9,16 +9,9 @@ using com.branevia.system;
 
 namespace Game.Tests
 {
-    /// <summary>Drives the framework from a script's Update and OnGUI, as the game's scenes do.</summary>
-    public class FrameworkDriver : MonoBehaviour
-    {
-        void Update() { TimerManager.Update(); ByteTween.Update(); }
-        void OnGUI() { GUIStage.Display(); }
-    }
-
     public class FrameworkCoreTests : EngineTest
     {
-        public FrameworkCoreTests() { new GameObject("framework").AddComponent<FrameworkDriver>(); }
+        public FrameworkCoreTests() { new GameObject("framework").AddComponent<FrameworkManager>(); }
 
         [Fact]
         public void EventDispatcherRoutesByTypeAndForgetsRemovedListeners()

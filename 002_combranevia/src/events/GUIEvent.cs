@@ -26,12 +26,22 @@ namespace com.branevia.events
 		MOUSE_CLICK     = 0x2f,
 		MOUSE_WHEEL     = 0x30,
 		MOUSE_DOUBLE_CLICK = 0x31,
+		// Short names the game uses.
+		OVER            = MOUSE_OVER,
+		OUT             = MOUSE_OUT,
+		DOWN            = MOUSE_DOWN,
+		PRESS           = MOUSE_DOWN,
+		UP              = MOUSE_UP,
+		CLICK           = MOUSE_CLICK,
+		DOUBLE_CLICK    = MOUSE_DOUBLE_CLICK,
 	}
 
 	public enum GUIStageEventType
 	{
 		RESIZE          = 0x14,
 		FULL_SCREEN     = 0x15,
+		RESIZED         = RESIZE,
+		STAGE_RESIZE    = RESIZE,
 	}
 
 	public enum GUITextEventType

@@ -13,7 +13,12 @@ namespace com.branevia.events
 		PAUSE,
 		UNPAUSE,
 		CANCEL,
-		COMPLETE
+		COMPLETE,
+		// Short names the game uses.
+		END = COMPLETE,
+		FINISH = COMPLETE,
+		FINISHED = COMPLETE,
+		UPDATE_COMPLETE = COMPLETE
 	}
 
 	public delegate void TweenEventHandler( TweenEvent ev );

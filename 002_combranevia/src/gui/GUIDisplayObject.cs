@@ -1468,7 +1468,7 @@ namespace com.branevia.gui
 
 		public void Dispatch(GUIEventType p_event, params object[] p_args)
 		{
-			base.Dispatch((int)p_event, p_args);
+			Dispatch((int)p_event, p_args);
 		}
 
 		public override void Dispatch(int p_type, params object[] p_args)

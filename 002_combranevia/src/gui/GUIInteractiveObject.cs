@@ -330,6 +330,16 @@ namespace com.branevia.gui {
 			Dispatch((int)p_mouse_event, p_args);
 		}
 		
+		public void RemoveAllListeners(GUIMouseEventType p_mouse_event) {
+			
+			RemoveAllListeners((int)p_mouse_event);
+		}
+		
+		public bool HasListener(GUIMouseEventType p_mouse_event) {
+			
+			return HasListener((int)p_mouse_event);
+		}
+		
 		//------------------------Constructor & Destructor
 		public GUIInteractiveObject() : this(GUIDisplayObject.defaultName) {}
 

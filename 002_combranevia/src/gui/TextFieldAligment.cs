@@ -8,5 +8,6 @@ namespace com.branevia.gui
 		LEFT    = 0x6,
 		CENTER  = 0x7,
 		RIGHT   = 0x8,
+		LEFT_BOTTOM = LEFT,
     }
 }

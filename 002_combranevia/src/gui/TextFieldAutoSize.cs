@@ -9,5 +9,11 @@ namespace com.branevia.gui
 		WIDTH   = 1,
 		HEIGHT  = 2,
 		ALL     = 3,
+		// Short names the game uses.
+		HORIZONTAL      = WIDTH,
+		VERTICAL        = HEIGHT,
+		BOTH_DIRECTIONS = ALL,
+		CENTER          = WIDTH,
+		CENTER_BOTTOM   = ALL,
 	}
 }

@@ -8,6 +8,7 @@ namespace com.branevia.gui
 		DYNAMIC     = 0,
 		SELECTABLE  = 1,
 		INPUT       = 2,
-		PASSWORD    = 3
+		PASSWORD    = 3,
+		OUTPUT      = DYNAMIC
 	}
 }

@@ -1,10 +1,13 @@
 namespace com.valnonex.buttons
 {
     /// <summary>
-    /// Values run from 0 in declared order, so CLICK is 0; reordering changes every numeric value.
+    /// Values run from 0x50 in declared order, apart from the GUI event ids (0 to 0x3e) that a
+    /// Button dispatches too; reordering changes every numeric value. FINISH_SHOWING and
+    /// FINISH_HIDING are the ends of Show and Hide.
     /// </summary>
-    internal enum ButtonEvents
+    public enum ButtonEventType
     {
-        CLICK, DOUBLE_CLICK, OVER, OUT, DOWN, UP, HIDE, SHOW
+        CLICK = 0x50, DOUBLE_CLICK, OVER, OUT, DOWN, UP, HIDE, SHOW,
+        FINISH_HIDING = HIDE, FINISH_SHOWING = SHOW
     }
 }
