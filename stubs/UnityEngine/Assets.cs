@@ -45,13 +45,22 @@ namespace UnityEngine
             return pixels[y * width + x];
         }
         public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
-        public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+        /// <summary>Blocks read from a named texture, so a texture filled from one (a sprite sheet's
+        /// cell) is named after it, as "sheet@x,y".</summary>
+        static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Color[], string> blocks = new System.Runtime.CompilerServices.ConditionalWeakTable<Color[], string>();
+        public void SetPixels(Color[] colors)
+        {
+            pixels = (Color[])colors.Clone();
+            string source;
+            if (blocks.TryGetValue(colors, out source)) name = source;
+        }
         public Color[] GetPixels() { return (Color[])pixels.Clone(); }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             Color[] block = new Color[blockWidth * blockHeight];
             for (int j = 0; j < blockHeight; j++)
                 for (int i = 0; i < blockWidth; i++) block[j * blockWidth + i] = GetPixel(x + i, y + j);
+            if (!string.IsNullOrEmpty(name)) blocks.AddOrUpdate(block, name + "@" + x + "," + y);
             return block;
         }
         public void Apply() { }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using com.branevia.events;
+using com.branevia.system;
 using com.branevia.system.collections.generic;
 
 using UnityEngine;
@@ -27,7 +28,11 @@ namespace com.branevia.motion.tween {
     public static TweenNode Add<T>(object p_target, string p_property, T p_value, float p_duration, float p_delay, TransitionHandler p_transition) { 
       if(ByteTween.tweenList == null) ByteTween.Initialize();
 
-      ITweenable tween  = new Tween<T>(p_value, p_transition);      
+      // The tween runs in the type of the property it animates, so an int literal can drive a
+      // float property.
+      object current    = p_target == null ? null : Reflection.GetValue<object>(p_target, p_property);
+      ITweenable tween  = current == null || current is T ? new Tween<T>(p_value, p_transition)
+        : (ITweenable)System.Activator.CreateInstance(typeof(Tween<>).MakeGenericType(current.GetType()), System.Convert.ChangeType(p_value, current.GetType()), p_transition);
       TweenNode node    = new TweenNode(tween, p_target, p_property, p_duration, p_delay);    
 
       ByteTween.tweenList.Add(node);
