@@ -108,6 +108,10 @@ namespace Host
                     print("screen:");
                     foreach (Drawn d in GUI.drawn)
                         if (d.alpha > 0.01f && d.what != "") print("  " + d);
+                    // What is heard: each playing sound, and the listener's volume when muted.
+                    foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+                        if (a.isPlaying) print(string.Format(CultureInfo.InvariantCulture, "  sound {0} volume {1:F2}", a.clip.name, a.volume));
+                    if (AudioListener.volume <= 0f) print("  sound muted");
                     break;
                 default:
                     print("unknown command: " + line);

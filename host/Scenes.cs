@@ -17,6 +17,7 @@ namespace Host
             {
                 case "loading": Loading(); break;
                 case "interface": Interface(); break;
+                case "cena": Race(); break;
                 default: Player.print("scene not built: " + name); break;
             }
         }

@@ -82,10 +82,10 @@ class BarraRank: GUIContainer {
 		sec = sec.Length == 1 ? "0"+sec : sec;		
 		
 		string secs = ((int)Math.Truncate((p_seconds - Math.Truncate(p_seconds))*1000)).ToString();
-		// One-digit thousandths become three digits, then are cut to two: 7 gives "700", then
-		// "70".
-		if(secs.Length == 1){
-			secs += "00";
+		// Thousandths are padded on the left to three digits, then cut to two: 50 gives "050",
+		// then "05".
+		if(secs.Length < 3){
+			secs = secs.PadLeft(3, '0');
 		}
 		if(secs.Length > 2){
 			secs = secs.Substring(0,2);

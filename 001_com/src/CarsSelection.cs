@@ -126,6 +126,7 @@ class CarsSelection : GUIContainer {
              CarsInfoManager.actualSelected = CarsInfoManager.car2;
              HideUnselectedCars();
             CarSelected = 2;
+            RotateObject.target = ((GameObject)(object)CarsInfoManager.car2._car3D).transform;
         });
 
         // CAR 3
@@ -138,6 +139,7 @@ class CarsSelection : GUIContainer {
             CarsInfoManager.actualSelected = CarsInfoManager.car3;
             HideUnselectedCars();
             CarSelected = 3;
+            RotateObject.target = ((GameObject)(object)CarsInfoManager.car3._car3D).transform;
         });
 
         // CAR 4
@@ -150,6 +152,7 @@ class CarsSelection : GUIContainer {
             CarsInfoManager.actualSelected = CarsInfoManager.car4;
             HideUnselectedCars();
             CarSelected = 4;
+            RotateObject.target = ((GameObject)(object)CarsInfoManager.car4._car3D).transform;
         });
     }
 

@@ -294,17 +294,20 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>GL keeps a model-view and a projection matrix; the projection maps to the
+    /// viewport, whole-screen pixels unless LoadPixelMatrix says otherwise.</summary>
     public static class GL
     {
-        static readonly Stack<Matrix4x4> stack = new Stack<Matrix4x4>();
+        static readonly Stack<Matrix4x4[]> stack = new Stack<Matrix4x4[]>();
         public static Matrix4x4 modelview = Matrix4x4.identity;
+        static Matrix4x4 projection = Matrix4x4.identity;
         static Rect viewport;
         static bool hasViewport;
 
         internal static void Reset()
         {
             stack.Clear();
-            modelview = Matrix4x4.identity;
+            modelview = projection = Matrix4x4.identity;
             hasViewport = false;
         }
         /// <summary>The viewport in screen space with a top-left origin.</summary>
@@ -312,27 +315,33 @@ namespace UnityEngine
         {
             get { return hasViewport ? new Rect(viewport.x, Screen.height - viewport.y - viewport.height, viewport.width, viewport.height) : new Rect(0, 0, Screen.width, Screen.height); }
         }
-        public static void PushMatrix() { stack.Push(modelview); }
-        public static void PopMatrix() { if (stack.Count > 0) modelview = stack.Pop(); }
+        public static void PushMatrix() { stack.Push(new[] { modelview, projection }); }
+        public static void PopMatrix()
+        {
+            if (stack.Count == 0) return;
+            Matrix4x4[] m = stack.Pop();
+            modelview = m[0];
+            projection = m[1];
+        }
         public static void LoadIdentity() { modelview = Matrix4x4.identity; }
-        public static void LoadPixelMatrix() { modelview = Matrix4x4.identity; }
+        public static void LoadPixelMatrix() { projection = Matrix4x4.identity; }
         /// <summary>Maps pixels of the viewport one to one.</summary>
         public static void LoadPixelMatrix(float left, float right, float bottom, float top)
         {
             Matrix4x4 m = Matrix4x4.Scale(new Vector3(Screen.width / (right - left), Screen.height / (bottom - top), 1));
             m.m03 = -left * m.m00;
             m.m13 = -top * m.m11;
-            modelview = m;
+            projection = m;
         }
-        public static void LoadOrtho() { modelview = Matrix4x4.identity; }
+        public static void LoadOrtho() { projection = Matrix4x4.identity; }
         /// <summary>The viewport in pixels with a bottom-left origin.</summary>
         public static void Viewport(Rect pixelRect) { viewport = pixelRect; hasViewport = true; }
 
         /// <summary>A point of the model-view space on the screen: a smaller viewport holds the whole
-        /// stage scaled into it.</summary>
+        /// projection scaled into it.</summary>
         internal static Vector2 ToScreen(Vector3 p)
         {
-            Vector3 v = modelview.MultiplyPoint3x4(p);
+            Vector3 v = (projection * modelview).MultiplyPoint3x4(p);
             Rect vp = viewportTopLeft;
             return new Vector2(vp.x + v.x * vp.width / Screen.width, vp.y + v.y * vp.height / Screen.height);
         }
