@@ -37,11 +37,11 @@ public class Path : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Wraps an index past the end back toward the start; with 10 points, ID 11 becomes 2.
+	/// Wraps an index past the end back to the start; with 10 points, ID 11 becomes 1.
 	/// </summary>
 	public static Transform ByID(int ID){
 		if(ID >points.Length-1)
-			ID-=(points.Length-1);
+			ID-=points.Length;
 		return points[ID];		
 	}
 

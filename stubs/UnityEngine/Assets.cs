@@ -68,16 +68,19 @@ namespace UnityEngine
         public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
     }
 
+    /// <summary>A movie plays for its duration, or on and on when it loops.</summary>
     public class MovieTexture : Texture
     {
         public bool loop;
-        public bool isPlaying { get; private set; }
+        bool playing;
+        float started;
+        public float duration = 1f;
+        public bool isPlaying { get { return playing && (loop || Time.time < started + duration); } }
         public bool isReadyToPlay { get { return true; } }
         public AudioClip audioClip;
-        public float duration;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play() { playing = true; started = Time.time; }
+        public void Stop() { playing = false; }
+        public void Pause() { playing = false; }
     }
 
     public class RenderTexture : Texture { }

@@ -259,38 +259,54 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>GUITexture and GUIText components, drawn by the engine before the scripts' OnGUI,
-    /// in order of their z.</summary>
+    /// <summary>GUITexture and GUIText components, drawn by the engine before the scripts' OnGUI:
+    /// each enabled camera with a GUILayer draws, in order of depth, the elements on the layers it
+    /// sees, placed in its own part of the screen, in order of their z.</summary>
     static class GUIElements
     {
         internal static void Draw(List<GameObject> objects)
         {
+            List<Camera> cameras = new List<Camera>();
             List<Behaviour> items = new List<Behaviour>();
             foreach (GameObject go in objects)
-                if (go.active && !go.destroyed)
                     foreach (Component c in go.components)
-                        if ((c is GUITexture || c is GUIText) && ((Behaviour)c).enabled && !c.destroyed) items.Add((Behaviour)c);
+                    {
+                        Behaviour b = c as Behaviour;
+                        if (b == null || !b.enabled || c.destroyed) continue;
+                        if (c is GUITexture || c is GUIText) items.Add(b);
+                        else if (c is Camera && go.GetComponent<GUILayer>() != null) cameras.Add((Camera)c);
+                    }
+            cameras.Sort((a, b) => a.depth.CompareTo(b.depth));
             items.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
-            foreach (Behaviour b in items)
+            foreach (Camera cam in cameras)
             {
-                Vector3 p = b.transform.position, s = b.transform.lossyScale;
-                GUITexture t = b as GUITexture;
-                if (t != null)
-                {
-                    if (t.texture == null) continue;
-                    Rect r = new Rect((p.x - s.x / 2f) * Screen.width + t.pixelInset.x, (p.y - s.y / 2f) * Screen.height + t.pixelInset.y,
-                        s.x * Screen.width + t.pixelInset.width, s.y * Screen.height + t.pixelInset.height);
-                    GUI.RecordRaw(t.texture.name, false, new Rect(r.x, Screen.height - r.yMax, r.width, r.height), t.color.a * 2f);
-                    continue;
-                }
-                GUIText g = (GUIText)b;
-                if (string.IsNullOrEmpty(g.text)) continue;
-                GUIStyle style = new GUIStyle { font = g.font, fontSize = g.fontSize };
-                Vector2 size = style.CalcSize(new GUIContent(g.text));
-                float x = p.x * Screen.width + g.pixelOffset.x, y = Screen.height - (p.y * Screen.height + g.pixelOffset.y);
-                int col = (int)g.anchor % 3, row = (int)g.anchor / 3;
-                GUI.RecordRaw(g.text, true, new Rect(x - size.x * col / 2f, y - size.y * row / 2f, size.x, size.y), g.material != null ? g.material.color.a : 1f);
+                Rect view = cam.pixelRect;
+                foreach (Behaviour b in items)
+                    if ((cam.cullingMask & (1 << b.gameObject.layer)) != 0) DrawItem(b, view);
             }
+        }
+
+        /// <summary>Places an element in a camera's pixel rect (bottom-left origin) and records it
+        /// with a top-left origin.</summary>
+        static void DrawItem(Behaviour b, Rect view)
+        {
+            Vector3 p = b.transform.position, s = b.transform.lossyScale;
+            GUITexture t = b as GUITexture;
+            if (t != null)
+            {
+                if (t.texture == null) return;
+                Rect r = new Rect(view.x + (p.x - s.x / 2f) * view.width + t.pixelInset.x, view.y + (p.y - s.y / 2f) * view.height + t.pixelInset.y,
+                    s.x * view.width + t.pixelInset.width, s.y * view.height + t.pixelInset.height);
+                GUI.RecordRaw(t.texture.name, false, new Rect(r.x, Screen.height - r.yMax, r.width, r.height), t.color.a * 2f);
+                return;
+            }
+            GUIText g = (GUIText)b;
+            if (string.IsNullOrEmpty(g.text)) return;
+            GUIStyle style = new GUIStyle { font = g.font, fontSize = g.fontSize };
+            Vector2 size = style.CalcSize(new GUIContent(g.text));
+            float x = view.x + p.x * view.width + g.pixelOffset.x, y = Screen.height - (view.y + p.y * view.height + g.pixelOffset.y);
+            int col = (int)g.anchor % 3, row = (int)g.anchor / 3;
+            GUI.RecordRaw(g.text, true, new Rect(x - size.x * col / 2f, y - size.y * row / 2f, size.x, size.y), g.material != null ? g.material.color.a : 1f);
         }
     }
 

@@ -81,6 +81,7 @@ namespace UnityEngine
         {
             c._gameObject = this;
             components.Add(c);
+            Engine.changed++;
         }
 
         public Transform transform { get { return _transform; } }
@@ -95,11 +96,7 @@ namespace UnityEngine
             {
                 if (_active == value) return;
                 _active = value;
-                foreach (Component c in components.ToArray())
-                {
-                    Behaviour b = c as Behaviour;
-                    if (b != null && b.enabled) Engine.Send(b, value ? "OnEnable" : "OnDisable");
-                }
+                Engine.Activated(this, value);
             }
         }
         public void SetActiveRecursively(bool state)
@@ -313,9 +310,13 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 
-        public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale, q = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(Div(q.x, s.x), Div(q.y, s.y), Div(q.z, s.z));
+        }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
         public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }

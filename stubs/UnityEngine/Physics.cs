@@ -158,14 +158,22 @@ namespace UnityEngine
             if (ignore) ignored.Add(Key(a, b)); else ignored.Remove(Key(a, b));
         }
 
+        static int collidersAt = -1;
+        static List<Collider> colliders = new List<Collider>();
+
+        /// <summary>The colliders of the active objects, kept until the scene changes; each use
+        /// skips the disabled ones.</summary>
         static List<Collider> Colliders()
         {
-            List<Collider> all = new List<Collider>();
-            foreach (GameObject go in Engine.Live())
-                if (go.active)
+            if (collidersAt != Engine.changed)
+            {
+                colliders = new List<Collider>();
+                foreach (GameObject go in Engine.Live())
                     foreach (Component c in go.components)
-                        if (c is Collider && ((Collider)c).enabled && !c.destroyed) all.Add((Collider)c);
-            return all;
+                        if (c is Collider && !c.destroyed) colliders.Add((Collider)c);
+                collidersAt = Engine.changed;
+            }
+            return colliders;
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction)
@@ -192,10 +200,14 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider col in Colliders())
             {
-                if ((layerMask & (1 << col.gameObject.layer)) == 0) continue;
+                if (!col.enabled || col.destroyed || (layerMask & (1 << col.gameObject.layer)) == 0) continue;
                 Vector3 c, h;
                 Vector3[] axes;
                 if (!col.Box(out c, out axes, out h)) continue;
+                // A box whose bounding sphere the ray misses is passed over.
+                Vector3 toC = c - origin;
+                float along = Vector3.Dot(toC, dir), r = h.magnitude;
+                if (along < -r || along > best + r || (toC - dir * along).sqrMagnitude > r * r) continue;
                 float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
                 Vector3 normal = Vector3.zero;
                 bool miss = false;
@@ -228,6 +240,8 @@ namespace UnityEngine
         {
             normal = Vector3.up;
             float least = float.MaxValue;
+            float reach = ha.magnitude + hb.magnitude;
+            if ((ca - cb).sqrMagnitude > reach * reach) return false;
             List<Vector3> tests = new List<Vector3>(aa);
             tests.AddRange(ab);
             foreach (Vector3 x in aa) foreach (Vector3 y in ab) tests.Add(Vector3.Cross(x, y));
@@ -249,33 +263,49 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>One physics step: moves the rigidbodies, then sends the contact messages.</summary>
+        /// <summary>The point of a box nearest to p: the contact seen from p's side.</summary>
+        static Vector3 Closest(Vector3 c, Vector3[] axes, Vector3 h, Vector3 p)
+        {
+            Vector3 q = c;
+            for (int i = 0; i < 3; i++) q += axes[i] * Mathf.Clamp(Vector3.Dot(p - c, axes[i]), -h[i], h[i]);
+            return q;
+        }
+
+        /// <summary>One physics step: moves the rigidbodies, then sends the contact messages for the
+        /// pairs of boxes that overlap and have a rigidbody between them.</summary>
         internal static void Step(float dt)
         {
-            List<Collider> all = Colliders();
             foreach (GameObject go in Engine.Live())
             {
-                Rigidbody rb = go.active ? go.GetComponent<Rigidbody>() : null;
+                Rigidbody rb = go.GetComponent<Rigidbody>();
                 if (rb == null || rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.velocity *= Mathf.Max(0f, 1f - rb.drag * dt);
                 go.transform.position += rb.velocity * dt;
             }
+            List<Collider> all = Colliders().FindAll(c => c.enabled && !c.destroyed);
+            int n = all.Count;
+            Vector3[] centers = new Vector3[n], halves = new Vector3[n];
+            Vector3[][] axes = new Vector3[n][];
+            Rigidbody[] bodies = new Rigidbody[n];
+            bool[] boxed = new bool[n];
+            for (int i = 0; i < n; i++)
+            {
+                boxed[i] = all[i].Box(out centers[i], out axes[i], out halves[i]);
+                bodies[i] = all[i].attachedRigidbody;
+            }
             HashSet<long> now = new HashSet<long>();
             List<Action> messages = new List<Action>();
-            for (int i = 0; i < all.Count; i++)
-                for (int j = i + 1; j < all.Count; j++)
+            for (int i = 0; i < n; i++)
+            {
+                if (bodies[i] == null || !boxed[i]) continue;
+                for (int j = 0; j < n; j++)
                 {
+                    if (j == i || !boxed[j] || bodies[j] == bodies[i] || (bodies[j] != null && j < i)) continue;
                     Collider a = all[i], b = all[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra == null && rb == null) continue;
-                    if (ra != null && ra == rb) continue;
                     long key = Key(a, b);
-                    if (ignored.Contains(key)) continue;
-                    Vector3 c1, h1, c2, h2, n;
-                    Vector3[] a1, a2;
-                    if (!a.Box(out c1, out a1, out h1) || !b.Box(out c2, out a2, out h2)) continue;
-                    if (!Overlap(c1, a1, h1, c2, a2, h2, out n)) continue;
+                    Vector3 nrm;
+                    if (ignored.Contains(key) || !Overlap(centers[i], axes[i], halves[i], centers[j], axes[j], halves[j], out nrm)) continue;
                     now.Add(key);
                     bool enter = !touching.Contains(key);
                     if (a.isTrigger || b.isTrigger)
@@ -284,13 +314,13 @@ namespace UnityEngine
                         messages.Add(() => { Tell(a, m, b); Tell(b, m, a); });
                         continue;
                     }
-                    Vector3 point = (c1 + c2) * 0.5f;
-                    Vector3 va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
-                    Collision toA = new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = point, normal = n, thisCollider = a, otherCollider = b } } };
-                    Collision toB = new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = point, normal = -n, thisCollider = b, otherCollider = a } } };
+                    Vector3 va = bodies[i].velocity, vb = bodies[j] != null ? bodies[j].velocity : Vector3.zero;
+                    Collision toA = new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = Closest(centers[j], axes[j], halves[j], centers[i]), normal = nrm, thisCollider = a, otherCollider = b } } };
+                    Collision toB = new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = Closest(centers[i], axes[i], halves[i], centers[j]), normal = -nrm, thisCollider = b, otherCollider = a } } };
                     string msg = enter ? "OnCollisionEnter" : "OnCollisionStay";
                     messages.Add(() => { Tell(a, msg, toA); Tell(b, msg, toB); });
                 }
+            }
             touching = now;
             foreach (Action m in messages) m();
         }

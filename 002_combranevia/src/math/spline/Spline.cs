@@ -81,21 +81,21 @@ namespace com.branevia.math.spline
 
             int nearestSeg = 0;
 
-            for(int i=1; i<Count; i++)
+            for(int i=1; i<=Count; i++)
             {
                 float d;
-                // The last pair is measured against the closing edge (last point back to point 0)
-                // instead of the edge ending at the last point.
-                if(i!=Count-1){                  
+                // After the edges between neighbours, the closing edge (last point back to point 0)
+                // is measured too.
+                if(i!=Count){                  
                     d = XMath.PointSegmentDistance(p_point, (Vector3)(object)this[i - 1], (Vector3)(object)this[i]);                   
                 }
                 else{
-                    d = XMath.PointSegmentDistance(p_point, (Vector3)(object)this[i], (Vector3)(object)this[0]);
+                    d = XMath.PointSegmentDistance(p_point, (Vector3)(object)this[i - 1], (Vector3)(object)this[0]);
                 }
                 if (d < mindist)
                 {
                     mindist = d;
-                    if (i != Count - 1)
+                    if (i != Count)
                     {
                         sp = (Vector3)(object)this[i - 1];
                         ep = (Vector3)(object)this[i];
@@ -103,9 +103,9 @@ namespace com.branevia.math.spline
                     }
                     else
                     {
-                        sp = (Vector3)(object)this[i];
+                        sp = (Vector3)(object)this[i - 1];
                         ep = (Vector3)(object)this[0];
-                        nearestSeg = i;
+                        nearestSeg = i - 1;
                     }
                 }
             }
@@ -133,9 +133,9 @@ namespace com.branevia.math.spline
             }
             else
             {               
-                for (int i = 1; i < nearestSeg; i++)
+                for (int i = 0; i < nearestSeg; i++)
                 {
-                    distance += vSizes[i - 1]; 
+                    distance += vSizes[i]; 
                  }
                 distance += (nRatio * d2);
             }
@@ -167,12 +167,13 @@ namespace com.branevia.math.spline
         /// Local search that tests only the segments around a known previous segment, for the cases
         /// where the point moves a little between calls.
         /// </summary>
-        public float ProjectionRatio(Vector3 p_point, int nearestSeg)
+        public float ProjectionRatio(Vector3 p_point, int p_nearestSeg)
         {
             float mindist = float.PositiveInfinity;
             Vector3 sp = Vector3.zero, ep = Vector3.zero;
+            int nearestSeg = p_nearestSeg;
 
-            for (int i = (nearestSeg - 1); i < (nearestSeg + 2); i++)
+            for (int i = (p_nearestSeg - 1); i < (p_nearestSeg + 2); i++)
             {
                 float d = XMath.PointSegmentDistance(p_point, (Vector3)(object)this[Limit(i - 1)], (Vector3)(object)this[Limit(i)]);
                 if (d < mindist)
@@ -205,9 +206,9 @@ namespace com.branevia.math.spline
             }
             else
             {
-                for (int i = 1; i < nearestSeg; i++)
+                for (int i = 0; i < nearestSeg; i++)
                 {
-                    distance += vSizes[i - 1];
+                    distance += vSizes[i];
                 }
                 distance += (nRatio * d2);
             }
@@ -253,14 +254,14 @@ namespace com.branevia.math.spline
             Add(p_element);
             lenght = 0;
             vSizes.Clear();
-            for (int i = 1; i < this.Count; i++)
+            for (int i = 1; i <= this.Count; i++)
             {
                 float dist;
-                if(i!=Count-1){
+                if(i!=Count){
                     dist = XMath.XZDistance((Vector3)(object)this[i-1], (Vector3)(object)this[i]);
                 }
                 else{
-                    dist = XMath.XZDistance((Vector3)(object)this[i], (Vector3)(object)this[0]);
+                    dist = XMath.XZDistance((Vector3)(object)this[i-1], (Vector3)(object)this[0]);
                 }
                                 
                 vSizes.Add(dist);
