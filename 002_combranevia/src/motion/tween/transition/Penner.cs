@@ -20,14 +20,9 @@ namespace com.branevia.motion.tween.transition
         {
             return Penner._EaseOutQuad(t, 0f, 1f, 1f);
         };
-        /// <summary>
-        /// Halving t against 1 keeps the first branch for every t in [0,1], so on that range this
-        /// returns 0.5*t*t and reaches only 0.5 at t=1. The same holds for the other InOut curves
-        /// here except Sine.
-        /// </summary>
         public static TransitionHandler EaseInOutQuad = delegate(float t)
         {
-            if (t / 2f < 1f)
+            if ((t *= 2f) < 1f)
             {
                 return 0.5f * t * t;
             }
@@ -60,7 +55,7 @@ namespace com.branevia.motion.tween.transition
         };
         public static TransitionHandler EaseInOutCubic = delegate(float t)
         {
-            if (t / 2f < 1f)
+            if ((t *= 2f) < 1f)
             {
                 return 0.5f * t * t * t;
             }
@@ -91,7 +86,7 @@ namespace com.branevia.motion.tween.transition
         };
         public static TransitionHandler EaseInOutQuart = delegate(float t)
         {
-            if (t / 2f < 1f)
+            if ((t *= 2f) < 1f)
             {
                 return 0.5f * t * t * t * t;
             }
@@ -118,11 +113,11 @@ namespace com.branevia.motion.tween.transition
         };
         public static TransitionHandler EaseOutQuint = delegate(float t)
         {
-            return (t - 1f) * t * t * t * t + 1f;
+            return (t - 1f) * (t - 1f) * (t - 1f) * (t - 1f) * (t - 1f) + 1f;
         };
         public static TransitionHandler EaseInOutQuint = delegate(float t)
         {
-            if (t / 2f < 1f)
+            if ((t *= 2f) < 1f)
             {
                 return 0.5f * t * t * t * t * t;
             }
