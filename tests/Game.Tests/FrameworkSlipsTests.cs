@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Reflection;
+using UnityEngine;
 using Xunit;
+using com.branevia.math;
 using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
 
@@ -22,6 +24,23 @@ namespace Game.Tests
         {
             Assert.Equal(0f, ease(0f), 4);
             Assert.Equal(1f, ease(1f), 4);
+        }
+
+        [Theory]
+        [InlineData(-3f, 4f, 25f)]
+        [InlineData(5f, 2f, 4f)]
+        [InlineData(13f, 4f, 25f)]
+        public void SquaredSegmentDistanceIsTheDistanceSquared(float x, float y, float expected)
+        {
+            Assert.Equal(expected, XMath.PointSegmentDistanceSqr(new Vector3(x, y, 0), Vector3.zero, new Vector3(10, 0, 0)), 3);
+        }
+
+        [Fact]
+        public void GenericRandomGivesItsOwnType()
+        {
+            Assert.InRange(XMath<double>.random, 0.0, 1.0);
+            Assert.InRange(XMath<uint>.RandomRange(2u, 5u), 2u, 5u);
+            Assert.Equal(XColor.red, XMath<XColor>.RandomRange(XColor.red, XColor.red));
         }
     }
 }

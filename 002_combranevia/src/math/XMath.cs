@@ -415,11 +415,8 @@ namespace com.branevia.math
 		}
 		
 		public static float PointSegmentDistanceSqr(Vector3 point, Vector3 start, Vector3 end) {
-			Vector3 vectorX = point - start;
-			float pointStartDist = vectorX.sqrMagnitude;
-			
-			float groundDist = (point - start).sqrMagnitude;
-			return pointStartDist + groundDist;		
+			float distance = PointSegmentDistance(point, start, end);
+			return distance * distance;
 		}
 	}
 	
@@ -437,7 +434,7 @@ namespace com.branevia.math
 				case "Single":
 					return (T)(object)XMath.random;
 				case "Double":
-					return (T)(object)XMath.random;
+					return (T)(object)(double)XMath.random;
 				case "Vector2":
 					// Flattens a sphere direction onto XZ and maps it to x,y to get a 2D unit
 					// direction.
@@ -489,7 +486,7 @@ namespace com.branevia.math
 			case "Int32":
 				return (T)(object)XMath.RandomRange((int)(object)v0, (int)(object)v1);
 			case "UInt32":
-				return (T)(object)XMath.RandomRange((uint)(object)v0, (uint)(object)v1);
+				return (T)(object)(uint)XMath.RandomRange((uint)(object)v0, (uint)(object)v1);
 			case "String":
 				return (T)(object)XMath.RandomRange((string)(object)v0, (string)(object)v1);
 			case "Single":
@@ -505,7 +502,7 @@ namespace com.branevia.math
 			case "Color":
 				return (T)(object)XMath.RandomRange((Color)(object)v0, (Color)(object)v1);
 			case "XColor":
-				return (T)(object)XMath.RandomRange((XColor)(object)v0, (XColor)(object)v1);
+				return (T)(object)new XColor(XMath.RandomRange((XColor)(object)v0, (XColor)(object)v1));
 			case "Quaternion":
 				return (T)(object)XMath.RandomRange((Quaternion)(object)v0, (Quaternion)(object)v1);
 			case "Rect":
