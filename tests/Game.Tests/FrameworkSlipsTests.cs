@@ -2,9 +2,12 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using com.branevia.events;
+using com.branevia.manager;
 using com.branevia.math;
 using com.branevia.motion.tween;
 using com.branevia.motion.tween.transition;
+using com.branevia.system;
 
 namespace Game.Tests
 {
@@ -41,6 +44,30 @@ namespace Game.Tests
             Assert.InRange(XMath<double>.random, 0.0, 1.0);
             Assert.InRange(XMath<uint>.RandomRange(2u, 5u), 2u, 5u);
             Assert.Equal(XColor.red, XMath<XColor>.RandomRange(XColor.red, XColor.red));
+        }
+
+        /// <summary>A listener of one timer stops a timer (-1: removes all) in the middle of the
+        /// pass: each timer still there is stepped once, and nothing throws.</summary>
+        [Theory]
+        [InlineData(0, 0, "111")]
+        [InlineData(1, 0, "111")]
+        [InlineData(0, 1, "101")]
+        [InlineData(1, -1, "110")]
+        public void TimerRemovedDuringTheUpdatePassSkipsNoOther(int stopper, int stopped, string expected)
+        {
+            TimerManager.RemoveAll();
+            var timers = new Timer[3];
+            var steps = new char[] { '0', '0', '0' };
+            for (int i = 0; i < 3; i++)
+            {
+                int n = i;
+                timers[i] = new Timer(10f);
+                timers[i].AddListener(TimerEventType.UPDATE, e => steps[n]++);
+                timers[i].Start();
+            }
+            timers[stopper].AddListener(TimerEventType.UPDATE, e => { if (stopped < 0) TimerManager.RemoveAll(); else timers[stopped].Stop(); });
+            TimerManager.Update();
+            Assert.Equal(expected, new string(steps));
         }
     }
 }

@@ -64,19 +64,19 @@ namespace com.branevia.manager
             float dt = Time.deltaTime;
             // Counts every timer stepped this frame, including any that completed in it.
             runningTimers = 0;
+            Timer[] timers = timerList.ToArray();
 
             for (int i = 0; i < total; i++)
             {
-                t = timerList[i];
+                t = timers[i];
+                // A timer stopped or removed by a listener earlier in this pass is not stepped.
+                if (!timerList.Contains(t))
+                    continue;
                 t.Update(dt);
                 runningTimers++;
                 if (t.isCompleted)
                 {
-                    // Removal moves later timers down one slot, so the bound and the index both
-                    // step back and the timer now at i is not skipped.
                     Remove(t);
-                    total--;
-                    i--;
                 }
             }
         }
