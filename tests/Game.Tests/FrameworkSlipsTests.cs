@@ -3,9 +3,11 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using com.branevia.events;
+using com.branevia.input;
 using com.branevia.manager;
 using com.branevia.math;
 using com.branevia.motion.tween;
+using com.branevia.net;
 using com.branevia.motion.tween.transition;
 using com.branevia.system;
 
@@ -68,6 +70,29 @@ namespace Game.Tests
             timers[stopper].AddListener(TimerEventType.UPDATE, e => { if (stopped < 0) TimerManager.RemoveAll(); else timers[stopped].Stop(); });
             TimerManager.Update();
             Assert.Equal(expected, new string(steps));
+        }
+
+        /// <summary>Each typed event reaches the listeners of its own kind and tells that kind.</summary>
+        [Fact]
+        public void TypedEventsReachTheirKindsListenersAndTellTheKind()
+        {
+            var seen = new List<string>();
+            var mono = new EventDispatcher<MonoEventType, MonoEventHandler>();
+            mono.AddListener(MonoEventType.GUI, e => seen.Add(e.type.ToString()));
+            mono.Dispatch(new MonoEvent(MonoEventType.GUI));
+            var tween = new TweenNode(null, this, "x", 1f);
+            tween.AddListener(TweenEventType.UPDATE, e => seen.Add(e.type.ToString()));
+            tween.Dispatch(TweenEventType.UPDATE);
+            var web = new WebNode("http://127.0.0.1/");
+            web.AddListener(WebEventType.PROGRESS, e => seen.Add(e.type.ToString()));
+            web.Dispatch(WebEventType.PROGRESS);
+            var combo = new InputCombo<int>(1f, 0f, 4);
+            combo.AddListener(InputComboEventType.COMBO_MATCH, e => seen.Add(e.type.ToString()));
+            combo.Dispatch(InputComboEventType.COMBO_MATCH);
+            var log = new InputLog<KeyCode>(KeyCode.Space);
+            log.AddListener(InputLogEventType.COMPLETE, e => seen.Add(e.type.ToString()));
+            log.Dispatch(InputLogEventType.COMPLETE);
+            Assert.Equal(new[] { "GUI", "UPDATE", "PROGRESS", "COMBO_MATCH", "COMPLETE" }, seen);
         }
     }
 }

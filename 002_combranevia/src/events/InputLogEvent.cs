@@ -7,10 +7,7 @@ namespace com.branevia.events
         public InputLog<T> target;
         public InputLogEventType type;
 
-        /// <summary>
-        /// The base event code is always 0 here; the kind is held only in the type field.
-        /// </summary>
-        public InputLogEvent(InputLogEventType p_type, params object[] p_args) : base(0, p_args) {
+        public InputLogEvent(InputLogEventType p_type, params object[] p_args) : base((int)p_type, p_args) {
             type = p_type;
         }
     }

@@ -11,6 +11,6 @@ namespace com.branevia.events
         /// <summary>
         /// The WebEventType value is passed to the base as its integer event code.
         /// </summary>
-        public WebEvent(WebEventType p_type, params object[] p_args) : base((int) p_type, p_args) { }
+        public WebEvent(WebEventType p_type, params object[] p_args) : base((int) p_type, p_args) { type = p_type; }
     }
 }
