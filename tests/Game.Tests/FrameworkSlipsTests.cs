@@ -94,5 +94,13 @@ namespace Game.Tests
             log.Dispatch(InputLogEventType.COMPLETE);
             Assert.Equal(new[] { "GUI", "UPDATE", "PROGRESS", "COMBO_MATCH", "COMPLETE" }, seen);
         }
+
+        [Fact]
+        public void XmlAttributeReadsAsItsValue()
+        {
+            XML user = new XML("<users><user name=\"A&amp;B\" points=\"12\"/><user name=\"Cy\"/></users>")["user"][0];
+            Assert.Equal("A&B", (string)user["@name"]);
+            Assert.Equal(12, (int)user["@points"]);
+        }
     }
 }

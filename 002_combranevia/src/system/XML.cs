@@ -51,10 +51,10 @@ namespace com.branevia.system
 			get
 			{
                 // A tag starting with '@' reads an attribute of the first child node and returns
-                // its value as a new XML.
+                // its value as a new XML, wrapped in <root> as the tag indexer does.
                 if (tag[0] == '@' )
                 {
-                    return new XML(ChildNodes[0].Attributes[tag.Remove(0, 1)].Value);
+                    return new XML("<root>" + ChildNodes[0].Attributes[tag.Remove(0, 1)].InnerXml + "</root>");
                 }
                 // Collects every matching element at any depth and wraps them in <root>...</root>.
                 // No match gives an empty root with Count 0.
