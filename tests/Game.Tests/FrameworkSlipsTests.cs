@@ -16,6 +16,12 @@ namespace Game.Tests
     /// <summary>The rules of the framework's mended slips (GAPS.md F1 to F8).</summary>
     public class FrameworkSlipsTests : EngineTest
     {
+        public FrameworkSlipsTests()
+        {
+            new GameObject("framework").AddComponent<FrameworkManager>();
+            TimerManager.RemoveAll();
+        }
+
         public static IEnumerable<object[]> Easings()
         {
             foreach (System.Type t in new[] { typeof(Penner), typeof(LinearEase), typeof(QuadraticEase), typeof(CubicEase), typeof(QuarticEase), typeof(QuinticEase) })
@@ -101,6 +107,21 @@ namespace Game.Tests
             XML user = new XML("<users><user name=\"A&amp;B\" points=\"12\"/><user name=\"Cy\"/></users>")["user"][0];
             Assert.Equal("A&B", (string)user["@name"]);
             Assert.Equal(12, (int)user["@points"]);
+        }
+
+        [Fact]
+        public void TimedEventIsDispatchedOnceAfterItsTime()
+        {
+            int count = 0;
+            EventManager.AddListener((context, ev, args) => count++, "timed");
+            EventManager.TimedEvent(0.5f, "timed", "go");
+            Run(0.4f);
+            Assert.Equal(0, count);
+            Run(0.3f);
+            Assert.Equal(1, count);
+            Run(1f);
+            Assert.Equal(1, count);
+            EventManager.ClearAll();
         }
     }
 }

@@ -75,7 +75,7 @@ namespace com.branevia.manager
         /// </summary>
         public static Timer TimedEvent(float p_time, string p_context, string p_event, params object[] p_args)
         {
-            Timer t = new Timer(p_time, 1);
+            Timer t = new Timer(p_time);
 
            t.AddListener(com.branevia.events.TimerEventType.COMPLETE, (com.branevia.events.TimerEvent ev) =>
                 {
