@@ -6,6 +6,7 @@ using com.branevia.events;
 using com.branevia.input;
 using com.branevia.manager;
 using com.branevia.math;
+using com.branevia.math.spline;
 using com.branevia.motion.tween;
 using com.branevia.net;
 using com.branevia.motion.tween.transition;
@@ -122,6 +123,26 @@ namespace Game.Tests
             Run(1f);
             Assert.Equal(1, count);
             EventManager.ClearAll();
+        }
+
+        /// <summary>The curve passes through its keys whatever their type; Transform keys are
+        /// sampled at their current positions by the static Sample.</summary>
+        [Fact]
+        public void CatmullRomPassesThroughColourRotationAndTransformKeys()
+        {
+            var colours = new CatmullRom<Color>(3) { Color.red, Color.green, Color.blue };
+            Assert.Equal(Color.green, colours.Sample(0.5f).point);
+            var turns = new CatmullRom<Quaternion>(3) { Quaternion.identity, Quaternion.Euler(0, 90, 0), Quaternion.Euler(0, 180, 0) };
+            Assert.Equal(Quaternion.Euler(0, 90, 0), turns.Sample(0.5f).point);
+            Vector3 between = turns.Sample(0.25f).point * Vector3.forward;
+            Assert.Equal(1f, between.magnitude, 4);
+            Assert.InRange(between.x, 0.1f, 0.9f);
+            var nodes = new CatmullRom<Transform>(3);
+            for (int i = 0; i < 3; i++)
+                nodes.Add(new GameObject("node").transform);
+            nodes[1].position = new Vector3(0, 5, 0);
+            Assert.Equal(default(Transform), nodes.Sample(0.5f).point);
+            Assert.Equal(new Vector3(0, 5, 0), CatmullRom<Transform>.Sample(nodes, 0.5f).point);
         }
     }
 }

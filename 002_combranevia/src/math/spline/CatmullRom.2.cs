@@ -33,15 +33,16 @@ namespace com.branevia.math.spline
                 case "Vector4":
                     return (SplinePoint<T>)(object)Sample((Spline<Vector4>)(object)this, p_ratio);
                 case "Color":
-                    // Color and Quaternion are sent to the static Sample on Spline<T> itself, not
-                    // to an overload declared here.
-                    return (SplinePoint<T>)(object)Spline<Color>.Sample((Spline<Color>)(object)this, p_ratio);
+                    // Color and Quaternion keys are sampled as Vector4 keys; a rotation is
+                    // normalized back to a unit quaternion.
+                    SplinePoint<Vector4> c = Sample(ToVector4(delegate(T k) { return (Color)(object)k; }), p_ratio);
+                    return (SplinePoint<T>)(object)new SplinePoint<Color>(c.point, c.derivative);
                 case "Quaternion":
-                    return (SplinePoint<T>)(object)Spline<Quaternion>.Sample((Spline<Quaternion>)(object)this, p_ratio);
-                // For Transform keys the result is a SplinePoint<Vector3>, so the cast to
-                // SplinePoint<T> below only holds when the runtime object has that type.
-                case "Transform":
-                    return (SplinePoint<T>)(object)Sample((Spline<Transform>)(object)this, p_ratio);
+                    SplinePoint<Vector4> q = Sample(ToVector4(delegate(T k) { Quaternion r = (Quaternion)(object)k; return new Vector4(r.x, r.y, r.z, r.w); }), p_ratio);
+                    Vector4 p = q.point.normalized, d = q.derivative;
+                    return (SplinePoint<T>)(object)new SplinePoint<Quaternion>(new Quaternion(p.x, p.y, p.z, p.w), new Quaternion(d.x, d.y, d.z, d.w));
+                // Transform keys give positions, a SplinePoint<Vector3>, which only the static
+                // Sample(Spline<Transform>, float) below can return.
                 default:
                     return SplinePoint<T>.zero;
             }
@@ -61,6 +62,13 @@ namespace com.branevia.math.spline
                     return SplinePoint<T>.zero;
             }
 
+        }
+
+        private Spline<Vector4> ToVector4(Converter<T, Vector4> p_convert)
+        {
+            Spline<Vector4> keys = new Spline<Vector4>(Count);
+            keys.AddRange(ConvertAll(p_convert));
+            return keys;
         }
 
         #region abstract methods requirement
