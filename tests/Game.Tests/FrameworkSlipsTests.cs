@@ -3,6 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using com.branevia.events;
+using com.branevia.gui;
 using com.branevia.input;
 using com.branevia.manager;
 using com.branevia.math;
@@ -143,6 +144,39 @@ namespace Game.Tests
             nodes[1].position = new Vector3(0, 5, 0);
             Assert.Equal(default(Transform), nodes.Sample(0.5f).point);
             Assert.Equal(new Vector3(0, 5, 0), CatmullRom<Transform>.Sample(nodes, 0.5f).point);
+        }
+
+        [Fact]
+        public void TextFieldIsAsWideAsItsWidestLine()
+        {
+            var field = new GUITextField("lines", "a long line\nab");
+            Assert.Equal(new GUIStyle().CalcSize(new GUIContent("a long line")).x, field.width);
+        }
+
+        /// <summary>An input field that sizes itself to its text (the default) still tells of each
+        /// change, erase and enter.</summary>
+        [Fact]
+        public void SelfSizingInputFieldTellsOfChangesErasesAndEnter()
+        {
+            var field = new GUITextField("input", "go") { type = TextFieldType.INPUT, x = 100, y = 100 };
+            field.singleLine = true;
+            var seen = new List<GUITextEventType>();
+            foreach (GUITextEventType t in new[] { GUITextEventType.TEXT_FIELD_CHANGE, GUITextEventType.TEXT_FIELD_ERASE, GUITextEventType.TEXT_FIELD_ENTER_PRESS })
+                field.AddListener(t, e => seen.Add((GUITextEventType)e.type));
+            GUIStage.stage.AddChild(field);
+            Press(105, 105);
+            Input.Type("a");
+            Run(0.1f);
+            foreach (KeyCode key in new[] { KeyCode.Backspace, KeyCode.Return })
+            {
+                Input.SetKey(key, true);
+                Run(0.1f);
+                Input.SetKey(key, false);
+            }
+            GUIStage.stage.RemoveChild(field);
+            Assert.Equal("go\n", field.text);
+            Assert.Equal(new[] { GUITextEventType.TEXT_FIELD_CHANGE, GUITextEventType.TEXT_FIELD_ERASE, GUITextEventType.TEXT_FIELD_CHANGE,
+                GUITextEventType.TEXT_FIELD_CHANGE, GUITextEventType.TEXT_FIELD_ENTER_PRESS }, seen);
         }
     }
 }

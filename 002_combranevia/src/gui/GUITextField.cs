@@ -243,7 +243,7 @@ namespace com.branevia.gui
 
         /// <summary>
         /// Measures one line at a time by putting it briefly in the shared content, then puts the
-        /// full text back. This also sets lastText to the current text.
+        /// full text back.
         /// </summary>
         public float            textWidth {
             get {
@@ -263,10 +263,9 @@ namespace com.branevia.gui
                 for (int i = 0; i < count; i++) {
                     _content.text = lines[i];
                     style.CalcMinMaxWidth (_content, out smin, out smax);
-                    result = Mathf.Max(smin, smax);
+                    result = Mathf.Max(result, Mathf.Max(smin, smax));
                 }
                 //-----------------------------------------------------------------------
-                _lastText   = _text;
                 _text       = _content.text = prev_text;
                 return result;
             }
@@ -291,7 +290,6 @@ namespace com.branevia.gui
                     result += style.CalcHeight (_content, width);
                 }
                 //-----------------------------------------------------------------------
-                _lastText   = _text;
                 _text       = _content.text = prev_text;
                 return Mathf.Max(lineHeight, result);
             }
