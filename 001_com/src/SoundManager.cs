@@ -150,9 +150,11 @@ public class SoundManager : MonoBehaviour
 		{
 			return;
 		}
+		// Steps a copy, so a sound disposed during the pass (autoDispose) shifts no other.
+		Sound[] sounds = SoundManager.soundList.ToArray();
 		for (int i = 0; i < count; i++)
 		{
-			Sound sound = SoundManager.soundList[i];
+			Sound sound = sounds[i];
 			if (!(sound == null))
 			{
 				sound.Update();

@@ -9,7 +9,7 @@ namespace com.branevia.screen{
 	/// Global input blocker: a clear full-stage sprite kept on top of every other child while
 	/// LOCKED is true.
 	/// </summary>
-	class ScreenLock{
+	public class ScreenLock{
 		
 		#region STATICMETHOD
 		
