@@ -19,6 +19,9 @@ namespace Game.Tests
 
         protected static void Run(float seconds) { Engine.Run(seconds); }
 
+        /// <summary>A blank named texture of the given size.</summary>
+        protected static Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
+
         /// <summary>Moves the mouse to a GUI point (top-left origin).</summary>
         protected static void Point(float x, float y) { Input.SetMouse(x, Screen.height - y); }
 

@@ -26,8 +26,6 @@ namespace Game.Tests
 
         public void Ping(int p_times) { pinged += p_times; }
 
-        static Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
-
         [Fact]
         public void DisplayListIsDrawnEachFrameAndTakesTheMouse()
         {

@@ -14,8 +14,6 @@ namespace Game.Tests
     {
         public GameControlsCallsTests() { new GameObject("framework").AddComponent<FrameworkManager>(); }
 
-        static Texture2D Tex(string name, int w, int h) { return new Texture2D(w, h) { name = name }; }
-
         [Fact]
         public void ScreenLockHoldsBackTheMouseUntilUnlocked()
         {
