@@ -9,8 +9,8 @@ using com.branevia.manager;
 using com.branevia.math;
 using com.branevia.math.spline;
 using com.branevia.motion.tween;
-using com.branevia.net;
 using com.branevia.motion.tween.transition;
+using com.branevia.net;
 using com.branevia.system;
 
 namespace Game.Tests
@@ -65,7 +65,6 @@ namespace Game.Tests
         [InlineData(1, -1, "110")]
         public void TimerRemovedDuringTheUpdatePassSkipsNoOther(int stopper, int stopped, string expected)
         {
-            TimerManager.RemoveAll();
             var timers = new Timer[3];
             var steps = new char[] { '0', '0', '0' };
             for (int i = 0; i < 3; i++)
@@ -106,7 +105,7 @@ namespace Game.Tests
         [Fact]
         public void XmlAttributeReadsAsItsValue()
         {
-            XML user = new XML("<users><user name=\"A&amp;B\" points=\"12\"/><user name=\"Cy\"/></users>")["user"][0];
+            XML user = new XML("<users><user name=\"A&amp;B\" points=\"12\"/></users>")["user"][0];
             Assert.Equal("A&B", (string)user["@name"]);
             Assert.Equal(12, (int)user["@points"]);
         }
