@@ -90,11 +90,11 @@ namespace Game.Tests
             string matched = null;
             InputComboManager.Add(combo, e => kinds.Add(e.type));
             combo.AddListener(InputComboEventType.COMBO_MATCH, e => matched = e.target.match);
-            foreach (KeyValuePair<KeyCode, int> press in new Dictionary<KeyCode, int> { { KeyCode.Space, 9 }, { KeyCode.A, 1 }, { KeyCode.B, 1 } })
+            foreach ((KeyCode key, int frames) in new[] { (KeyCode.Space, 9), (KeyCode.A, 1), (KeyCode.B, 1) })
             {
-                Input.SetKey(press.Key, true);
-                Frames(press.Value, () => { InputLogManager.Update(); InputComboManager.Update(); });
-                Input.SetKey(press.Key, false);
+                Input.SetKey(key, true);
+                Frames(frames, () => { InputLogManager.Update(); InputComboManager.Update(); });
+                Input.SetKey(key, false);
                 Frames(2, () => { InputLogManager.Update(); InputComboManager.Update(); });
             }
             InputLogManager.RemoveAll();
