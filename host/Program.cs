@@ -108,6 +108,15 @@ namespace Host
                     print("screen:");
                     foreach (Drawn d in GUI.drawn)
                         if (d.alpha > 0.01f && d.what != "") print("  " + d);
+                    // The 3D HUD of each speedometer on: each shown part with its texture; a needle
+                    // with its angle.
+                    foreach (Speedometer hud in UnityEngine.Object.FindObjectsOfType(typeof(Speedometer)))
+                        if (hud.enabled)
+                        foreach (Renderer r in hud.GetComponentsInChildren<Renderer>())
+                            if (r.enabled && r.gameObject.active && r.name.StartsWith("needle"))
+                                print(string.Format(CultureInfo.InvariantCulture, "  hud {0} at {1:F0} degrees", r.name, Mathf.DeltaAngle(0, r.transform.localEulerAngles.z)));
+                            else if (r.enabled && r.gameObject.active && r.material.mainTexture != null)
+                                print("  hud " + r.name + " " + r.material.mainTexture.name);
                     // What is heard: each playing sound, and the listener's volume when muted.
                     foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
                         if (a.isPlaying) print(string.Format(CultureInfo.InvariantCulture, "  sound {0} volume {1:F2}", a.clip.name, a.volume));

@@ -11,9 +11,8 @@ namespace Host
     {
         /// <summary>The project's layers.</summary>
         const int CarLayer = 8, GroundLayer = 9, ObstacleLayer = 10, Hud1Layer = 12, Hud2Layer = 13;
-        /// <summary>The track: two straights joined by half circles, centre line radius R, half
-        /// width W, straights 2 L long.</summary>
-        const float R = 8f, W = 3f, L = 10f, CarHeight = 0.61f;
+        /// <summary>The track: a ring driven turning left, centre line radius R, half width W.</summary>
+        const float R = 9f, W = 3f, CarHeight = 0.61f;
 
         static void Race()
         {
@@ -69,7 +68,7 @@ namespace Host
             level.car = car;
             level.maxSpeed = new[] { 9f, 9.5f, 8.5f, 9f };
             level.grip = new[] { 4f, 4f, 4f, 4f };
-            level.wheel = new[] { 21f, 21f, 22f, 21f };
+            level.wheel = new[] { 19f, 19f, 19f, 19f };
             level.acceleration = new[] { 5f, 4.5f, 5.5f, 5f };
             level.brake = new[] { 2f, 2f, 2f, 2f };
             level.weight = new[] { 0.3f, 0.4f, 0.2f, 0.3f };
@@ -84,8 +83,7 @@ namespace Host
             level.skyBox = Fill(12, new Material("sky"));
             level.fogcolor = Fill(12, Color.white);
             level.fogDensity = Fill(12, 0.01f);
-            level.billboard = new[] { Box("billboard1", null, new Vector3(-L, 3, R + W + 2), Vector3.one, 0, null, 0).gameObject.AddComponent<MeshRenderer>(),
-                Box("billboard2", null, new Vector3(L, 3, R + W + 2), Vector3.one, 0, null, 0).gameObject.AddComponent<MeshRenderer>() };
+            level.billboard = new[] { Part("billboard1", null), Part("billboard2", null) };
             level.motores = new[] { Assets.Clip("engine_1"), Assets.Clip("engine_2"), Assets.Clip("engine_3"), Assets.Clip("engine_4") };
             level.musicas = new[] { Assets.Clip("race_music_1"), Assets.Clip("race_music_2"), Assets.Clip("race_music_3"), Assets.Clip("race_music_4") };
             level.batidas = new[] { Assets.Clip("crash_1"), Assets.Clip("crash_2") };
@@ -141,30 +139,16 @@ namespace Host
             return e;
         }
 
-        /// <summary>The centre line at arc length s (0 is the finish line, mid back straight... in
-        /// order: the straight at z = -R going +x, the right half circle, the straight at z = R
-        /// going -x, the left half circle).</summary>
+        /// <summary>The centre line at arc length s from the finish line, moved outward by offset,
+        /// and the way forward there.</summary>
         static Vector3 CentreLine(float s, float offset, out Vector3 forward)
         {
-            float half = (float)Math.PI * R, total = 4 * L + 2 * half;
-            s = ((s % total) + total) % total;
-            if (s < 2 * L) { forward = Vector3.right; return new Vector3(-L + s, 0, -R - offset); }
-            s -= 2 * L;
-            if (s < half)
-            {
-                float a = s / R;
-                forward = new Vector3((float)Math.Cos(a), 0, (float)Math.Sin(a));
-                return new Vector3(L + (R + offset) * (float)Math.Sin(a), 0, -(R + offset) * (float)Math.Cos(a));
-            }
-            s -= half;
-            if (s < 2 * L) { forward = Vector3.left; return new Vector3(L - s, 0, R + offset); }
-            s -= 2 * L;
-            float b = s / R;
-            forward = new Vector3(-(float)Math.Cos(b), 0, -(float)Math.Sin(b));
-            return new Vector3(-L - (R + offset) * (float)Math.Sin(b), 0, (R + offset) * (float)Math.Cos(b));
+            float a = s / R;
+            forward = new Vector3((float)Math.Cos(a), 0, (float)Math.Sin(a));
+            return new Vector3((R + offset) * (float)Math.Sin(a), 0, -(R + offset) * (float)Math.Cos(a));
         }
 
-        static float Lap { get { return 4 * L + 2 * (float)Math.PI * R; } }
+        static float Lap { get { return 2 * (float)Math.PI * R; } }
 
         /// <summary>One level: ground, walls, the path and the AI's points, the start, the
         /// trackside cameras, power-up boxes, a speed pad, and the off-road zone past a gap in the
@@ -172,7 +156,7 @@ namespace Host
         static Transform Track(int index, out Camera[] cams)
         {
             Transform root = new GameObject("level" + (index + 1)).transform;
-            Box("ground", root, new Vector3(0, -0.5f, 0), new Vector3(2 * (L + R + W) + 8, 1, 2 * (R + W) + 8), 0, null, GroundLayer);
+            Box("ground", root, new Vector3(0, -0.5f, 0), new Vector3(2 * (R + W) + 8, 1, 2 * (R + W) + 8), 0, null, GroundLayer);
             int pieces = 48;
             float step = Lap / pieces;
             for (int i = 0; i < pieces; i++)
@@ -182,8 +166,7 @@ namespace Host
                 {
                     // A gap in the outer wall on the first straight leads off the road.
                     if (side > 0 && i == 2) continue;
-                    float s = step * (i + 0.5f) % (Lap / 2);
-                    float length = s < 2 * L ? step : step * (R + side) / R;
+                    float length = step * (R + side) / R;
                     Vector3 p = CentreLine(step * (i + 0.5f), side, out f);
                     Box("wall", root, p + Vector3.up * 0.6f, new Vector3(0.5f, 1.2f, length + 0.2f), Quaternion.LookRotation(f).eulerAngles.y, "obstacle", ObstacleLayer);
                 }
@@ -202,7 +185,7 @@ namespace Host
                 if (i % 2 == 0) Node("way" + i, ways, p + Vector3.up * 1.5f, Quaternion.LookRotation(f));
             }
             path.gameObject.AddComponent<global::Path>();
-            foreach (float s in new[] { 2 * L - 3, 4 * L + (float)Math.PI * R - 3 })
+            foreach (float s in new[] { Lap / 4, Lap * 3 / 4 })
             {
                 Vector3 f;
                 Node("brake", brakes, CentreLine(s, 0, out f) + Vector3.up * 1.5f, Quaternion.LookRotation(f));
@@ -224,7 +207,7 @@ namespace Host
                 cams[i].enabled = cams[4 + i].enabled = false;
             }
 
-            foreach (float s in new[] { 2 * L + (float)Math.PI * R + 5, 2 * L + (float)Math.PI * R + 15 })
+            foreach (float s in new[] { Lap * 0.4f, Lap * 0.6f })
                 foreach (float side in new[] { -1.5f, 0f, 1.5f })
                 {
                     Vector3 f;
@@ -234,7 +217,7 @@ namespace Host
                     power.returnTimer = 3;
                 }
             Vector3 fp;
-            Box("speedPad", root, CentreLine(L, 0, out fp) + Vector3.up * 0.25f, new Vector3(2 * W, 0.5f, 1), 0, "speedUP", 0);
+            Box("speedPad", root, CentreLine(Lap * 0.15f, 0, out fp) + Vector3.up * 0.25f, new Vector3(2 * W, 0.5f, 1), Quaternion.LookRotation(fp).eulerAngles.y, "speedUP", 0);
             root.gameObject.SetActiveRecursively(false);
             return root;
         }
