@@ -18,6 +18,7 @@ namespace Host
                 case "loading": Loading(); break;
                 case "interface": Interface(); break;
                 case "cena": Race(); break;
+                case "interfacePosGame": PosGame(); break;
                 default: Player.print("scene not built: " + name); break;
             }
         }

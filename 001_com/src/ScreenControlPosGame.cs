@@ -97,9 +97,7 @@ class ScreenControlPosGame : GUIContainer
 				
 				_top.visible = false;
 				_footer.visible = false;
-				// Removing by index while the count shrinks skips every other child, so some stage
-				// children can remain.
-				for(int i = 0; i < GUIStage.stage.childCount; i++)
+				for(int i = GUIStage.stage.childCount - 1; i >= 0; i--)
 				{
 					GUIStage.stage.RemoveChildAt(i);
 				}
@@ -262,7 +260,7 @@ class ScreenControlPosGame : GUIContainer
 			// its id for the current difficulty; a difficulty outside 1-3 leaves Track unchanged.
 			if(!st._tracks.track1.IsDesactived)
 			{				
-				st._tracks.track1.Dispatch(GUIMouseEventType.MOUSE_UP);
+				st._tracks.track1.Dispatch(GUIMouseEventType.CLICK);
 				switch(GameManager.Dificuldade)
 				{
 				case 1:
@@ -277,7 +275,7 @@ class ScreenControlPosGame : GUIContainer
 				}
 			}else if(!st._tracks.track2.IsDesactived)
 			{				
-				st._tracks.track2.Dispatch(GUIMouseEventType.MOUSE_UP);
+				st._tracks.track2.Dispatch(GUIMouseEventType.CLICK);
 				switch(GameManager.Dificuldade)
 				{
 				case 1:
@@ -292,7 +290,7 @@ class ScreenControlPosGame : GUIContainer
 				}
 			}else if(!st._tracks.track3.IsDesactived)
 			{
-				st._tracks.track3.Dispatch(GUIMouseEventType.MOUSE_UP);
+				st._tracks.track3.Dispatch(GUIMouseEventType.CLICK);
 				switch(GameManager.Dificuldade)
 				{
 				case 1:
@@ -308,7 +306,7 @@ class ScreenControlPosGame : GUIContainer
 
 			}else if(!st._tracks.track4.IsDesactived)
 			{
-				st._tracks.track4.Dispatch(GUIMouseEventType.MOUSE_UP);
+				st._tracks.track4.Dispatch(GUIMouseEventType.CLICK);
 				switch(GameManager.Dificuldade)
 				{
 				case 1:

@@ -11,9 +11,9 @@ namespace Game.Tests
     /// when asked, the ScoreServer stand-in with GAME_SERVER pointing at it.</summary>
     public static class HostRun
     {
-        public static string Play(string script, ScoreServer server = null, int port = 0)
+        public static string Play(string script, ScoreServer server = null, int port = 0, string program = "Host.dll")
         {
-            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + System.IO.Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\"")
+            ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + System.IO.Path.Combine(AppContext.BaseDirectory, program) + "\"")
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using com.branevia.gui;
+using com.branevia.manager;
+using com.branevia.motion.tween;
+using GameService;
+using Host;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.HostRun;
+
+namespace Game.Tests
+{
+    /// <summary>Jobs J22 to J24: the scenes the race hands over to, played from the start. The scripts
+    /// are host scripts; until the race scene exists, each "race A B C D" line ends the race with the
+    /// cars A to D in that order, played by Main in place of the host. With the race in place, Race
+    /// gives the script that drives it and the host plays them all.</summary>
+    public class AfterRaceTests
+    {
+        static string Menu(bool two)
+        {
+            return Quality + (two ? TwoPlayers : OnePlayer) + Normal + "click 150 243\nwait 1\n" + Ok
+                + (two ? "click 150 193\nwait 1\n" + Ok : "") + PlayRace;
+        }
+
+        static string Race(string order) { return "race " + order + "\n"; }
+
+        /// <summary>Between races: play the track offered.</summary>
+        const string Next = "wait 1.5\nclick 450 480\nwait 2\n";
+        const string Exit = "click 873 38\nwait 1\n";
+
+        [Fact]
+        public void J22_TheNextTrackIsOfferedPickedAndPlayedAndTheDialogLeavesTheChampionship()
+        {
+            string o = Play(Menu(false) + Race("0 1 2 3") + "wait 1.5\nscreen\nclick 150 343\nwait 0.5\nclick 450 480\nwait 2\n"
+                + Race("0 1 2 3") + "wait 1.5\n" + Exit + "screen\nclick 450 204\nwait 1\n");
+            string offered = o.Substring(o.IndexOf("screen:"));
+            Assert.Contains("image pista1_desactive", offered);
+            Assert.Contains("image pista2_over", offered);
+            Assert.Contains("image km_pista6", offered);
+            Assert.Contains("scene: cena\nrace: 1 player(s), difficulty 2, track 8,", o);
+            Assert.Contains("image sairCampeonato at 389,184", LastScreen(o));
+            Assert.EndsWith("  sound BRIMERA Game Tela Selecao T30 Op01 250110 16Bit volume 0.50\nscene: interface\nweb: POST http://ranking.example/Service1.asmx/getRanking lixo=1\n", o);
+
+            o = Play(Menu(false) + Race("0 1 2 3") + "wait 1.5\n" + Exit + "click 450 254\nwait 1\n");
+            Assert.EndsWith("scene: interfacePosGame\nscene: loading\npage: callFlashFunction(flash_content, ExitGame())\n", o);
+        }
+
+        /// <summary>Until the race exists, this test program stands in for the host: it plays the
+        /// script on its input as the host does and ends each race on a "race" line.</summary>
+        public static void Main()
+        {
+            Player.Boot();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+                if (line.StartsWith("race ")) EndRace(Array.ConvertAll(line.Substring(5).Split(' '), int.Parse));
+                else Player.Execute(line);
+        }
+
+        static string Play(string script, ScoreServer server = null, int port = 0)
+        {
+            string o = HostRun.Play(script, server, port, "Game.Tests.dll");
+            Assert.DoesNotContain("exception:", o);
+            return o;
+        }
+
+        /// <summary>What the race leaves, as Level (Awake, Start) and StartAndEndRace do: the track
+        /// done, the loader hidden, the full-screen border gone, 10/8/5/3 points and 60 s plus one a
+        /// place added to the cars in the order given, then the scene that follows.</summary>
+        static void EndRace(int[] order)
+        {
+            if (Application.loadedLevelName != "cena") return;
+            GameManager.ScreenControl = null;
+            GameManager.ScreenControlPosGame = null;
+            Level.N_PLAYERS = GameManager.users[1].isRealPlayer ? 2 : 1;
+            Level.pudiumLevel = GameManager.Track - 1;
+            GameManager.PistasConcluidas.Add(GameManager.Track);
+            GameManager.Loader.Hide(true);
+            GUIStage.stage.RemoveChild(GameManager.BorderFullScreen);
+            GameManager.BorderFullScreen = null;
+            int[] points = { 10, 8, 5, 3 };
+            for (int place = 0; place < 4; place++)
+            {
+                GameManager.users[order[place]].AcumulatedPoints += points[place];
+                GameManager.users[order[place]].timePistas += 60 + place;
+            }
+            EventManager.ClearAll();
+            ByteTween.CancelAll();
+            TimerManager.RemoveAll();
+            if (GameManager.PistasConcluidas.Count < 4)
+            {
+                GameManager.Border = null;
+                Application.LoadLevel("interfacePosGame");
+                return;
+            }
+            List<CarUserManager> users = new List<CarUserManager>(GameManager.users);
+            users.Sort(new CarUserManager(0, 0));
+            for (int i = 0; i < 4; i++)
+            {
+                if (users[i].isRealPlayer && users[i].idPlayer == 0) HUDPodium.posPlayer1 = i;
+                if (users[i].isRealPlayer && users[i].idPlayer == 1) HUDPodium.posPlayer2 = i;
+            }
+            Application.LoadLevel(Level.N_PLAYERS == 1 && HUDPodium.posPlayer1 == 3 ? "cenaGameOver" : "cena 2");
+        }
+    }
+}
