@@ -19,6 +19,8 @@ namespace Host
                 case "interface": Interface(); break;
                 case "cena": Race(); break;
                 case "interfacePosGame": PosGame(); break;
+                case "cena 2": Podium(); break;
+                case "cenaGameOver": GameOver(); break;
                 default: Player.print("scene not built: " + name); break;
             }
         }

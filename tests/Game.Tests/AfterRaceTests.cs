@@ -29,6 +29,13 @@ namespace Game.Tests
         const string Next = "wait 1.5\nclick 450 480\nwait 2\n";
         const string Exit = "click 873 38\nwait 1\n";
 
+        /// <summary>The menu, four races ending in the same order, and the podium or game over skipped.</summary>
+        static string Championship(bool two, string order)
+        {
+            return Menu(two) + Race(order) + Next + Race(order) + Next + Race(order) + Next + Race(order)
+                + "wait 2.5\nscreen\nclick 760 450\nwait 1.5\nscreen\nwait 5\n";
+        }
+
         [Fact]
         public void J22_TheNextTrackIsOfferedPickedAndPlayedAndTheDialogLeavesTheChampionship()
         {
@@ -44,6 +51,18 @@ namespace Game.Tests
 
             o = Play(Menu(false) + Race("0 1 2 3") + "wait 1.5\n" + Exit + "click 450 254\nwait 1\n");
             Assert.EndsWith("scene: interfacePosGame\nscene: loading\npage: callFlashFunction(flash_content, ExitGame())\n", o);
+        }
+
+        [Theory]
+        [InlineData("0 1 2 3", "cena 2", "image posicao1 at 210,210 160x80")]
+        [InlineData("3 2 1 0", "cenaGameOver", "image text_ultimo_lugar at 300,90 300x40")]
+        public void J23_AfterTheFourthTrackThePodiumOrGameOverRunsThenTheScoreForm(string order, string scene, string shown)
+        {
+            string o = Play(Championship(false, order) + "screen\n");
+            Assert.Contains("scene: " + scene + "\nscreen:", o);
+            Assert.Contains(shown, o.Substring(o.IndexOf("screen:", o.IndexOf("scene: " + scene))));
+            Assert.Contains("scene: interfacePosGame\nscreen:", o);
+            Assert.Contains("image text_fim_jogo", LastScreen(o));
         }
 
         /// <summary>Until the race exists, this test program stands in for the host: it plays the
