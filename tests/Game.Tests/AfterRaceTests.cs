@@ -65,6 +65,48 @@ namespace Game.Tests
             Assert.Contains("image text_fim_jogo", LastScreen(o));
         }
 
+        [Theory]
+        [InlineData(false, "RegisterPoints p_name=Ana p_email=ana@example.com p_points=40 p_time=240 p_championship=2")]
+        [InlineData(true, "RegisterPoints2User p_name1=Ana p_name2=Bia p_email1=ana@example.com p_email2=bia@example.com p_points1=40 p_points2=32 p_time1=240 p_time2=244 p_championship=2")]
+        public void J24_TheScoreFormSendsTheEntriesAndTheMenuRanksThem(bool two, string sent)
+        {
+            int port;
+            using (ScoreServer server = Server(out port))
+            {
+                string form = "click 450 224\ntype Ana\nclick 450 244\ntype ana@example.com\nclick 450 324\ntype Bia\nclick 450 344\ntype bia@example.com\n";
+                if (!two) form = "click 450 194\ntype Ana\nclick 450 214\ntype ana@example.com\n";
+                string o = Play(Championship(two, "0 1 2 3") + form + "click 450 480\nwait 0.5\nscreen\nwait 4\nclick 75 440\nwait 1.5\nscreen\n", server, port);
+                Assert.Contains("web: POST http://127.0.0.1:" + port + "/Service1.asmx/" + sent + " ", o);
+                int last = o.LastIndexOf("screen:");
+                Assert.Contains("text \"Dados enviados com sucesso!\"", o.Substring(0, last));
+                Assert.Contains("scene: interface\n", o.Substring(0, last));
+                Assert.Matches("image text_master [^\\n]*\\n(.*\\n){2}  text \"1\" at .*\\n  text \"Ana\" at .*\\n  text \"40 pts\"", LastScreen(o));
+            }
+        }
+
+        [Theory]
+        [InlineData(false, 194, 214, "Preencha o nome", "Preencha o e-mail", "Email inválido")]
+        [InlineData(true, 224, 244, "Preencha o nome do Player 1.", "Preencha o e-mail do Player 1.", "Email do Player1 inválido.")]
+        public void ScoreForm_RefusesAnEmptyNameAnEmptyEmailAndAMalformedEmail(bool two, int name, int email, string noName, string noEmail, string badEmail)
+        {
+            string send = "click 450 480\nwait 0.5\nscreen\n";
+            string o = Play(Championship(two, "0 1 2 3") + "click 450 " + name + "\n" + send + "click 450 " + name + "\ntype Ana\nclick 450 " + email + "\n" + send
+                + "click 450 " + email + "\ntype ana@example\n" + send);
+            string[] screens = o.Substring(o.LastIndexOf("scene: interfacePosGame")).Split("screen:");
+            Assert.Contains("text \"" + noName + "\"", screens[1]);
+            Assert.Contains("text \"" + noEmail + "\"", screens[2]);
+            Assert.Contains("text \"" + badEmail + "\"", screens[3]);
+            Assert.DoesNotContain("web: POST", o.Substring(o.IndexOf("scene: cena 2")));
+        }
+
+        [Fact]
+        public void ScoreForm_QuitWithoutRegisteringGoesToTheMenu()
+        {
+            string o = Play(Championship(false, "0 1 2 3") + Exit + "screen\nclick 450 184\nwait 1\n");
+            Assert.Contains("image sair_sem_registro at 369,164", LastScreen(o));
+            Assert.EndsWith("  sound BRIMERA Game Tela Selecao T30 Op01 250110 16Bit volume 0.50\nscene: interface\nweb: POST http://ranking.example/Service1.asmx/getRanking lixo=1\n", o);
+        }
+
         /// <summary>Until the race exists, this test program stands in for the host: it plays the
         /// script on its input as the host does and ends each race on a "race" line.</summary>
         public static void Main()
