@@ -119,7 +119,7 @@ namespace Host
                                 print("  hud " + r.name + " " + r.material.mainTexture.name);
                     // What is heard: each playing sound, and the listener's volume when muted.
                     foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
-                        if (a.isPlaying) print(string.Format(CultureInfo.InvariantCulture, "  sound {0} volume {1:F2}", a.clip.name, a.volume));
+                        if (a.isPlaying && a.enabled) print(string.Format(CultureInfo.InvariantCulture, "  sound {0} volume {1:F2}", a.clip.name, a.volume));
                     if (AudioListener.volume <= 0f) print("  sound muted");
                     break;
                 default:

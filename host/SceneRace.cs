@@ -12,7 +12,7 @@ namespace Host
         /// <summary>The project's layers.</summary>
         const int CarLayer = 8, GroundLayer = 9, ObstacleLayer = 10, Hud1Layer = 12, Hud2Layer = 13;
         /// <summary>The track: a ring driven turning left, centre line radius R, half width W.</summary>
-        const float R = 9f, W = 3f, CarHeight = 0.61f;
+        const float R = 9f, W = 4f, CarHeight = 0.61f;
 
         static void Race()
         {
@@ -67,7 +67,7 @@ namespace Host
             for (int i = 0; i < 23; i++) level.gameObject.AddComponent<AudioSource>().playOnAwake = false;
             level.car = car;
             level.maxSpeed = new[] { 9f, 9.5f, 8.5f, 9f };
-            level.grip = new[] { 4f, 4f, 4f, 4f };
+            level.grip = new[] { 8f, 8f, 8f, 8f };
             level.wheel = new[] { 19f, 19f, 19f, 19f };
             level.acceleration = new[] { 5f, 4.5f, 5.5f, 5f };
             level.brake = new[] { 2f, 2f, 2f, 2f };
@@ -89,6 +89,7 @@ namespace Host
             level.batidas = new[] { Assets.Clip("crash_1"), Assets.Clip("crash_2") };
             level.audioListener = hud.AddComponent<AudioListener>();
             AudioSource[] audios = level.GetComponents<AudioSource>();
+            for (int i = 0; i < 4; i++) { audios[i].loop = true; audios[i].playOnAwake = true; }
             for (int i = 4; i < 8; i++) { audios[i].clip = Assets.Clip("brake"); audios[i].loop = true; }
             for (int i = 12; i < 16; i++) audios[i].clip = Assets.Clip("splash");
             audios[17].clip = Assets.Clip("finish");
@@ -157,22 +158,23 @@ namespace Host
         {
             Transform root = new GameObject("level" + (index + 1)).transform;
             Box("ground", root, new Vector3(0, -0.5f, 0), new Vector3(2 * (R + W) + 8, 1, 2 * (R + W) + 8), 0, null, GroundLayer);
-            int pieces = 48;
+            // Walls on both sides; behind the outer one, the off-road zone, reached through a gap
+            // in the wall that a car going straight on from the start runs into.
+            int pieces = 36;
             float step = Lap / pieces;
             for (int i = 0; i < pieces; i++)
             {
                 Vector3 f;
-                foreach (float side in new[] { -W - 0.25f, W + 0.25f })
+                foreach (float side in new[] { -W - 1f, W + 1f, W + 3f })
                 {
-                    // A gap in the outer wall on the first straight leads off the road.
-                    if (side > 0 && i == 2) continue;
-                    float length = step * (R + side) / R;
                     Vector3 p = CentreLine(step * (i + 0.5f), side, out f);
-                    Box("wall", root, p + Vector3.up * 0.6f, new Vector3(0.5f, 1.2f, length + 0.2f), Quaternion.LookRotation(f).eulerAngles.y, "obstacle", ObstacleLayer);
+                    Vector3 size = new Vector3(2f, 1.2f, step * (R + side) / R + 0.3f);
+                    float yaw = Quaternion.LookRotation(f).eulerAngles.y;
+                    if (side == W + 1f && i >= 2 && i <= 4) continue;
+                    if (side < W + 2f) Box("wall", root, p + Vector3.up * 0.6f, size, yaw, "obstacle", ObstacleLayer);
+                    else Box("out", root, p + Vector3.up * 0.6f, size, yaw, "out", 0);
                 }
             }
-            Vector3 fg;
-            Box("out", root, CentreLine(2.5f * step, W + 1.5f, out fg) + Vector3.up, new Vector3(4, 2, 1), 0, "out", 0);
             Transform path = Node("Path", root, Vector3.zero, Quaternion.identity);
             Transform ways = Node("Lombinhas", root, Vector3.zero, Quaternion.identity);
             Transform brakes = Node("Brakes", root, Vector3.zero, Quaternion.identity);
@@ -244,8 +246,7 @@ namespace Host
             car.obstacleMask = 1 << ObstacleLayer;
 
             BoxCollider box = Box("collider", body, Vector3.zero, new Vector3(0.8f, 0.5f, 1.4f), 0, "car", CarLayer);
-            Rigidbody rb = box.gameObject.AddComponent<Rigidbody>();
-            rb.useGravity = false;
+            root.AddComponent<Rigidbody>().useGravity = false;
             CarCollider collider = box.gameObject.AddComponent<CarCollider>();
             collider.road = root.transform;
             collider.impactParticles = explosion;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): physics reduced to what the game reads. Box
-// colliders (oriented boxes), Physics.Raycast against them, OnCollisionEnter/Stay/Exit and
-// OnTriggerEnter/Stay/Exit sent while boxes overlap, Rigidbody velocity integrated. No response.
+// colliders (oriented boxes), Physics.Raycast against them, OnCollisionEnter/Stay and
+// OnTriggerEnter/Stay sent while boxes overlap, Rigidbody velocity integrated, and a moving body
+// kept out of the solid boxes that do not move. No other response.
 using System;
 using System.Collections.Generic;
 
@@ -236,10 +237,10 @@ namespace UnityEngine
 
         /// <summary>Separating-axis test of two boxes; on overlap gives the axis of least
         /// penetration, pointing from b to a.</summary>
-        static bool Overlap(Vector3 ca, Vector3[] aa, Vector3 ha, Vector3 cb, Vector3[] ab, Vector3 hb, out Vector3 normal)
+        static bool Overlap(Vector3 ca, Vector3[] aa, Vector3 ha, Vector3 cb, Vector3[] ab, Vector3 hb, out Vector3 normal, out float least)
         {
             normal = Vector3.up;
-            float least = float.MaxValue;
+            least = float.MaxValue;
             float reach = ha.magnitude + hb.magnitude;
             if ((ca - cb).sqrMagnitude > reach * reach) return false;
             List<Vector3> tests = new List<Vector3>(aa);
@@ -263,12 +264,13 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The point of a box nearest to p: the contact seen from p's side.</summary>
-        static Vector3 Closest(Vector3 c, Vector3[] axes, Vector3 h, Vector3 p)
+        /// <summary>Where a box meets the other: from its centre, as far along the way towards the
+        /// other (the axis of least overlap) as the box reaches.</summary>
+        static Vector3 Contact(Vector3 c, Vector3[] axes, Vector3 h, Vector3 towards)
         {
-            Vector3 q = c;
-            for (int i = 0; i < 3; i++) q += axes[i] * Mathf.Clamp(Vector3.Dot(p - c, axes[i]), -h[i], h[i]);
-            return q;
+            float reach = 0;
+            for (int i = 0; i < 3; i++) reach += h[i] * Mathf.Abs(Vector3.Dot(axes[i], towards));
+            return c + towards * reach;
         }
 
         /// <summary>One physics step: moves the rigidbodies, then sends the contact messages for the
@@ -305,7 +307,11 @@ namespace UnityEngine
                     Collider a = all[i], b = all[j];
                     long key = Key(a, b);
                     Vector3 nrm;
-                    if (ignored.Contains(key) || !Overlap(centers[i], axes[i], halves[i], centers[j], axes[j], halves[j], out nrm)) continue;
+                    float depth;
+                    if (ignored.Contains(key) || !Overlap(centers[i], axes[i], halves[i], centers[j], axes[j], halves[j], out nrm, out depth)) continue;
+                    // A moving body is pushed out of a solid box that does not move.
+                    if (bodies[j] == null && !a.isTrigger && !b.isTrigger && !bodies[i].isKinematic)
+                        bodies[i].transform.position += nrm * depth;
                     now.Add(key);
                     bool enter = !touching.Contains(key);
                     if (a.isTrigger || b.isTrigger)
@@ -315,8 +321,8 @@ namespace UnityEngine
                         continue;
                     }
                     Vector3 va = bodies[i].velocity, vb = bodies[j] != null ? bodies[j].velocity : Vector3.zero;
-                    Collision toA = new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = Closest(centers[j], axes[j], halves[j], centers[i]), normal = nrm, thisCollider = a, otherCollider = b } } };
-                    Collision toB = new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = Closest(centers[i], axes[i], halves[i], centers[j]), normal = -nrm, thisCollider = b, otherCollider = a } } };
+                    Collision toA = new Collision { collider = b, relativeVelocity = vb - va, contacts = new[] { new ContactPoint { point = Contact(centers[i], axes[i], halves[i], -nrm), normal = nrm, thisCollider = a, otherCollider = b } } };
+                    Collision toB = new Collision { collider = a, relativeVelocity = va - vb, contacts = new[] { new ContactPoint { point = Contact(centers[j], axes[j], halves[j], nrm), normal = -nrm, thisCollider = b, otherCollider = a } } };
                     string msg = enter ? "OnCollisionEnter" : "OnCollisionStay";
                     messages.Add(() => { Tell(a, msg, toA); Tell(b, msg, toB); });
                 }
