@@ -108,6 +108,10 @@ namespace Host
                     print("screen:");
                     foreach (Drawn d in GUI.drawn)
                         if (d.alpha > 0.01f && d.what != "") print("  " + d);
+                    // The race seen from above: where each car is and which way it faces.
+                    foreach (Car car in UnityEngine.Object.FindObjectsOfType(typeof(Car)))
+                        print(string.Format(CultureInfo.InvariantCulture, "  car {0} at {1:F1},{2:F1} facing {3:F0} degrees",
+                            car.CarID, car.transform.position.x, car.transform.position.z, car.childCar.eulerAngles.y));
                     // The 3D HUD of each speedometer on: each shown part with its texture; a needle
                     // with its angle.
                     foreach (Speedometer hud in UnityEngine.Object.FindObjectsOfType(typeof(Speedometer)))

@@ -76,10 +76,13 @@ namespace Host
             over.fundo = Fade();
         }
 
-        /// <summary>A script on an object with its animation and music.</summary>
+        /// <summary>A script on a camera, which draws the scene's GUI textures, with its animation
+        /// and music.</summary>
         static T Animated<T>(string name, string music) where T : Component
         {
             T script = Add<T>(name);
+            script.gameObject.AddComponent<Camera>();
+            script.gameObject.AddComponent<GUILayer>();
             script.gameObject.AddComponent<Animation>();
             AudioSource audio = script.gameObject.AddComponent<AudioSource>();
             audio.clip = Assets.Clip(music);

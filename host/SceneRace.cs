@@ -68,7 +68,7 @@ namespace Host
             level.car = car;
             level.maxSpeed = new[] { 9f, 9.5f, 8.5f, 9f };
             level.grip = new[] { 8f, 8f, 8f, 8f };
-            level.wheel = new[] { 19f, 19f, 19f, 19f };
+            level.wheel = new[] { 26f, 26f, 26f, 26f };
             level.acceleration = new[] { 5f, 4.5f, 5.5f, 5f };
             level.brake = new[] { 2f, 2f, 2f, 2f };
             level.weight = new[] { 0.3f, 0.4f, 0.2f, 0.3f };
@@ -96,6 +96,15 @@ namespace Host
             for (int i = 18; i < 22; i++) audios[i].clip = Assets.Clip("speed_up");
             audios[22].clip = Assets.Clip("final_music");
             audios[16].loop = true;
+        }
+
+        /// <summary>A box the cars run through: its kinematic body keeps them from being pushed out
+        /// of it, while they still touch it.</summary>
+        static BoxCollider Pickup(string name, Transform parent, Vector3 position, Vector3 size, float yaw, string tag)
+        {
+            BoxCollider box = Box(name, parent, position, size, yaw, tag, 0);
+            box.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            return box;
         }
 
         static T[] Fill<T>(int n, T value)
@@ -170,7 +179,7 @@ namespace Host
                     Vector3 p = CentreLine(step * (i + 0.5f), side, out f);
                     Vector3 size = new Vector3(2f, 1.2f, step * (R + side) / R + 0.3f);
                     float yaw = Quaternion.LookRotation(f).eulerAngles.y;
-                    if (side == W + 1f && i >= 2 && i <= 4) continue;
+                    if (side == W + 1f && i >= 4 && i <= 6) continue;
                     if (side < W + 2f) Box("wall", root, p + Vector3.up * 0.6f, size, yaw, "obstacle", ObstacleLayer);
                     else Box("out", root, p + Vector3.up * 0.6f, size, yaw, "out", 0);
                 }
@@ -210,16 +219,16 @@ namespace Host
             }
 
             foreach (float s in new[] { Lap * 0.4f, Lap * 0.6f })
-                foreach (float side in new[] { -1.5f, 0f, 1.5f })
+                foreach (float side in new[] { -3f, -1.5f, 0f, 1.5f, 3f })
                 {
                     Vector3 f;
-                    BoxCollider box = Box("powerUp", root, CentreLine(s, side, out f) + Vector3.up * 0.5f, new Vector3(0.6f, 1f, 0.6f), 0, "powerUP", 0);
+                    BoxCollider box = Pickup("powerUp", root, CentreLine(s, side, out f) + Vector3.up * 0.5f, new Vector3(1.2f, 1f, 1.2f), 0, "powerUP");
                     PowerUp power = box.gameObject.AddComponent<PowerUp>();
                     power.tire = Part("box", box.transform);
                     power.returnTimer = 3;
                 }
             Vector3 fp;
-            Box("speedPad", root, CentreLine(Lap * 0.15f, 0, out fp) + Vector3.up * 0.25f, new Vector3(2 * W, 0.5f, 1), Quaternion.LookRotation(fp).eulerAngles.y, "speedUP", 0);
+            Pickup("speedPad", root, CentreLine(Lap * 0.15f, 0, out fp) + Vector3.up * 0.25f, new Vector3(2 * W, 0.5f, 1), Quaternion.LookRotation(fp).eulerAngles.y, "speedUP");
             root.gameObject.SetActiveRecursively(false);
             return root;
         }
@@ -307,7 +316,7 @@ namespace Host
 
         static GameObject PlasmaBall()
         {
-            BoxCollider box = Box("PlasmaBall", null, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), 0, "plasma", 0);
+            BoxCollider box = Pickup("PlasmaBall", null, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), 0, "plasma");
             PlasmaBall ball = box.gameObject.AddComponent<PlasmaBall>();
             ball.lifeTime = 4;
             ball.layerMask = (1 << GroundLayer) | (1 << ObstacleLayer);
@@ -316,7 +325,7 @@ namespace Host
 
         static GameObject Water()
         {
-            BoxCollider box = Box("Water", null, Vector3.zero, new Vector3(1.5f, 0.4f, 1.5f), 0, "water", 0);
+            BoxCollider box = Pickup("Water", null, Vector3.zero, new Vector3(1.5f, 0.4f, 1.5f), 0, "water");
             box.transform.localScale = new Vector3(0.3f, 1, 0.3f);
             WaterItem item = box.gameObject.AddComponent<WaterItem>();
             item.duration = 10;
@@ -327,7 +336,7 @@ namespace Host
 
         static GameObject FalseTire()
         {
-            BoxCollider box = Box("FalseTire", null, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), 0, "falseTire", 0);
+            BoxCollider box = Pickup("FalseTire", null, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), 0, "falseTire");
             Part("tire", box.transform);
             return box.gameObject;
         }

@@ -144,6 +144,7 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = ~4;
+        const float ContactOffset = 0.02f;
         static readonly HashSet<long> ignored = new HashSet<long>();
         static HashSet<long> touching = new HashSet<long>();
 
@@ -309,9 +310,10 @@ namespace UnityEngine
                     Vector3 nrm;
                     float depth;
                     if (ignored.Contains(key) || !Overlap(centers[i], axes[i], halves[i], centers[j], axes[j], halves[j], out nrm, out depth)) continue;
-                    // A moving body is pushed out of a solid box that does not move.
-                    if (bodies[j] == null && !a.isTrigger && !b.isTrigger && !bodies[i].isKinematic)
-                        bodies[i].transform.position += nrm * depth;
+                    // A moving body is pushed out of a solid box that does not move, to just inside
+                    // it, so that they stay in contact.
+                    if (bodies[j] == null && !a.isTrigger && !b.isTrigger && !bodies[i].isKinematic && depth > ContactOffset)
+                        bodies[i].transform.position += nrm * (depth - ContactOffset);
                     now.Add(key);
                     bool enter = !touching.Contains(key);
                     if (a.isTrigger || b.isTrigger)
