@@ -50,6 +50,9 @@ namespace Host
             Speedometer s1 = Speedometer(1, car[0], speedometers), s2 = Speedometer(2, car[1], speedometers);
             HUD3D hud3D = s1.gameObject.AddComponent<HUD3D>();
             hud3D.cam = hudCam;
+            CamMap map = Node("map", hud.transform, new Vector3(0, 2, 5), Quaternion.identity).gameObject.AddComponent<CamMap>();
+            map.cam = hudCam;
+            map.relativePos = RelativePos.CENTER;
             HudItem item1 = Add<HudItem>("HudItem1"), item2 = Add<HudItem>("HudItem2");
             item1.player = 1;
             item2.player = 2;
@@ -84,6 +87,7 @@ namespace Host
             level.fogcolor = Fill(12, Color.white);
             level.fogDensity = Fill(12, 0.01f);
             level.billboard = new[] { Part("billboard1", null), Part("billboard2", null) };
+            for (int i = 0; i < 2; i++) level.billboard[i].gameObject.AddComponent<Billboard>().cam = cams[i].transform;
             level.motores = new[] { Assets.Clip("engine_1"), Assets.Clip("engine_2"), Assets.Clip("engine_3"), Assets.Clip("engine_4") };
             level.musicas = new[] { Assets.Clip("race_music_1"), Assets.Clip("race_music_2"), Assets.Clip("race_music_3"), Assets.Clip("race_music_4") };
             level.batidas = new[] { Assets.Clip("crash_1"), Assets.Clip("crash_2") };
@@ -225,6 +229,9 @@ namespace Host
                     BoxCollider box = Pickup("powerUp", root, CentreLine(s, side, out f) + Vector3.up * 0.5f, new Vector3(1.2f, 1f, 1.2f), 0, "powerUP");
                     PowerUp power = box.gameObject.AddComponent<PowerUp>();
                     power.tire = Part("box", box.transform);
+                    Rotator spin = power.tire.gameObject.AddComponent<Rotator>();
+                    spin.axis = Vector3.up;
+                    spin.speed = 90;
                     power.returnTimer = 3;
                 }
             Vector3 fp;
