@@ -62,7 +62,7 @@ namespace Game.Tests
             Assert.Contains("image km_pista5", offered);
             Assert.Contains("scene: cena\nrace: 1 player(s), difficulty 2, track 8,", o);
             Assert.Contains("image sairCampeonato at 389,184", LastScreen(o));
-            Assert.EndsWith("scene: interface\nweb: POST http://ranking.example/Service1.asmx/getRanking lixo=1\n", o);
+            Assert.Matches("scene: interface\nweb: POST http://127.0.0.1:\\d+/Service1.asmx/getRanking lixo=1\n$", o);
 
             using (HostSession host = new HostSession())
             {
@@ -89,7 +89,7 @@ namespace Game.Tests
             Assert.Contains("image text_ultimo_lugar at 300,90 300x40", s[s.Length - 3]);
             Assert.Contains("image text_fim_jogo", s[s.Length - 2]);
             Assert.Contains("image sair_sem_registro at 369,164", s[s.Length - 1]);
-            Assert.EndsWith("scene: interface\nweb: POST http://ranking.example/Service1.asmx/getRanking lixo=1\n", o);
+            Assert.Matches("scene: interface\nweb: POST http://127.0.0.1:\\d+/Service1.asmx/getRanking lixo=1\n$", o);
         }
 
         /// <summary>After the game over for one player, or the podium for two, the form refuses an

@@ -49,11 +49,17 @@ namespace Game.Tests
 
         public static ScoreServer Server(out int port)
         {
+            port = FreePort();
+            return ScoreServer.Start(port);
+        }
+
+        public static int FreePort()
+        {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            return ScoreServer.Start(port);
+            return port;
         }
 
         /// <summary>The menu's steps, each a few lines of script.</summary>
@@ -104,7 +110,9 @@ namespace Game.Tests
                 RedirectStandardOutput = true,
                 UseShellExecute = false,
             };
-            start.Environment["GAME_SERVER"] = server == null ? "" : "http://127.0.0.1:" + port;
+            // Without the service, the game's addresses lead to a port on this machine that no one
+            // listens on.
+            start.Environment["GAME_SERVER"] = "http://127.0.0.1:" + (server == null ? HostRun.FreePort() : port);
             process = Process.Start(start);
         }
 

@@ -95,7 +95,10 @@ namespace Game.Tests
             // A turn round on the spot, then on against the race.
             s = Screens(Play(ToRace + Green + "wait 2\nkey Accel1 1\n" + string.Concat(System.Linq.Enumerable.Repeat("key Accel1 right1 0.6\nkey right1 0.4\n", 5))
                 + "key Accel1 1\nscreen\nkey Accel1 1\nscreen\n"));
-            Assert.True(First(s, "image wrong_way at 300,270") >= 0, string.Join("", s));
+            int wrong = First(s, "image wrong_way at 300,270");
+            Assert.True(wrong >= 0);
+            // Back over the line the wrong way gains no lap.
+            Assert.Contains("text \"0/2\"", s[wrong]);
         }
 
         [Fact]
@@ -119,8 +122,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void J18_WallsTurnTheCarBackAndOffTheRoadItStartsAgainOnTheTrack()
+        public void J18_CarsAndWallsDeflectAndOffTheRoadTheCarStartsAgainOnTheTrack()
         {
+            // At the start the others pull away and bump the player's car, which moves with no key.
+            string[] bump = Screens(Play(ToRace + "wait 2.4\nscreen\nwait 1.2\nscreen\n"));
+            Assert.NotEqual(Car(bump[0], 1), Car(bump[1], 1));
+            Assert.Contains("sound crash_", bump[1]);
+
             // Straight on into the outer wall, at an angle: it turns the car along the ring.
             string[] s = Screens(Play(ToRace + Green + "wait 2\nkey Accel1 right1 0.6\nscreen\n" + Stretches(9, "Accel1").Replace(" 3\n", " 0.3\n")));
             int hit = First(s, "sound crash_");
@@ -192,7 +200,7 @@ namespace Game.Tests
             Assert.Contains("sound muted", s[0]);
             Assert.Contains("image iconsInGame@0,0 at 1166,10", s[1]);
             Assert.Contains("image sairCampeonato", s[2]);
-            Assert.EndsWith("scene: interface\nweb: POST http://ranking.example/Service1.asmx/getRanking lixo=1\n", o.Replace("\r", ""));
+            Assert.Matches("scene: interface\nweb: POST http://127.0.0.1:\\d+/Service1.asmx/getRanking lixo=1\n$", o);
         }
     }
 }
