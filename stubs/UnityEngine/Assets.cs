@@ -8,20 +8,15 @@ namespace UnityEngine
 {
     public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { Alpha8 = 1, ARGB4444, RGB24, RGBA32, ARGB32 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
     public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
-    public enum CameraClearFlags { Skybox = 1, Color = 2, Depth = 3, Nothing = 4 }
 
     public class Texture : Object
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public TextureWrapMode wrapMode;
-        public FilterMode filterMode = FilterMode.Bilinear;
-        public int anisoLevel = 1;
     }
 
     public class Texture2D : Texture
@@ -76,7 +71,6 @@ namespace UnityEngine
         float started;
         public float duration = 1f;
         public bool isPlaying { get { return playing && (loop || Time.time < started + duration); } }
-        public bool isReadyToPlay { get { return true; } }
         public AudioClip audioClip;
         public void Play() { playing = true; started = Time.time; }
         public void Stop() { playing = false; }
@@ -104,7 +98,6 @@ namespace UnityEngine
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         public Shader shader;
         public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-        public int renderQueue = 2000;
 
         public Material(string contents) { shader = new Shader { name = contents }; }
         public Material(Shader shader) { this.shader = shader; }
@@ -120,36 +113,16 @@ namespace UnityEngine
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Color GetColor(string prop) { Color c; return colors.TryGetValue(prop, out c) ? c : Color.white; }
         public void SetColor(string prop, Color c) { colors[prop] = c; }
-        public float GetFloat(string prop) { float f; return floats.TryGetValue(prop, out f) ? f : 0f; }
         public void SetFloat(string prop, float f) { floats[prop] = f; }
         public Texture GetTexture(string prop) { Texture t; return textures.TryGetValue(prop, out t) ? t : null; }
         public void SetTexture(string prop, Texture t) { textures[prop] = t; }
-        public bool HasProperty(string prop) { return true; }
-        public void SetPass(int pass) { }
     }
 
-    public class Mesh : Object
-    {
-        public Vector3[] vertices = new Vector3[0];
-        public Vector3[] normals = new Vector3[0];
-        public Vector2[] uv = new Vector2[0];
-        public Color[] colors = new Color[0];
-        public int[] triangles = new int[0];
-        public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
-        public void RecalculateNormals() { }
-        public void RecalculateBounds() { }
-    }
-
-    public class MeshFilter : Component
-    {
-        public Mesh mesh = new Mesh();
-        public Mesh sharedMesh;
-    }
+    public class MeshFilter : Component { }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public bool castShadows = true, receiveShadows = true;
         Material _material;
         public Material sharedMaterial;
         /// <summary>The renderer's own copy of its shared material, made on first use.</summary>
@@ -171,19 +144,13 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
         public float depth;
         public float aspect = 900f / 500f;
         public int cullingMask = -1;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         /// <summary>The normalised part of the screen this camera draws to.</summary>
         public Rect rect = new Rect(0, 0, 1, 1);
-        public RenderTexture targetTexture;
         public static Camera main { get { Object o = Object.FindObjectOfType(typeof(Camera)); return o as Camera; } }
-        public float pixelWidth { get { return pixelRect.width; } }
         public float pixelHeight { get { return pixelRect.height; } }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
     }
@@ -222,17 +189,12 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public bool emit = true, enabled = true;
-        public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f, minEmission = 50f, maxEmission = 50f;
+        public float maxSize = 0.1f;
         public Vector3 worldVelocity, localVelocity, rndVelocity;
-        public int particleCount { get { return 0; } }
-        public void Emit() { }
-        public void Emit(int count) { }
-        public void ClearParticles() { }
     }
 
     public class ParticleAnimator : Component
     {
-        public bool autodestruct;
     }
 
     public class AnimationClip : Object
@@ -256,7 +218,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
         public AnimationState this[string name]
         {
@@ -286,15 +247,12 @@ namespace UnityEngine
         public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
         public void Stop() { foreach (AnimationState s in states.Values) s.enabled = false; }
         public void Stop(string name) { this[name].enabled = false; }
-        public void Rewind() { foreach (AnimationState s in states.Values) s.time = 0; }
-        public void Rewind(string name) { this[name].time = 0; }
         public void Sample() { }
     }
 
     public class AudioClip : Object
     {
         public float length = 1f;
-        public bool isReadyToPlay { get { return true; } }
     }
 
     /// <summary>Keeps what is playing and how; nothing is heard.</summary>
@@ -303,7 +261,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, time, minDistance = 1f, maxDistance = 500f, panLevel = 1f, dopplerLevel = 1f, rolloffFactor = 1f;
         public bool loop, mute, playOnAwake = true, ignoreListenerVolume, bypassEffects;
-        public int priority = 128;
         public AudioVelocityUpdateMode velocityUpdateMode;
         public bool isPlaying { get; private set; }
         /// <summary>The clips started with PlayOneShot, for the host to report.</summary>
@@ -314,7 +271,6 @@ namespace UnityEngine
         public void Pause() { isPlaying = false; }
         public void PlayOneShot(AudioClip c) { if (c != null) oneShots.Add(c); }
         public void PlayOneShot(AudioClip c, float volumeScale) { PlayOneShot(c); }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
         internal void Awake() { if (playOnAwake && clip != null) Play(); }
         /// <summary>The clip plays on with the frames: a loop wraps, else it stops at its end.</summary>
         internal void Advance(float dt)
@@ -335,10 +291,8 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        public Object mainAsset;
         public Object Load(string name) { return null; }
         public Object Load(string name, Type type) { return null; }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 }
 

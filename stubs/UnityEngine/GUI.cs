@@ -12,7 +12,6 @@ namespace UnityEngine
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextClipping { Overflow, Clip }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
 
     public class Event
     {
@@ -56,7 +55,6 @@ namespace UnityEngine
     {
         public string text = "";
         public Texture image;
-        public string tooltip = "";
         public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(Texture image) { this.image = image; }
@@ -78,14 +76,10 @@ namespace UnityEngine
         public FontStyle fontStyle;
         public TextAnchor alignment;
         public bool wordWrap;
-        public bool richText;
         public TextClipping clipping;
-        public ImagePosition imagePosition;
         public bool stretchWidth, stretchHeight;
         public float fixedWidth, fixedHeight;
-        public Vector2 contentOffset;
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-        public GUIStyleState onNormal = new GUIStyleState(), onHover = new GUIStyleState(), onActive = new GUIStyleState(), onFocused = new GUIStyleState();
         public RectOffset border = new RectOffset(), padding = new RectOffset(), margin = new RectOffset(), overflow = new RectOffset();
 
         public GUIStyle() { }
@@ -146,8 +140,6 @@ namespace UnityEngine
         public Color cursorColor = Color.white;
         public float cursorFlashSpeed = 1f;
         public Color selectionColor = new Color(0.5f, 0.5f, 1f, 1f);
-        public bool doubleClickSelectsWord = true;
-        public bool tripleClickSelectsLine = true;
     }
 
     public class GUISkin : Object
@@ -209,19 +201,11 @@ namespace UnityEngine
             return Rect.MinMaxRect(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y));
         }
 
-        public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill, true); }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { DrawTexture(position, image, scaleMode, true); }
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
         {
             if (image != null) Record(image.name, false, ToScreen(matrix, position), color.a);
         }
-        public static void Label(Rect position, string text) { Label(position, text, skin.label); }
         public static void Label(Rect position, string text, GUIStyle style) { Record(text, true, ToScreen(matrix, position), color.a * style.normal.textColor.a); }
-        public static void Label(Rect position, Texture image) { DrawTexture(position, image); }
-        public static void Box(Rect position, string text) { Label(position, text, skin.box); }
-        public static void Box(Rect position, Texture image) { DrawTexture(position, image); }
-        public static void Box(Rect position, GUIContent content) { if (content.image != null) Box(position, content.image); else Box(position, content.text); }
-        public static void Box(Rect position, GUIContent content, GUIStyle style) { style.Draw(position, content, false, false, false, false); }
 
         /// <summary>A text control: it takes the typed characters while it has keyboard focus.</summary>
         static string Edit(Rect position, string text, int maxLength, GUIStyle style, char mask)
@@ -242,20 +226,10 @@ namespace UnityEngine
             Record(mask == '\0' ? text : new string(mask, text.Length), true, screen, color.a * style.normal.textColor.a);
             return text;
         }
-        public static string TextArea(Rect position, string text) { return TextArea(position, text, -1, skin.textArea); }
         public static string TextArea(Rect position, string text, int maxLength, GUIStyle style) { return Edit(position, text, maxLength, style, '\0'); }
-        public static string TextField(Rect position, string text) { return TextField(position, text, -1, skin.textField); }
-        public static string TextField(Rect position, string text, int maxLength, GUIStyle style) { return Edit(position, text, maxLength, style, '\0'); }
-        public static string PasswordField(Rect position, string password, char maskChar) { return PasswordField(position, password, maskChar, -1, skin.textField); }
         public static string PasswordField(Rect position, string password, char maskChar, int maxLength, GUIStyle style)
         {
             return Edit(position, password, maxLength, style, maskChar);
-        }
-        public static bool Button(Rect position, string text)
-        {
-            Record(text, true, ToScreen(matrix, position), color.a);
-            Event e = Event.current;
-            return e.type == EventType.Repaint && Input.GetMouseButtonUp(0) && ToScreen(matrix, position).Contains(e.mousePosition);
         }
     }
 
@@ -340,7 +314,6 @@ namespace UnityEngine
             projection = m[1];
         }
         public static void LoadIdentity() { modelview = Matrix4x4.identity; }
-        public static void LoadPixelMatrix() { projection = Matrix4x4.identity; }
         /// <summary>Maps pixels of the viewport one to one.</summary>
         public static void LoadPixelMatrix(float left, float right, float bottom, float top)
         {
@@ -349,7 +322,6 @@ namespace UnityEngine
             m.m13 = -top * m.m11;
             projection = m;
         }
-        public static void LoadOrtho() { projection = Matrix4x4.identity; }
         /// <summary>The viewport in pixels with a bottom-left origin.</summary>
         public static void Viewport(Rect pixelRect) { viewport = pixelRect; hasViewport = true; }
 

@@ -98,14 +98,12 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return mouse; } }
         public static bool anyKey { get { return now.Count > 0; } }
-        public static bool anyKeyDown { get { return pressedThisFrame.Count > 0; } }
         public static bool GetKey(KeyCode key) { return now.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return !now.Contains(key) && before.Contains(key); }
         public static bool GetKey(string name) { return GetKey(ParseKey(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(ParseKey(name)); }
         public static bool GetKeyUp(string name) { return GetKeyUp(ParseKey(name)); }
-        public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
 

@@ -46,7 +46,6 @@ namespace UnityEngine
         }
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { Engine.KeepOnLoad(obj); }
         public static Object FindObjectOfType(Type type)
         {
@@ -105,7 +104,6 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToArray()) child.gameObject.SetActiveRecursively(state);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type)
         {
@@ -136,19 +134,6 @@ namespace UnityEngine
         {
             return components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)c).ToArray();
         }
-        public Component GetComponentInChildren(Type type)
-        {
-            if (!_active) return null;
-            Component c = GetComponent(type);
-            if (c != null) return c;
-            foreach (Transform child in transform.children)
-            {
-                c = child.gameObject.GetComponentInChildren(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
         public Component[] GetComponentsInChildren(Type type)
         {
             List<Component> found = new List<Component>(GetComponents(type));
@@ -171,11 +156,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, options);
-        }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
@@ -190,8 +170,6 @@ namespace UnityEngine
 
         /// <summary>Finds an active scene object by name, or by a path such as "a/b".</summary>
         public static GameObject Find(string name) { return Engine.FindByName(name); }
-        public static GameObject FindWithTag(string tag) { return Engine.FindByTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.FindAllByTag(tag); }
     }
 
     public class Component : Object
@@ -202,15 +180,12 @@ namespace UnityEngine
         public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
         public bool active { get { return _gameObject.active; } set { _gameObject.active = value; } }
-        public bool CompareTag(string t) { return _gameObject.tag == t; }
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
         public Component GetComponent(string className) { return _gameObject.GetComponent(className); }
         public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
         public T[] GetComponents<T>() where T : Component { return _gameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
         public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
         public T[] GetComponentsInChildren<T>() where T : Component { return _gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
@@ -262,8 +237,6 @@ namespace UnityEngine
         public int GetChildCount() { return children.Count; }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public bool IsChildOf(Transform t) { return this == t || (_parent != null && _parent.IsChildOf(t)); }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
         /// <summary>Finds a child by name, or by a path such as "a/b".</summary>
         public Transform Find(string path)
@@ -278,7 +251,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string name) { return Find(name); }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -288,7 +260,6 @@ namespace UnityEngine
                 return _parent == null ? m : _parent.localToWorldMatrix * m;
             }
         }
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
         public Vector3 position
         {
@@ -319,7 +290,6 @@ namespace UnityEngine
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
@@ -338,12 +308,6 @@ namespace UnityEngine
         {
             if (space == Space.Self) localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
         }
         public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
         public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
@@ -378,7 +342,6 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal readonly List<KeyValuePair<float, string>> invokes = new List<KeyValuePair<float, string>>();
 
-        public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -392,17 +355,10 @@ namespace UnityEngine
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName);
             object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, args));
-            c.name = methodName;
-            return c;
+            return StartCoroutine((IEnumerator)m.Invoke(this, args));
         }
-        public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.name == methodName); }
-        public void StopAllCoroutines() { coroutines.Clear(); }
 
         public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName)); }
-        public void CancelInvoke() { invokes.Clear(); }
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Value == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.Value == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -415,15 +371,10 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class WaitForFixedUpdate : YieldInstruction { }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
-
     /// <summary>A running coroutine: resumed once a frame after Update, or when what it waits
     /// for is done.</summary>
     public class Coroutine : YieldInstruction
     {
-        internal string name;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         float wakeAt = -1f;
         WWW waitWww;

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) { return m.value; }
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
         public static int NameToLayer(string name) { return Array.IndexOf(names, name); }
-        public static string LayerToName(int layer) { return names[layer] ?? ""; }
     }
 
     public struct RaycastHit
@@ -43,7 +42,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public class Collision
@@ -133,11 +131,6 @@ namespace UnityEngine
                 default: velocity += force; break;
             }
         }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
-        public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public static class Physics
