@@ -112,6 +112,10 @@ namespace Host
                     foreach (Car car in UnityEngine.Object.FindObjectsOfType(typeof(Car)))
                         print(string.Format(CultureInfo.InvariantCulture, "  car {0} at {1:F1},{2:F1} facing {3:F0} degrees",
                             car.CarID, car.transform.position.x, car.transform.position.z, car.childCar.eulerAngles.y));
+                    // The items fired or dropped on the track.
+                    foreach (Collider item in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+                        if (item.tag == "plasma" || item.tag == "water" || item.tag == "falseTire")
+                            print(string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F1},{2:F1}", item.tag, item.transform.position.x, item.transform.position.z));
                     // The 3D HUD of each speedometer on: each shown part with its texture; a needle
                     // with its angle.
                     foreach (Speedometer hud in UnityEngine.Object.FindObjectsOfType(typeof(Speedometer)))

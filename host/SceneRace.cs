@@ -94,7 +94,7 @@ namespace Host
             level.audioListener = hud.AddComponent<AudioListener>();
             AudioSource[] audios = level.GetComponents<AudioSource>();
             for (int i = 0; i < 4; i++) { audios[i].loop = true; audios[i].playOnAwake = true; }
-            for (int i = 4; i < 8; i++) { audios[i].clip = Assets.Clip("brake"); audios[i].loop = true; }
+            for (int i = 4; i < 8; i++) { audios[i].clip = Assets.Clip("brake"); audios[i].loop = true; audios[i].playOnAwake = true; }
             for (int i = 12; i < 16; i++) audios[i].clip = Assets.Clip("splash");
             audios[17].clip = Assets.Clip("finish");
             for (int i = 18; i < 22; i++) audios[i].clip = Assets.Clip("speed_up");
@@ -372,6 +372,9 @@ namespace Host
             third.target = car.childCar;
             third.car = car;
             third.thirdPersonCam = cam;
+            // Within the 9.4 units at which Level still hears the car, as the follow view is.
+            third.distance = 6;
+            third.height = 3;
             third.enabled = false;
             CamManager manager = cam.gameObject.AddComponent<CamManager>();
             manager.player = player;

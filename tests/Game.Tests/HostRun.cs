@@ -38,7 +38,7 @@ namespace Game.Tests
             return screen;
         }
 
-        static string Steer(string screen, int id)
+        public static string Steer(string screen, int id)
         {
             Match m = Regex.Match(screen, "  car " + id + " at (-?[\\d.]+),(-?[\\d.]+) facing (\\d+) degrees");
             double x = double.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), z = double.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture);

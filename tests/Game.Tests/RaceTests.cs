@@ -119,6 +119,43 @@ namespace Game.Tests
             Assert.Contains("hud item2 item_", s[s.Length - 2]);
             Assert.DoesNotContain("hud item2", s[s.Length - 1]);
             Assert.Contains("hud itemAnim item_spin_out", s[s.Length - 1]);
+            // The first item, a water puddle, is left where the car was.
+            Match water = Regex.Match(s[s.Length - 1], "  water at (-?[\\d.]+),(-?[\\d.]+)");
+            Assert.True(water.Success);
+            float[] at = Car(s[s.Length - 2], 1);
+            Assert.True(Math.Abs(float.Parse(water.Groups[1].Value, CultureInfo.InvariantCulture) - at[0]) < 2f && Math.Abs(float.Parse(water.Groups[2].Value, CultureInfo.InvariantCulture) - at[1]) < 2f);
+
+            // From this start the first box gives the plasma ball: kept until a car is close
+            // behind, then fired back (brake and item), it stops that car.
+            int behind = 0;
+            using (HostSession host = new HostSession())
+            {
+                string screen = host.Send(ToRace + Green + "wait 0.7\nscreen\n");
+                for (int step = 0; step < 300 && behind == 0; step++)
+                {
+                    if (screen.Contains("hud item2 item_7")) behind = Behind(screen);
+                    if (behind == 0) screen = host.Send("key Accel1" + Steer(screen, 1) + " 0.2\nscreen\n");
+                }
+                Assert.NotEqual(0, behind);
+                s = Screens(host.Send("key Brake1 item1 0.1\nscreen\nwait 0.5\nscreen\n"));
+            }
+            Assert.DoesNotContain("hud item2", s[0]);
+            float[] hit = Car(s[0], behind), later = Car(s[1], behind);
+            Assert.True(Math.Abs(hit[0] - later[0]) + Math.Abs(hit[1] - later[1]) < 1f);
+        }
+
+        /// <summary>The car within 1.5 of car 1 and behind it, or 0.</summary>
+        static int Behind(string screen)
+        {
+            float[] one = Car(screen, 1);
+            double heading = one[2] * Math.PI / 180;
+            for (int id = 2; id <= 4; id++)
+            {
+                float[] other = Car(screen, id);
+                double x = other[0] - one[0], z = other[1] - one[1], d = Math.Sqrt(x * x + z * z);
+                if (d < 1.5 && x * Math.Sin(heading) + z * Math.Cos(heading) < -0.7 * d) return id;
+            }
+            return 0;
         }
 
         [Fact]
@@ -162,6 +199,14 @@ namespace Game.Tests
             foreach (Match m in engines)
                 if (float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) > most) { most = float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture); loudest = m.Groups[1].Value; }
             Assert.Equal("2", loudest);
+            // From behind the car its engine is still heard.
+            Assert.Matches("sound engine_2 volume 0.[1-9]", s[1]);
+
+            // The brake is heard while it is held, and no more once it is let go.
+            s = Screens(Play(ToRace + Green + "key Accel1 3\nscreen\nkey Accel1 Brake1 0.5\nscreen\nkey Accel1 0.5\nscreen\n"));
+            Assert.DoesNotContain("sound brake", s[0]);
+            Assert.Contains("sound brake", s[1]);
+            Assert.DoesNotContain("sound brake", s[2]);
         }
 
         [Fact]
