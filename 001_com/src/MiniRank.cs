@@ -60,25 +60,25 @@ class MiniRank: GUIContainer{
 		_down.y = _back.height - 50;
 		_up.y = _down.y;
 		
-		// A click arms scrolling, and scrolling then runs on each OVER event until the pointer
-		// leaves, when OUT removes every OVER listener. A second click before that adds the
-		// handler again.
+		// A click arms scrolling, and scrolling then runs on each STAY event, sent each frame,
+		// until the pointer leaves, when OUT removes every STAY listener. A second click before
+		// that adds the handler again.
 		_down.AddListener(GUIMouseEventType.CLICK, delegate(GUIBaseEvent be) {
 			
-			_down.AddListener(GUIMouseEventType.OVER,downRank);
+			_down.AddListener(GUIMouseEventType.MOUSE_STAY,downRank);
 		});
 		
 		_down.AddListener(GUIMouseEventType.OUT, delegate(GUIBaseEvent be) {
-			_down.RemoveAllListeners((int)GUIMouseEventType.OVER);
+			_down.RemoveAllListeners((int)GUIMouseEventType.MOUSE_STAY);
 		});
 		
 		_up.AddListener(GUIMouseEventType.CLICK, delegate(GUIBaseEvent be) {
 			
-			_up.AddListener(GUIMouseEventType.OVER,upRank);
+			_up.AddListener(GUIMouseEventType.MOUSE_STAY,upRank);
 		});
 		
 		_up.AddListener(GUIMouseEventType.OUT, delegate(GUIBaseEvent be) {
-			_up.RemoveAllListeners((int)GUIMouseEventType.OVER);
+			_up.RemoveAllListeners((int)GUIMouseEventType.MOUSE_STAY);
 		});
 		
 	}

@@ -630,6 +630,7 @@ internal class ScreenControl: GUIContainer {
             select_track.visible = false;
             how_to_play.visible = false;
             ranking.visible = false;
+            _iconInterface.visible = false;
         }
         else
         {

@@ -30,7 +30,13 @@ namespace Game.Tests
             Run(0.5f);
             Assert.Equal(1f, button[1].alpha);
             Assert.Equal(0f, button[0].alpha);
-            Press(250, 120);
+            // Held down, the down texture is drawn; let go, it is not.
+            Input.SetKey(KeyCode.Mouse0, true);
+            Run(0.2f);
+            Assert.Contains(GUI.drawn, d => d.what == "down" && d.alpha > 0);
+            Input.SetKey(KeyCode.Mouse0, false);
+            Run(0.1f);
+            Assert.DoesNotContain(GUI.drawn, d => d.what == "down" && d.alpha > 0);
             Point(600, 400);
             Run(0.5f);
             Assert.Equal(0f, button[1].alpha);

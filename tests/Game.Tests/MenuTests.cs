@@ -76,11 +76,22 @@ namespace Game.Tests
             using (HttpClient http = new HttpClient())
             {
                 var form = new Dictionary<string, string> { { "p_name", "Bruno" }, { "p_email", "b@x.com" }, { "p_points", "31" }, { "p_time", "62,25" }, { "p_championship", "3" }, { "p_key", "k" } };
-                http.PostAsync("http://127.0.0.1:" + port + "/Service1.asmx/RegisterPoints", new FormUrlEncodedContent(form)).Wait();
-                string o = Play("wait 1.5\nclick 75 440\nwait 1.5\nscreen\n", server, port);
-                string s = LastScreen(o);
+                for (int i = 0; i < 6; i++)
+                {
+                    if (i > 0) { form["p_name"] = "P" + i; form["p_points"] = (31 - i).ToString(); }
+                    http.PostAsync("http://127.0.0.1:" + port + "/Service1.asmx/RegisterPoints", new FormUrlEncodedContent(form)).Wait();
+                }
+                // Four rows show; the down arrow, clicked with the pointer kept on it, scrolls to
+                // rows 5 and 6, and the up arrow back to row 1.
+                string o = Play("wait 1.5\nclick 75 440\nwait 1.5\nscreen\nclick 735 399\nwait 2\nscreen\nclick 765 399\nwait 2\nscreen\n", server, port);
+                string[] s = Screens(o);
                 Assert.Contains("web: POST http://127.0.0.1:" + port + "/Service1.asmx/getRanking", o);
-                Assert.Matches("image text_expert at 644,[^\\n]*\\n(.*\\n){2}  text \"1\" at .*\\n  text \"Bruno\" at .*\\n  text \"31 pts\" .*\\n  text \"1:02:25\"", s);
+                Assert.Matches("image text_expert at 644,[^\\n]*\\n(.*\\n){2}  text \"1\" at .*\\n  text \"Bruno\" at .*\\n  text \"31 pts\" .*\\n  text \"1:02:25\"", s[0]);
+                Assert.DoesNotContain("text \"5\" at 629", s[0]);
+                Assert.Contains("text \"5\" at 629", s[1]);
+                Assert.Contains("text \"6\" at 629", s[1]);
+                Assert.DoesNotContain("text \"1\" at 629", s[1]);
+                Assert.Contains("text \"1\" at 629", s[2]);
             }
         }
 

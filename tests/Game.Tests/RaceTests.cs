@@ -240,8 +240,12 @@ namespace Game.Tests
         [Fact]
         public void J21_TheRaceIconsMuteGoFullScreenAndOpenTheExitDialog()
         {
-            string o = Play(ToRace + Green + "click 799 15\nscreen\nclick 831 15\nwait 0.5\nscreen\nclick 1243 15\nwait 1\nscreen\nclick 639 314\nwait 1\n");
+            // Only the race's own icons are drawn and answer: where the menu's exit icon stood,
+            // a click does nothing.
+            string o = Play(ToRace + Green + "click 880 45\nwait 0.5\nclick 799 15\nscreen\nclick 831 15\nwait 0.5\nscreen\nclick 1243 15\nwait 1\nscreen\nclick 639 314\nwait 1\n");
             string[] s = Screens(o);
+            Assert.Single(Regex.Matches(s[0], "image iconsInGame@96,0"));
+            Assert.DoesNotContain("ExitGame", o);
             Assert.Contains("sound muted", s[0]);
             Assert.Contains("image iconsInGame@0,0 at 1166,10", s[1]);
             Assert.Contains("image sairCampeonato", s[2]);

@@ -101,7 +101,7 @@ public partial class Button : GUIContainer
 				
 				Down = new GUISprite(mouse_down);
 				Down.mouseEnabled = false;	
-				Down.alpha = 0;
+				Down.visible = false;
 				AddChild(Down);
 		}
 		
