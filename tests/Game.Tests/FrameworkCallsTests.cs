@@ -48,6 +48,14 @@ namespace Game.Tests
             Assert.Contains(GUI.drawn, d => d.what == "icon" && d.rect == new Rect(60, 50, 32, 32));
             Assert.Contains(GUI.drawn, d => d.what == "***" && d.rect.y == 120);
             Assert.NotEqual(0, clip.frame);
+            // A clip not yet given its sheet takes a frame; a direction set is read back.
+            var empty = new GUIMovieClip("empty");
+            empty.Play(2);
+            empty.Reset();
+            empty.forward = new Vector2(0, 1);
+            Assert.Equal(90f, empty.rotation, 3);
+            empty.up = new Vector2(0, 1);
+            Assert.Equal(0f, empty.rotation, 3);
         }
 
         [Fact]
@@ -73,7 +81,9 @@ namespace Game.Tests
             TweenNode node = ByteTween.Add(this, "value", 10f, 1f, 0.2f, Penner.EaseInOutQuad);
             foreach (TweenEventType k in new[] { TweenEventType.START, TweenEventType.DELAY, TweenEventType.AWAKE, TweenEventType.COMPLETE })
                 node.AddListener(k, e => { if (!kinds.Contains(e.type)) kinds.Add(e.type); });
-            ByteTween.Add(this, "place", new Vector3(0, 4, 0), 0.5f, 0f, QuinticEase.Out);
+            // 0.85 times its reciprocal rounds to just under 1 in single precision.
+            bool placed = false;
+            ByteTween.Add(this, "place", new Vector3(0, 4, 0), 0.85f, 0f, QuinticEase.Out).AddListener(TweenEventType.COMPLETE, e => placed = true);
             Run(0.2f);
             Assert.Equal(0f, value);
             Run(0.55f);
@@ -81,6 +91,7 @@ namespace Game.Tests
             Run(0.6f);
             Assert.Equal(10f, value);
             Assert.Equal(new Vector3(0, 4, 0), place);
+            Assert.True(placed);
             Assert.Equal(new[] { TweenEventType.START, TweenEventType.DELAY, TweenEventType.AWAKE, TweenEventType.COMPLETE }, kinds);
         }
 

@@ -56,6 +56,20 @@ namespace Game.Tests
             Assert.Equal(XColor.red, XMath<XColor>.RandomRange(XColor.red, XColor.red));
         }
 
+        /// <summary>Random draws reach every value they may: the least of a range below zero, the
+        /// last index of a shuffle, any direction.</summary>
+        [Fact]
+        public void RandomDrawsReachEveryValueTheyMay()
+        {
+            var drawn = new int[7];
+            for (int i = 0; i < 7000; i++) drawn[XMath.RandomRange(-3, 4) + 3]++;
+            Assert.All(drawn, n => Assert.InRange(n, 800, 1200));
+            var orders = new HashSet<string>();
+            for (int i = 0; i < 50; i++) orders.Add(string.Join(",", XMath.RandomIndexList(2)));
+            Assert.Equal(2, orders.Count);
+            Assert.NotEqual(XMath<Vector4>.random, XMath<Vector4>.random);
+        }
+
         /// <summary>A listener of one timer stops a timer (-1: removes all) in the middle of the
         /// pass: each timer still there is stepped once, and nothing throws.</summary>
         [Theory]

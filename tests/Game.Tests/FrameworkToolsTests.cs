@@ -64,9 +64,13 @@ namespace Game.Tests
             replay.Add(slider);
             replay.Record();
             Frames(30, () => { replay.Update(); slider.x += 1; });
+            // One added once recording is done has nothing to play and is left where it is.
+            var late = new Slider();
+            replay.Add(late);
             replay.Play();
             Frames(40, replay.Update);
             Assert.Equal(ReplayState.PLAY_END, replay.state);
+            Assert.Empty(late.played);
             Assert.InRange(slider.played[0], 0f, 1f);
             Assert.Equal(29f, slider.played[slider.played.Count - 1], 3);
             var managed = new Slider();
@@ -97,8 +101,21 @@ namespace Game.Tests
                 Input.SetKey(key, false);
                 Frames(2, () => { InputLogManager.Update(); InputComboManager.Update(); });
             }
+            // A log and a combo that take themselves out in their callbacks: the ones after them
+            // are still stepped.
+            var started = new List<string>();
+            InputLogManager.Add(KeyCode.X, e => InputLogManager.Remove(KeyCode.X));
+            InputLogManager.Add(KeyCode.Y, e => started.Add("log"));
+            var once = new InputCombo<string>(1f, 0f, 4, KeyCode.X);
+            InputComboManager.Add(once, e => InputComboManager.Remove(once));
+            InputComboManager.Add(new InputCombo<string>(1f, 0f, 4, KeyCode.X), e => started.Add("combo"));
+            Input.SetKey(KeyCode.X, true);
+            Input.SetKey(KeyCode.Y, true);
+            Frames(1, () => { InputLogManager.Update(); InputComboManager.Update(); });
             InputLogManager.RemoveAll();
             InputComboManager.RemoveAll();
+            Assert.Contains("log", started);
+            Assert.Contains("combo", started);
             Assert.Equal(new[] { InputLogEventType.START, InputLogEventType.UPDATE, InputLogEventType.COMPLETE }, logged);
             Assert.Equal(0.3f, hit, 3);
             Assert.Equal(new[] { InputComboEventType.COMBO_START, InputComboEventType.COMBO_UPDATE, InputComboEventType.COMBO_UPDATE, InputComboEventType.COMBO_MATCH }, kinds);
@@ -155,6 +172,7 @@ namespace Game.Tests
             Polynomial fit = Interpolation.Newton(2, new Vector2(0, 1), new Vector2(1, 2), new Vector2(2, 5));
             Assert.Equal(10f, fit.Solve(3f), 3);
             Assert.Equal(6f, fit.Derivate(3f), 3);
+            Assert.Equal(0f, new Polynomial(4f).Derivate(3f));
             Assert.Equal(new[] { 2f, 3f }, LinearSystem.LinearSolve(new float[,] { { 0, 1, 3 }, { 2, 0, 4 } }, 2));
             var p = new Polynomial(-2f, 0f, 1f);
             foreach (float root in new[] { RootMethod.Bipartition(p, 0f, 2f, 1e-4f, 30), RootMethod.FalsePosition(p, 0f, 2f, 1e-4f), RootMethod.NewtonRaphson(p, 1f, 1e-4f), RootMethod.Secant(p, 1f, 2f, 1e-4f) })
@@ -165,6 +183,7 @@ namespace Game.Tests
         public void NumbersColoursScoresBitsAndHashes()
         {
             Assert.Equal(7.5f, XMath.Lerp(5f, 10f, 0.5f));
+            Assert.Equal(7u, XMath.Lerp(10u, 4u, 0.5f));
             Assert.Equal(0xFF804020u, new XColor(0x804020u).hexRGB);
             Assert.Equal(new XColor(0.5f, 0.5f, 0.5f, 1f), XColor.Lerp(XColor.black, XColor.white, 0.5f));
             var score = new Score();
@@ -190,6 +209,15 @@ namespace Game.Tests
             Vector3 landing = slider.points.Find(p => p.x > 1f && p.y <= 0f);
             Assert.Equal(10f, landing.x, 0);
             Assert.InRange(slider.points.Max(p => p.y), 2.4f, 2.6f);
+            // Too low an angle for a higher target: the arc tops out on the target.
+            var high = new Slider();
+            ProjectileManager.Create(high, Vector3.zero, new Vector3(8, 5, 0), 0f, 9.81f);
+            for (float t = 0; t < 1.2f; t += Time.fixedDeltaTime)
+                ProjectileManager.FixedUpdate();
+            ProjectileManager.RemoveAll();
+            Vector3 top = high.points.OrderBy(p => -p.y).First();
+            Assert.Equal(8f, top.x, 0);
+            Assert.Equal(5f, top.y, 1);
         }
 
         [Fact]
@@ -206,6 +234,9 @@ namespace Game.Tests
             Assert.Equal("a", queue.Dequeue());
             Assert.Equal("[b]", queue.ToString());
             Assert.Equal("b", Reflection.Invoke(queue, "Dequeue"));
+            var any = new XQueue();
+            any.Enqueue(1);
+            Assert.Equal(1, any.Dequeue());
             var weight = new ScoreValue(1f, 2f);
             Assert.True(Reflection.SetValue(weight, "value", 5f));
             Assert.Equal(TypeName.FLOAT, Reflection.GetValue<object>(weight, "value").GetType().Name);
@@ -275,6 +306,10 @@ namespace Game.Tests
             Run(0.1f);
             Assert.Equal(10f, car.points[0].x, 2);
             Assert.Equal(0f, car.points[0].y, 2);
+            // Past the last node it is placed past the end, not back before it.
+            car.reference.position = new Vector3(32, 0, 0);
+            Run(0.1f);
+            Assert.InRange(car.points[car.points.Count - 1].x, 30.1f, 32f);
         }
     }
 }

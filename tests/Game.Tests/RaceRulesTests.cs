@@ -29,6 +29,9 @@ namespace Game.Tests
                 Assert.Equal(share[side], s.ProjectionRatio(at[side]), 3);
             }
             Assert.Equal(new Vector3(0, 0, 5), s.projectedPoint);
+            // On the start point itself, searched from far and near.
+            Assert.Equal(0f, s.ProjectionRatio(Vector3.zero), 3);
+            Assert.Equal(0f, s.ProjectionRatio(Vector3.zero, 2), 3);
         }
 
         [Fact]

@@ -944,10 +944,10 @@ namespace com.branevia.gui
 			set
 			{
 				Vector2 tNormalized = value / value.magnitude;
-				// Acos gives 0..pi; for positive y the angle is mirrored to 2pi minus it. For
-				// example, (0,1) gives 270 degrees, so the y axis points down as on screen. A zero
+				// Acos gives 0..pi; for negative y the angle is mirrored to 2pi minus it, so the
+				// getter gives the direction back. For example, (0,1) gives 90 degrees. A zero
 				// vector divides by zero.
-				rotation = (tNormalized.y > 0 ? (2f * Mathf.PI) - Mathf.Acos(tNormalized.x) : Mathf.Acos(tNormalized.x)) * Mathf.Rad2Deg;
+				rotation = (tNormalized.y < 0 ? (2f * Mathf.PI) - Mathf.Acos(tNormalized.x) : Mathf.Acos(tNormalized.x)) * Mathf.Rad2Deg;
 			}
 		}
 
@@ -973,8 +973,8 @@ namespace com.branevia.gui
 			set
 			{
 				// Up is forward rotated by 90 degrees, so setting up derives forward from it. For
-				// example, up (0,1) gives forward (-1,0).
-				forward = new Vector2(-value.y, value.x);
+				// example, up (0,1) gives forward (1,0).
+				forward = new Vector2(value.y, -value.x);
 			}
 		}
 

@@ -125,7 +125,8 @@ namespace com.branevia.gui
 				// allows 4 to 6.
 				_frame = (value<_startFrame) ? _startFrame : 
 					(value>_startFrame+_totalFrames-1) ? (_startFrame+_totalFrames-1) : value;
-				UpdateRect();
+				if (_clip != null)
+					UpdateRect();
 			}
 			get { return _frame; }
 		}

@@ -136,16 +136,18 @@ namespace com.branevia.input
 
           buffer.Clear();  
           lastPressed = 0;
+          elapsed = 0;
 
         } else {
-          // elapsed is only reset when the buffer is empty, so the flush timer runs from the first
-          // unmatched key, not the last.
+          // elapsed is only reset when the buffer is emptied, so the flush timer runs from the
+          // first unmatched key, not the last.
           elapsed += p_dt;
 
           if(elapsed >= flushTime) {
             if(buffer.Count > 0) Dispatch(InputComboEventType.COMBO_MISS);
             buffer.Clear();
             lastPressed = 0;
+            elapsed = 0;
          }
         }
 

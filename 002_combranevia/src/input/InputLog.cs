@@ -188,7 +188,7 @@ namespace com.branevia.input
       } 
     }
 
-    public string ToString() {
+    public override string ToString() {
       if(typeof(T) == typeof(String)) return input + "> " + log.ToString();
       if(typeof(T) == typeof(KeyCode)) return "Key[" + input + "]> " + log.ToString();
       if(typeof(T) == typeof(Int32)) return "Mouse[" + input + "]> " + log.ToString();

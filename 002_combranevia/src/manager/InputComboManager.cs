@@ -64,9 +64,12 @@ namespace com.branevia.manager
       if(count <= 0) return;
 
       float delta = Time.deltaTime;
+      // Steps a copy, so a combo removed by a callback during the pass shifts no other.
+      object[] combos = InputComboManager.comboList.ToArray();
 
       for(int ix = 0; ix < count; ix++) {
-        Reflection.Invoke(InputComboManager.comboList[ix], "Update", new object[] { delta });
+        if(InputComboManager.comboList.Contains(combos[ix]))
+          Reflection.Invoke(combos[ix], "Update", new object[] { delta });
       }
     }
   }

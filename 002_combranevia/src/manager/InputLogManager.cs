@@ -69,10 +69,12 @@ namespace com.branevia.manager
       if(count <= 0) return;
 
       float delta = Time.deltaTime;
+      // Steps a copy, so a log removed by a callback during the pass shifts no other.
+      object[] logs = InputLogManager.logList.ToArray();
 
       for(int ix = 0; ix < count; ix++) {
-        if(InputLogManager.logList[ix] != null) { 
-          Reflection.Invoke(InputLogManager.logList[ix], "Update", new object[] { delta });
+        if(logs[ix] != null && InputLogManager.logList.Contains(logs[ix])) { 
+          Reflection.Invoke(logs[ix], "Update", new object[] { delta });
         }
       }
     }

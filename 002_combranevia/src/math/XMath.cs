@@ -14,9 +14,9 @@ namespace com.branevia.math
 
 
 		public static int RandomRange(int p_min, int p_max) {
-			// Goes through the float Range and truncates, so p_max is reached only when the float
+			// Goes through the float Range and rounds down, so p_max is reached only when the float
 			// result is exactly p_max.
-			return (int)UnityEngine.Random.Range((float)p_min, (float)p_max);
+			return (int)Math.Floor(UnityEngine.Random.Range((float)p_min, (float)p_max));
 		}
 
 		public static int RandomRange(uint p_min, uint p_max) {
@@ -96,7 +96,7 @@ namespace com.branevia.math
 		
 		/// <summary>
 		/// Builds 0..p_length-1 then moves random items to the end p_length times; the random index
-		/// comes from RandomRange(0, p_length-1).
+		/// comes from the integer Range(0, p_length), which excludes p_length.
 		/// </summary>
 		public static int[] RandomIndexList(int p_length) {
 			XList<int> list = new XList<int>(p_length);
@@ -105,7 +105,7 @@ namespace com.branevia.math
 			}
 			
 			for (int j = 0; j<p_length; j++) {
-				int randIndex = RandomRange(0, p_length-1);
+				int randIndex = UnityEngine.Random.Range(0, p_length);
 				int tmp = list[randIndex];
 				list.RemoveAt(randIndex);
 				list.Add(tmp);
@@ -181,9 +181,8 @@ namespace com.branevia.math
 		/// R.
 		/// </param>
 		public static uint Lerp(uint v0, uint v1, float r) { 
-			// v1 - v0 is computed in uint, so when v1 < v0 it wraps before the conversion to
-			// float.
-			return (uint)((float)v0 + (float)(v1 - v0) * r);
+			// The difference is taken in float, so v1 < v0 does not wrap.
+			return (uint)((float)v0 + ((float)v1 - (float)v0) * r);
 		}
 		
 		
@@ -376,8 +375,8 @@ namespace com.branevia.math
 			float Len = Vector3.Dot(ptVector, lineDirection.normalized);		
 			
 			// Pythagoras: hypotenuse to the point minus its projection gives the perpendicular
-			// distance.
-			return Mathf.Sqrt(ptDistance * ptDistance - Len * Len);
+			// distance; rounding can leave a point on the line slightly below 0.
+			return Mathf.Sqrt(Mathf.Max(0f, ptDistance * ptDistance - Len * Len));
 		}
 		
 		
@@ -445,9 +444,8 @@ namespace com.branevia.math
 				case "Vector3":
 					return (T)(object)UnityEngine.Random.onUnitSphere;
 				case "Vector4":
-					// All four components are equal, so after normalizing this is the same
-					// direction every time.
-					Vector4 v4 = Vector4.one * XMath.random;
+					// Four independent components, normalized to a random direction.
+					Vector4 v4 = new Vector4(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f));
 					v4.Normalize();
 					
 					return (T)(object)v4;

@@ -55,13 +55,13 @@ namespace com.branevia.motion
                     ITrackeable t = targets[i];
 
                     // Projects the target onto the straight line from the first node to the last
-                    // node, then turns the distance from that projection to the last node into a
-                    // 0..1 ratio. Targets past either end give a ratio outside 0..1.
+                    // node, then turns the distance from that projection to the last node, negative
+                    // past it, into a 0..1 ratio. Targets past either end give a ratio outside 0..1.
                     Vector3 reference = (t.reference.position - nodes[0].position);
                     Vector3 axis = Vector3.Normalize(nodes[nodes.Length - 1].position - nodes[0].position);
                     float fsizeV = Vector3.Dot(reference, axis);
                     Vector3 pontoTm = nodes[0].position + fsizeV * axis;
-                    float dTm = Vector3.Distance(nodes[nodes.Length - 1].position, pontoTm);
+                    float dTm = Vector3.Dot(nodes[nodes.Length - 1].position - pontoTm, axis);
                     // Example: nodes 10 apart and the projection 4 from the end give a ratio of
                     // 0.6.
                     ratio = 1.0f - (dTm / Vector3.Distance(nodes[0].position, nodes[nodes.Length - 1].position));

@@ -27,6 +27,8 @@ namespace com.branevia.replay
         public void         Play(float p_ratio)
         {
             int             size = tape.Count;
+            // A node added after recording began has nothing to play yet.
+            if (size == 0) return;
             float           global_time = p_ratio * (size - 1);
             int             play_frame = (int)(global_time + 1);
 

@@ -110,15 +110,13 @@ namespace com.branevia.math.spline
                 }
             }
             
-            //device by 0
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
             float m = pDir.magnitude;
             float d2 = seg_dir.magnitude;
             // Scalar projection of the point onto the segment, as a fraction of the segment's
-            // length. It can fall outside 0..1, and both the point-to-start distance and the
-            // segment length appear as divisors.
-            float nRatio = Vector3.Dot(pDir / m, seg_dir / d2) * m / d2;
+            // length. It can fall outside 0..1; a segment of no length gives its start.
+            float nRatio = d2 > 0f ? Vector3.Dot(pDir, seg_dir) / (d2 * d2) : 0f;
 
             
             projectedPoint = sp + (ep - sp) * nRatio;
@@ -185,12 +183,11 @@ namespace com.branevia.math.spline
                 }
             }
 
-            //device by 0
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
             float m = pDir.magnitude;
             float d2 = seg_dir.magnitude;
-            float nRatio = Vector3.Dot(pDir / m, seg_dir / d2) * m / d2;
+            float nRatio = d2 > 0f ? Vector3.Dot(pDir, seg_dir) / (d2 * d2) : 0f;
 
 
             projectedPoint = sp + (ep - sp) * nRatio;

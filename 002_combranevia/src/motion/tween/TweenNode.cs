@@ -116,9 +116,10 @@ namespace com.branevia.motion.tween
                 return;
             }
 
-            // Clamps before the ratio is computed, so the final UPDATE sees exactly 1.
+            // Clamps before the ratio is computed, so the final UPDATE sees exactly 1 (duration
+            // times its reciprocal can round to just under 1).
             elapsed = elapsed > duration ? duration : elapsed;
-            ratio = elapsed * iduration;
+            ratio = (iduration > 0f && elapsed == duration) ? 1f : elapsed * iduration;
 
             state = TweenEventType.UPDATE;
             tween.TweenUpdate(this);

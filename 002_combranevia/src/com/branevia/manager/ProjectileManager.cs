@@ -103,14 +103,15 @@ namespace com.branevia.manager
             float speed    = Mathf.Sqrt(distance*g*Mathf.Cos(fromAngle)*Mathf.Cos(fromAngle)*0.5f/tanAlpha);
 
             // The angle does not clear the line to the target, so launch straight up at √(2gΔy)
-            // instead. The horizontal speed spreads deltaX over the flight time 2·jumpspeed/g: Δy
-            // 5, g 10 and deltaX 8 give jumpspeed 10, 2 s and 4 horizontally.
+            // instead, which reaches the target's height at the top of the arc. The horizontal
+            // speed spreads deltaX over that rise time jumpspeed/g: Δy 5, g 10 and deltaX 8 give
+            // jumpspeed 10, 1 s and 8 horizontally.
             if(tanAlpha <= 0)
             {
                 deltaY         = p_final.y-p_start.y;
                 float jumpspeed = Mathf.Sqrt( 2*p_gravity*deltaY );
                    v.Normalize();
-                   v *= deltaX/(2*jumpspeed/p_gravity);
+                   v *= deltaX/(jumpspeed/p_gravity);
                    v.y = jumpspeed;
     
                 Add(new Projectile(p_target, p_start, v));

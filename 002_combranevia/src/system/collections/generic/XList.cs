@@ -61,7 +61,7 @@ namespace com.branevia.system.collections.generic
 
         /// <summary>
         /// Hides List.ToString rather than overriding it, so it only runs when called through an
-        /// XList reference. An empty list gives "[" with no closing bracket.
+        /// XList reference. An empty list gives "[]".
         /// </summary>
         public new string ToString()
         {
@@ -69,10 +69,10 @@ namespace com.branevia.system.collections.generic
             string r = "[";
             for (int i = 0; i < size; ++i)
             {
-                r += this[i] + (i < size - 1 ? "," : "]");
+                r += this[i] + (i < size - 1 ? "," : "");
             }
 
-            return r;
+            return r + "]";
         }
     }
 }

@@ -33,11 +33,11 @@ namespace com.branevia.system.collections.generic
             string r = "[";
             for (int i = 0; i < Count; i++)
             {
-                // Throws if an item is null. An empty queue gives "[" only.
-                r += this[i].ToString() + (i < Count - 1 ? "," : "]");
+                // A null item shows as nothing. An empty queue gives "[]".
+                r += this[i] + (i < Count - 1 ? "," : "");
             }
 
-            return r;
+            return r + "]";
         }
     }
 }

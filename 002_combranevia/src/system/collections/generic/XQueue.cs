@@ -5,7 +5,7 @@ namespace com.branevia.system.collections.generic
 	/// <summary>
 	/// Non-generic queue type that holds items of any type.
 	/// </summary>
-	public class XQueue : XList<object>
+	public class XQueue : XQueue<object>
 	{
         public XQueue() : base() { }
     }

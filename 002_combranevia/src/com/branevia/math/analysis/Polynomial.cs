@@ -126,7 +126,8 @@ namespace com.branevia.math.analysis {
 			}
 			else {
 				
-				return _derivative[_degree - 1];
+				// A constant (degree 0) has no cached derivative: its slope is 0.
+				return _degree > 0 ? _derivative[_degree - 1] : 0f;
 			}
 		}
 		
