@@ -93,7 +93,7 @@ class Asset3D : GUIContainer
 		}
 		else
 		{
-			(ByteTween.Add<float>( this, "alpha", 1, 0.5f, 0, CubicEase.In)).AddListener(TweenEventType.COMPLETE, (TweenEvent te) => {
+			(ByteTween.Add<float>( this, "alpha", 0, 0.5f, 0, CubicEase.In)).AddListener(TweenEventType.COMPLETE, (TweenEvent te) => {
 																									visible = false;
 																									});
 			isVisible = false;

@@ -47,15 +47,15 @@ class BarraInfo : GUIContainer {
         get { return _sliderPos; }
         set {
             _sliderPos = value;
-            // While a tween runs, new values are stored but not animated; the bar keeps heading to
-            // the value captured when that tween began.
+            // While a tween runs, new values are stored, and the bar heads for the last one when
+            // that tween ends.
             if (!isTweening) {
                 isTweening = true;
                 
                 // Each stat point adds 8.4 pixels of mask, so a stat of 10 animates the mask to 84
                 // pixels over half a second.
                 ByteTween.Add<float>(_slider, "maskWidth", 8.4f * _sliderPos, .5f, 0f, LinearEase.Ease).
-                    AddListener(TweenEventType.COMPLETE, te=>isTweening = false);
+                    AddListener(TweenEventType.COMPLETE, te=>{ isTweening = false; if (value != _sliderPos) SliderPosition = _sliderPos; });
             }
         }
     }

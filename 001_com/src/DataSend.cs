@@ -110,8 +110,11 @@ class DataSend : GUIContainer
 		{
 			var doc = new XmlDocument();
 			doc.XmlResolver = null;
-			doc.LoadXml(con.data);
-			if (doc.GetElementsByTagName("status")[0].InnerText == "0")
+			// A failed request or a reply that is not XML leaves the document empty, so it ends
+			// as an error.
+			try { doc.LoadXml(con.data); } catch (XmlException) { }
+			XmlNodeList status = doc.GetElementsByTagName("status");
+			if (string.IsNullOrEmpty(con.error) && status.Count > 0 && status[0].InnerText == "0")
 			{
 				error = "";
 				con = null;
@@ -119,7 +122,8 @@ class DataSend : GUIContainer
 			}
 			else
 			{
-				error = doc.GetElementsByTagName("error")[0].InnerText;
+				XmlNodeList message = doc.GetElementsByTagName("error");
+				error = message.Count > 0 ? message[0].InnerText : (con.error ?? "");
 				this.Dispatch(1);
 				con = null;
 			}

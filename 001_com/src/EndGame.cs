@@ -288,11 +288,17 @@ class EndGame : GUIContainer
 			// prompt tween finishes, about 1.3 s after the call.
 			ByteTween.Add(_player2, "alpha", 0f, 0.4f, 0.0f, CubicEase.Out);
 			ByteTween.Add(_backInputUser2, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+			ByteTween.Add(_backInputEmailUser2, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+			ByteTween.Add(_inputPlayer2, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+			ByteTween.Add(_inputEmail2, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
 			
 			Timer.TimedFunction(0.4f, delegate() 
 			{
 				ByteTween.Add(_player1, "alpha", 0f, 0.4f, 0.0f, CubicEase.Out);
 				ByteTween.Add(_backInputUser1, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+				ByteTween.Add(_backInputEmailUser1, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+				ByteTween.Add(_inputPlayer1, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
+				ByteTween.Add(_inputEmail1, "alpha", 0f, 0.5f, 0.0f, CubicEase.Out);
 				
 				Timer.TimedFunction(0.4f, delegate() 
 				{

@@ -35,13 +35,12 @@ public class GameOver : MonoBehaviour
 		});
 	
 		oneTime = false;
-		// Loops over four users and needs at least four; the car picked is read from users[0],
-		// whatever index matched.
+		// Loops over four users and needs at least four; the car picked is the matching user's.
 		for (int i=0; i<4; i++)
 		{
 			if (GameManager.users[i].isRealPlayer && GameManager.users[i].idPlayer == 0)
 			{
-				switch (GameManager.users[0].Car)
+				switch (GameManager.users[i].Car)
 				{
 				case 1 : Ativar(cars[2]); break;
 				case 2 : Ativar(cars[1]); break;

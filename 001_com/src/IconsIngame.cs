@@ -30,8 +30,8 @@ public class IconsIngame : GUIContainer
         _iconSom.size = new UnityEngine.Vector2(26, 26);
         _iconSom.x -= 64;
 
-        this.sound = true;
-        _iconSom.frame = 1;
+        this.sound = UnityEngine.AudioListener.volume > 0;
+        _iconSom.frame = this.sound ? 1 : 0;
         _iconSom.AddListener(GUIMouseEventType.OVER, (ev) =>
             {
                 if (!this.sound)
@@ -55,8 +55,7 @@ public class IconsIngame : GUIContainer
                     _iconSom.frame = 1;
                 }
             });
-        // The global listener volume is the only mute, and it is not restored when a new bar is
-        // built, while the flag starts true again.
+        // The global listener volume is the only mute; a new bar starts from it.
         _iconSom.AddListener(GUIMouseEventType.CLICK, (ev) =>
             {
                 

@@ -50,9 +50,9 @@ public class IconsInterface : GUIContainer {
 		
 		iconSom.size = new Vector2(26, 26);
 		iconSom.x -= 64;
-		// Starts with sound on, matching frame 1.
-		sound = true;
-		iconSom.frame = 1;
+		// Starts as the global listener volume is, sound on matching frame 1.
+		sound = AudioListener.volume > 0;
+		iconSom.frame = sound ? 1 : 0;
 		iconSom.AddListener(GUIMouseEventType.OVER, 	onOverSom);
 		iconSom.AddListener(GUIMouseEventType.OUT, 	onOutSom);
 		iconSom.AddListener(GUIMouseEventType.DOWN, 	onClickSom);

@@ -396,7 +396,7 @@ public class Level : MonoBehaviour {
     /// </summary>
     private int GetNearestPassPoint(Transform mine, Camera[] passPoint)
     {
-        float dist = 100000;
+        float dist = float.PositiveInfinity;
         int result = -1;
 
         for (int i = 0; i < passPoint.Length; i++)

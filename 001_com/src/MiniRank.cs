@@ -62,9 +62,10 @@ class MiniRank: GUIContainer{
 		
 		// A click arms scrolling, and scrolling then runs on each STAY event, sent each frame,
 		// until the pointer leaves, when OUT removes every STAY listener. A second click before
-		// that adds the handler again.
+		// that arms it once only.
 		_down.AddListener(GUIMouseEventType.CLICK, delegate(GUIBaseEvent be) {
 			
+			_down.RemoveAllListeners((int)GUIMouseEventType.MOUSE_STAY);
 			_down.AddListener(GUIMouseEventType.MOUSE_STAY,downRank);
 		});
 		
@@ -74,6 +75,7 @@ class MiniRank: GUIContainer{
 		
 		_up.AddListener(GUIMouseEventType.CLICK, delegate(GUIBaseEvent be) {
 			
+			_up.RemoveAllListeners((int)GUIMouseEventType.MOUSE_STAY);
 			_up.AddListener(GUIMouseEventType.MOUSE_STAY,upRank);
 		});
 		

@@ -29,7 +29,7 @@ using UnityEngine;
  	}
 	public void Show()
 	{
-		_pista3D = (GameObject)UnityEngine.Object.Instantiate(_prefabPista, new Vector3(0f,-0.2f,0f), new Quaternion(0,0,0,0));
+		_pista3D = (GameObject)UnityEngine.Object.Instantiate(_prefabPista, new Vector3(0f,-0.2f,0f), Quaternion.identity);
 		((GameObject)_pista3D).transform.localScale = ScalePista;
 	}
 	

@@ -11,10 +11,10 @@ public class PodiumNextButton : GUIContainer
 		next = new GUISprite(RocknrollGUI.LoadTexture("pular"));
 		AddChild(next);
 		next.AddListener(GUIMouseEventType.MOUSE_DOWN, delegate(GUIBaseEvent ev) {
-			next.texture = RocknrollGUI.LoadTexture("pular");
+			next.texture = RocknrollGUI.LoadTexture("pular2");
 		});
 		next.AddListener(GUIMouseEventType.MOUSE_UP, delegate(GUIBaseEvent ev) {
-			next.texture = RocknrollGUI.LoadTexture("pular2");
+			next.texture = RocknrollGUI.LoadTexture("pular");
 		});
 		x=Screen.width-200;
 		y=Screen.height-70;

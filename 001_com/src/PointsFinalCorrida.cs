@@ -30,10 +30,8 @@ class PointsFinalCorrida : IComparer<PointsFinalCorrida> {
     /// <param name="user">ID del jugador</param>
     /// <param name="time">Tiempo del jugador</param>
     /// <param name="pts">Puntos del jugador</param>
-    public PointsFinalCorrida(int pos, int user, int time, int pts) 
+    public PointsFinalCorrida(int pos, int user, float time, int pts) 
     {
-        // The time parameter is an int stored in a float field, so any fractional time is lost
-        // before this object is created.
         Pos = pos;
         User = user;
         Time = time;

@@ -46,6 +46,7 @@ class RotateObject : MonoBehaviour
 				else
 				{
 					x += 10f * Time.deltaTime;
+					target.transform.rotation = Quaternion.Lerp(target.transform.rotation, Quaternion.Euler(y, -x, 0), Time.deltaTime*10);
 				}
 			}
 			else

@@ -135,7 +135,7 @@ internal class ScreenControl: GUIContainer {
 
         _buttonOk.AddListener(MouseEvent.CLICK, ChangeScene);
         _buttonPlay.AddListener(MouseEvent.CLICK, ChangeScene);
-        _buttonHowToPlay.AddListener(MouseEvent.OVER, delegate(GUIBaseEvent be)
+        _buttonHowToPlay.AddListener(MouseEvent.CLICK, delegate(GUIBaseEvent be)
         {
             how_to_play.Show();
 

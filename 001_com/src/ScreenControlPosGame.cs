@@ -136,8 +136,10 @@ class ScreenControlPosGame : GUIContainer
 				break;
 			}
 
-			// These listeners are added on every click, so repeated clicks stack handlers; the
-			// success handler clears both event types once it fires.
+			// These listeners are set again on every click, replacing those of an earlier click;
+			// the success handler clears both event types once it fires.
+			data.RemoveAllListeners(0);
+			data.RemoveAllListeners(1);
 			data.AddListener(0, delegate(GUIBaseEvent ev){
 				data.RemoveAllListeners(0);
 				data.RemoveAllListeners(1);

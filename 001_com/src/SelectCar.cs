@@ -56,9 +56,7 @@ class SelectCar : GUIContainer {
             
             _player2 = new GUISprite(RocknrollGUI.LoadTexture("text_player_2"));
             AddChild(_player2);
-            // Centred using the player 1 label's width, so both labels land at the same x only
-            // while the two textures are the same width.
-            _player2.x = (_back.width - _player1.width)/2f;
+            _player2.x = (_back.width - _player2.width)/2f;
             _player2.y = 80f;
         
             carsSelection = new CarsSelection();
@@ -70,7 +68,7 @@ class SelectCar : GUIContainer {
             _car3D = new Asset3D(RocknrollGUI.CamCar);
             AddChild(_car3D);
         
-            // Built from _fadeText, which this class never assigns.
+            _fadeText = RocknrollGUI.LoadTexture("blackBackground");
             _fade = new GUISprite(_fadeText);
             AddChild(_fade);
     }

@@ -61,6 +61,7 @@ public class SelectTrack : GUIContainer
 		AddChild(_pista3D);	
 		
 		// Added last so the fade sprite draws above everything else.
+		_fadeText = RocknrollGUI.LoadTexture("blackBackground");
 		_fade = new GUISprite(_fadeText);
 		AddChild (_fade);
 	}

@@ -124,13 +124,15 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 			});
 			if (this._pause)
 			{
-				// The position is saved before Stop, because Stop rewinds the elapsed tracking.
+				// The position is saved before Stop, because Stop rewinds the elapsed tracking and
+				// clears the pause flag, which is set again.
 				this.pausetime = this.time;
 				this.Stop();
+				this._pause = true;
 			}
 			else
 			{
-				this.Play(this.pausetime);
+				this.Play(this.pausetime, this.repeat);
 			}
 		}
 	}
@@ -301,9 +303,8 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 			if (this.repeat > 0 || this.loop)
 			{
 				this.Dispatch(SoundEventType.REPEAT_COMPLETE, new object[0]);
-				// Play(0f) sets repeat back to 0, so only a loop keeps replaying after this
-				// restart.
-				this.Play(0f);
+				// The passes left go on with the restart; a loop past its count replays with 0.
+				this.Play(0f, Mathf.Max(this.repeat, 0));
 			}
 			else
 			{

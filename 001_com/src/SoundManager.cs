@@ -47,6 +47,8 @@ public class SoundManager : MonoBehaviour
 		{
 			return;
 		}
+		// Before any SoundManager has woken, a container is made for it here.
+		SoundManager.container = new GameObject("SoundManager");
 		UnityEngine.Object.DontDestroyOnLoad(SoundManager.container);
 		SoundManager.Initialize(SoundManager.container);
 	}

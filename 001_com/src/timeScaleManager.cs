@@ -7,6 +7,7 @@ public class timeScaleManager : MonoBehaviour {
 	private float timeLeft;
 
 	private float frameRate;
+	private float lastRealtime;
 
 	public float updateInterval = 0.5f;
 
@@ -17,14 +18,18 @@ public class timeScaleManager : MonoBehaviour {
 		accum = 0;
 		frames = 0;
 		timeLeft  = updateInterval;
+		lastRealtime = Time.realtimeSinceStartup;
 
 	}
 
 	// Update is called once per frame
 	private void Update () {
 		
-		timeLeft -= Time.deltaTime;
-		accum += Time.deltaTime;
+		// Measured in real seconds: deltaTime is scaled by the timeScale set here.
+		float delta = Time.realtimeSinceStartup - lastRealtime;
+		lastRealtime = Time.realtimeSinceStartup;
+		timeLeft -= delta;
+		accum += delta;
 		++frames;
 		
 		// Interval ended - compute the frame rate and start a new interval
@@ -40,7 +45,7 @@ public class timeScaleManager : MonoBehaviour {
 		
 		// Eases timeScale toward fps / 60, clamped to 0..1; 30 fps targets 0.5. frameRate is 0
 		// until the first interval ends.
-		Time.timeScale = Mathf.Lerp (Time.timeScale,Mathf.Clamp( frameRate ,0, 60)/60.0f	,Time.deltaTime);
+		Time.timeScale = Mathf.Lerp (Time.timeScale,Mathf.Clamp( frameRate ,0, 60)/60.0f	,delta);
 		
 	}
 }

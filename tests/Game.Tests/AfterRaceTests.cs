@@ -81,13 +81,16 @@ namespace Game.Tests
             using (HostSession host = new HostSession())
             {
                 Championship(host, 1, true);
+                // With no service to answer, the send fails and says why.
+                host.Send("click 450 194\ntype Ana\nclick 450 214\ntype ana@example.com\nclick 450 480\nwait 0.5\nscreen\n");
                 host.Send(Exit + "screen\nclick 450 184\nwait 1\n");
                 o = End(host);
             }
             string[] s = Screens(o);
             Assert.Contains("scene: cenaGameOver\n", o);
-            Assert.Contains("image text_ultimo_lugar at 300,90 300x40", s[s.Length - 3]);
-            Assert.Contains("image text_fim_jogo", s[s.Length - 2]);
+            Assert.Contains("image text_ultimo_lugar at 300,90 300x40", s[s.Length - 4]);
+            Assert.Contains("image text_fim_jogo", s[s.Length - 3]);
+            Assert.Contains("text \"Connection refused", s[s.Length - 2]);
             Assert.Contains("image sair_sem_registro at 369,164", s[s.Length - 1]);
             Assert.Matches("scene: interface\nweb: POST http://127.0.0.1:\\d+/Service1.asmx/getRanking lixo=1\n$", o);
         }

@@ -34,6 +34,15 @@ namespace Game.Tests
         [Fact]
         public void SoundManagerPlaysNamedClipsAndKeepsItsSoundsGoing()
         {
+            // Called before any SoundManager has woken, it makes its own and steps the sound.
+            typeof(SoundManager).GetField("hasInitialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+            SoundManager.RegisterAudio("bell", new AudioClip { name = "bell", length = 0.2f });
+            var bell = new Sound("bell");
+            bool rang = false;
+            bell.AddListener(SoundEventType.COMPLETE, e => rang = true);
+            bell.Play(0f);
+            Run(0.4f);
+            Assert.True(rang);
             Engine.BeginScene();
             new GameObject("sounds").AddComponent<SoundManager>().audioClipList = new[] { new AudioClip { name = "siren", length = 0.2f } };
             Engine.EndScene();
@@ -53,6 +62,15 @@ namespace Game.Tests
             chime.Play(0f);
             SoundManager.RemoveAll();
             Assert.False(chime.content.isPlaying);
+        }
+
+        /// <summary>At 30 frames a second the time scale settles at a half.</summary>
+        [Fact]
+        public void TimeScaleFollowsTheRealFrameRate()
+        {
+            new GameObject("time").AddComponent<timeScaleManager>();
+            Run(6f);
+            Assert.InRange(Time.timeScale, 0.45f, 0.55f);
         }
 
         [Fact]

@@ -85,6 +85,18 @@ namespace Game.Tests
             Run(0.5f);
             Assert.Equal(new[] { SoundEventType.PLAY, SoundEventType.COMPLETE }, seen);
             Assert.False(sound.content.isPlaying);
+            // Three passes: two repeats, then the end; paused and unpaused, it plays on.
+            int repeats = 0;
+            sound.AddListener(SoundEventType.REPEAT_COMPLETE, e => repeats++);
+            sound.Play(0f, 3);
+            Run(2f);
+            Assert.Equal(2, repeats);
+            sound.Play(0f);
+            Run(0.2f);
+            sound.pause = true;
+            Assert.False(sound.content.isPlaying);
+            sound.pause = false;
+            Assert.True(sound.content.isPlaying);
         }
     }
 }

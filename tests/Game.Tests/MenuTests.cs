@@ -27,7 +27,14 @@ namespace Game.Tests
         [Fact]
         public void J03_J04_J05_J07_J12_TheChoicesReachTheRace()
         {
-            string o = Play(Quality + OnePlayer + Normal + "click 150 243\nwait 1\n" + Ok + "click 150 293\nwait 1\nscreen\nclick 450 480\nwait 1\nscreen\nwait 1.5\n");
+            string o = Play(Quality + OnePlayer + "click 450 275\nwait 0.7\nscreen\nwait 0.8\n" + "click 150 243\nwait 1\n"
+                + "click 450 480\nwait 0.8\nscreen\nwait 1.2\n" + "click 150 293\nwait 1\nscreen\nclick 450 480\nwait 1\nscreen\nwait 1.5\n");
+            // The car and the track screens each come in through a fade from black.
+            string[] s = Screens(o);
+            Assert.Contains("image text_select_car", s[0]);
+            Assert.Contains("image blackBackground", s[0]);
+            Assert.Contains("image text_select_track", s[1]);
+            Assert.Contains("image blackBackground", s[1]);
             int last = o.LastIndexOf("screen:");
             Assert.Contains("image km_pista7", o.Substring(0, last));
             Assert.Contains("image urbana_1 at 0,0 900x500", LastScreen(o));
@@ -61,7 +68,10 @@ namespace Game.Tests
         [Fact]
         public void J09_HowToPlayOpensAndSwitchesTabs()
         {
-            string o = Play("wait 1.5\nclick 830 440\nwait 1.5\nscreen\nclick 115 50\nwait 1\nscreen\n");
+            // A click while the screen is still changing is not taken, and the pointer left on the
+            // button opens nothing.
+            string o = Play("wait 1.5\nclick 615 275\nclick 830 440\nwait 1.5\nscreen\nclick 830 440\nwait 1.5\nscreen\nclick 115 50\nwait 1\nscreen\n");
+            Assert.DoesNotContain("como_jogar_tela", Screens(o)[0]);
             int second = o.LastIndexOf("screen:");
             Assert.Contains("image como_jogar_tela at 0,100 800x330", o.Substring(0, second));
             Assert.Contains("image power_ups_tela at 0,100 800x330", LastScreen(o));
