@@ -27,14 +27,16 @@ namespace Game.Tests
         [Fact]
         public void J03_J04_J05_J07_J12_TheChoicesReachTheRace()
         {
-            string o = Play(Quality + OnePlayer + "click 450 275\nwait 0.7\nscreen\nwait 0.8\n" + "click 150 243\nwait 1\n"
+            string o = Play("wait 1.5\nclick 615 275\nwait 0.1\nscreen\nwait 1.4\n" + OnePlayer + "click 450 275\nwait 0.7\nscreen\nwait 0.8\n" + "click 150 243\nwait 1\n"
                 + "click 450 480\nwait 0.8\nscreen\nwait 1.2\n" + "click 150 293\nwait 1\nscreen\nclick 450 480\nwait 1\nscreen\nwait 1.5\n");
-            // The car and the track screens each come in through a fade from black.
+            // The quality panel fades out before it hides; the car and the track screens each come
+            // in through a fade from black.
             string[] s = Screens(o);
-            Assert.Contains("image text_select_car", s[0]);
-            Assert.Contains("image blackBackground", s[0]);
-            Assert.Contains("image text_select_track", s[1]);
+            Assert.Contains("image qualidade_media at 375,200 150x150 alpha", s[0]);
+            Assert.Contains("image text_select_car", s[1]);
             Assert.Contains("image blackBackground", s[1]);
+            Assert.Contains("image text_select_track", s[2]);
+            Assert.Contains("image blackBackground", s[2]);
             int last = o.LastIndexOf("screen:");
             Assert.Contains("image km_pista7", o.Substring(0, last));
             Assert.Contains("image urbana_1 at 0,0 900x500", LastScreen(o));
@@ -88,7 +90,7 @@ namespace Game.Tests
                 var form = new Dictionary<string, string> { { "p_name", "Bruno" }, { "p_email", "b@x.com" }, { "p_points", "31" }, { "p_time", "62,25" }, { "p_championship", "3" }, { "p_key", "k" } };
                 for (int i = 0; i < 6; i++)
                 {
-                    if (i > 0) { form["p_name"] = "P" + i; form["p_points"] = (31 - i).ToString(); }
+                    if (i > 0) { form["p_name"] = "P" + i; form["p_points"] = (31 - i).ToString(); form["p_time"] = "62,07"; }
                     http.PostAsync("http://127.0.0.1:" + port + "/Service1.asmx/RegisterPoints", new FormUrlEncodedContent(form)).Wait();
                 }
                 // Four rows show; the down arrow, clicked with the pointer kept on it, scrolls to
@@ -97,6 +99,7 @@ namespace Game.Tests
                 string[] s = Screens(o);
                 Assert.Contains("web: POST http://127.0.0.1:" + port + "/Service1.asmx/getRanking", o);
                 Assert.Matches("image text_expert at 644,[^\\n]*\\n(.*\\n){2}  text \"1\" at .*\\n  text \"Bruno\" at .*\\n  text \"31 pts\" .*\\n  text \"1:02:25\"", s[0]);
+                Assert.Contains("text \"1:02:07\"", s[0]);
                 Assert.DoesNotContain("text \"5\" at 629", s[0]);
                 Assert.Contains("text \"5\" at 629", s[1]);
                 Assert.Contains("text \"6\" at 629", s[1]);
