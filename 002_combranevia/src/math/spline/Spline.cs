@@ -112,7 +112,6 @@ namespace com.branevia.math.spline
             
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
-            float m = pDir.magnitude;
             float d2 = seg_dir.magnitude;
             // Scalar projection of the point onto the segment, as a fraction of the segment's
             // length. It can fall outside 0..1; a segment of no length gives its start.
@@ -185,7 +184,6 @@ namespace com.branevia.math.spline
 
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
-            float m = pDir.magnitude;
             float d2 = seg_dir.magnitude;
             float nRatio = d2 > 0f ? Vector3.Dot(pDir, seg_dir) / (d2 * d2) : 0f;
 
