@@ -297,6 +297,9 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 		if (this.elapsed >= this.length)
 		{
 			this.repeat--;
+			// At the end of a pass the source has stopped by itself and Stop does nothing, so the
+			// play ends here; a restart plays again.
+			this.is_play = false;
 			this.Stop();
 			// A looping sound restarts after every pass whatever the repeat count, so COMPLETE
 			// never fires.

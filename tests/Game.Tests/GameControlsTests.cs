@@ -88,9 +88,11 @@ namespace Game.Tests
             // Three passes: two repeats, then the end; paused and unpaused, it plays on.
             int repeats = 0;
             sound.AddListener(SoundEventType.REPEAT_COMPLETE, e => repeats++);
+            seen.Clear();
             sound.Play(0f, 3);
             Run(2f);
             Assert.Equal(2, repeats);
+            Assert.Equal(new[] { SoundEventType.PLAY, SoundEventType.PLAY, SoundEventType.PLAY, SoundEventType.COMPLETE }, seen);
             sound.Play(0f);
             Run(0.2f);
             sound.pause = true;
