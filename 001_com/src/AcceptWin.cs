@@ -22,7 +22,7 @@ public class AcceptWin : GUIContainer {
 		this.size = fundo.size;
 		
 		
-		GUISprite exitToGame = new GUISprite(RocknrollGUI.LoadTexture("sairJogo"));
+		GUISprite exitGame = new GUISprite(RocknrollGUI.LoadTexture("sairJogo"));
 		GUISprite exitStage =  new GUISprite(RocknrollGUI.LoadTexture("sairCampeonato"));
 		GUISprite cancel = new GUISprite(RocknrollGUI.LoadTexture("cancelar"));	
 				
@@ -30,10 +30,10 @@ public class AcceptWin : GUIContainer {
 		this.alpha = -1F;		
 				
 		// Hovering swaps each option to its "2" texture, and leaving restores the plain one.
-		exitToGame.AddListener(com.branevia.events.GUIMouseEventType.OVER,delegate(com.branevia.events.GUIBaseEvent ev){
-			exitToGame.texture = RocknrollGUI.LoadTexture("sairJogo2");});
-		exitToGame.AddListener(com.branevia.events.GUIMouseEventType.OUT,delegate(com.branevia.events.GUIBaseEvent ev){
-			exitToGame.texture = RocknrollGUI.LoadTexture("sairJogo");});
+		exitGame.AddListener(com.branevia.events.GUIMouseEventType.OVER,delegate(com.branevia.events.GUIBaseEvent ev){
+			exitGame.texture = RocknrollGUI.LoadTexture("sairJogo2");});
+		exitGame.AddListener(com.branevia.events.GUIMouseEventType.OUT,delegate(com.branevia.events.GUIBaseEvent ev){
+			exitGame.texture = RocknrollGUI.LoadTexture("sairJogo");});
 		
 		exitStage.AddListener(com.branevia.events.GUIMouseEventType.OVER,delegate(com.branevia.events.GUIBaseEvent ev){
 			exitStage.texture = RocknrollGUI.LoadTexture("sairCampeonato2");});
@@ -85,7 +85,7 @@ public class AcceptWin : GUIContainer {
 		});
 		// Same teardown as leaving the championship. Web players then reset the resolution and
 		// load "loading" with Loader.exit set; other platforms quit.
-		exitToGame.AddListener(com.branevia.events.GUIMouseEventType.DOWN,delegate(com.branevia.events.GUIBaseEvent ev){
+		exitGame.AddListener(com.branevia.events.GUIMouseEventType.DOWN,delegate(com.branevia.events.GUIBaseEvent ev){
             GUIStage.stage.RemoveChild(this.icons);
 			if(StartAndEndRace.end!=null){
 				GUIStage.stage.RemoveChild(StartAndEndRace.end);
@@ -121,15 +121,15 @@ public class AcceptWin : GUIContainer {
 		exitStage.y = 45;
 		// Each option is centered: x = (535 - width) / 2. Rows sit 50 px apart.
 		exitStage.x = fundo.width*0.5F - exitStage.width*0.5F;
-		exitToGame.y = 95;
-		exitToGame.x = fundo.width*0.5F - exitToGame.width*0.5F;
+		exitGame.y = 95;
+		exitGame.x = fundo.width*0.5F - exitGame.width*0.5F;
 		cancel.y = 145;
 		cancel.x = fundo.width*0.5F - cancel.width*0.5F;
 		
 		
 		// Add order is draw order, so the background goes first, under the options.
 		AddChild(fundo);
-		AddChild(exitToGame);
+		AddChild(exitGame);
 		AddChild(exitStage);
 		AddChild(cancel);
 		

@@ -4,7 +4,7 @@ public class CamManager : MonoBehaviour {
 	public int player;
 	public GUITexture gt;
 	public Texture[] tx;
-	bool flag;
+	bool useSecondTexture;
 	// Use this for initialization
 	void Start () {
 		// One player gets a 62 degree view and split screen gets 50.
@@ -33,12 +33,12 @@ public class CamManager : MonoBehaviour {
 			// enabled.
 			GetComponent<TerceiraPessoa>().enabled = !GetComponent<TerceiraPessoa>().enabled;
 			// The first switch shows tx[0], the next tx[1], and so on alternately.
-			if(!flag){
+			if(!useSecondTexture){
 				gt.texture = tx[0];
 			}else{
 				gt.texture = tx[1];
 			}
-			flag = !flag;
+			useSecondTexture = !useSecondTexture;
 		}	
 	}
 }

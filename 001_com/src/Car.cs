@@ -915,7 +915,7 @@ public class Car : MonoBehaviour
 			//Desativa o efeito da proteção HIM.
 			carColider.tag = "car";
 			
-			Timer.TimedFunction(1f, (object) this, "DesativateHIMprotector");
+			Timer.TimedFunction(1f, this, "DesativateHIMprotector");
 			
 			for(int i = 0; i < himProtectors.Length; i++){
 				ByteTween.Add(himProtectors[i], "localScale", Vector3.zero, 1f, 0, CubicEase.Out);		
@@ -961,7 +961,7 @@ public class Car : MonoBehaviour
 			//Desativa o efeito luminoso da invencibilidade.
 			carColider.tag = "car";
 			
-			Timer.TimedFunction(1f, (object) this, "DesativateInvencible");
+			Timer.TimedFunction(1f, this, "DesativateInvencible");
 	
 			ByteTween.Add(shield, "localScale", Vector3.zero, 1f, 0, CubicEase.Out);
 			ByteTween.Add(shieldLight, "intensity", 0f, 1f, 0, CubicEase.Out);
@@ -1276,7 +1276,7 @@ public class Car : MonoBehaviour
 		//-------------------------------------------------------------------
 		Vector3 curVector = childCar.right + dirCenter;
 		
-		float magnitude = curVector.sqrMagnitude;
+		float sqrMagnitude = curVector.sqrMagnitude;
 
 		Vector3 directionDot = new Vector3(childCar.forward.x, 0, childCar.forward.z).normalized;
 		
@@ -1292,7 +1292,7 @@ public class Car : MonoBehaviour
 			dirleft = true;
 		}
 
-		if(magnitude > 1){
+		if(sqrMagnitude > 1){
 			eq = true;
 		}
 
@@ -1369,11 +1369,11 @@ public class Car : MonoBehaviour
 
 		//---------------------------------------------------------------------
 		//Condição para usar o turbo na IA		
-		float waterCurve = Vector3.Cross((p.transform.forward), p3.forward).y;
+		float curveAhead = Vector3.Cross((p.transform.forward), p3.forward).y;
 		
 		// Turbo is fired only where the track two points ahead runs roughly parallel to the
 		// current point, so the boost lands on a straight.
-		if(Mathf.Abs(waterCurve) < 0.2f && turboNumber > 0){
+		if(Mathf.Abs(curveAhead) < 0.2f && turboNumber > 0){
 			useItemOn = true;
 		}
 

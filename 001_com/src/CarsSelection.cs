@@ -111,8 +111,7 @@ class CarsSelection : GUIContainer {
             CarSelected = 1;
             
             // rotação 
-            GameObject carGameObeject = (GameObject)(object)CarsInfoManager.car1._car3D;
-            RotateObject.target = carGameObeject.transform;
+            RotateObject.target = ((GameObject)CarsInfoManager.car1._car3D).transform;
 
         });
 
@@ -126,7 +125,7 @@ class CarsSelection : GUIContainer {
              CarsInfoManager.actualSelected = CarsInfoManager.car2;
              HideUnselectedCars();
             CarSelected = 2;
-            RotateObject.target = ((GameObject)(object)CarsInfoManager.car2._car3D).transform;
+            RotateObject.target = ((GameObject)CarsInfoManager.car2._car3D).transform;
         });
 
         // CAR 3
@@ -139,7 +138,7 @@ class CarsSelection : GUIContainer {
             CarsInfoManager.actualSelected = CarsInfoManager.car3;
             HideUnselectedCars();
             CarSelected = 3;
-            RotateObject.target = ((GameObject)(object)CarsInfoManager.car3._car3D).transform;
+            RotateObject.target = ((GameObject)CarsInfoManager.car3._car3D).transform;
         });
 
         // CAR 4
@@ -152,7 +151,7 @@ class CarsSelection : GUIContainer {
             CarsInfoManager.actualSelected = CarsInfoManager.car4;
             HideUnselectedCars();
             CarSelected = 4;
-            RotateObject.target = ((GameObject)(object)CarsInfoManager.car4._car3D).transform;
+            RotateObject.target = ((GameObject)CarsInfoManager.car4._car3D).transform;
         });
     }
 
