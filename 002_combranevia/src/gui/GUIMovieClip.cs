@@ -243,15 +243,15 @@ namespace com.branevia.gui
 		private void UpdateRect()
 		{
 			// Number of cells per row and per column in the sheet.
-			int _sX = _clip.width  / _cellWidth;
-			int _sY = _clip.height / _cellHeight;
+			int columns = _clip.width  / _cellWidth;
+			int rows = _clip.height / _cellHeight;
 			
-			int _x = frame % _sX;
+			int column = frame % columns;
 			// Rows counted from the top, while texture pixel rows start at the bottom, hence the
 			// flip; e.g. 4 rows, frame 0 reads row 3.
-			int _y = _sY - 1 - frame / _sX;
+			int row = rows - 1 - frame / columns;
 			
-			base.texture.SetPixels(_clip.GetPixels(_x * _cellWidth, _y * _cellHeight, _cellWidth, _cellHeight));
+			base.texture.SetPixels(_clip.GetPixels(column * _cellWidth, row * _cellHeight, _cellWidth, _cellHeight));
 			base.texture.Apply();
 		}
 
@@ -359,7 +359,7 @@ namespace com.branevia.gui
 		/// Each movie cell height.
 		/// </param>
 		public GUIMovieClip(string p_name, Texture2D p_movie, float p_frame_rate, int p_start_frame, int p_total_frames, int p_cell_width, int p_cell_height)
-			: base(p_name, (Texture2D)null)
+			: base(p_name, null)
 		{
 			// Starts stopped; Play or PlayReverse is needed to animate.
 			_elapsed = 0;

@@ -249,7 +249,6 @@ namespace com.branevia.gui
             get {
 
                 if (style == null) return 0f;
-                if (style == null) return 0f;
                 if (_content == null) return 0f;
                 if (text == "") return 0f;
 

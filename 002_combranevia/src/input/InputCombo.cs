@@ -68,7 +68,7 @@ namespace com.branevia.input
         if(Input.GetKeyDown(comboKey[ix])) return comboKey[ix];
       }
 
-      return 0;
+      return KeyCode.None;
     }
 
     private KeyCode KeyUp() {
@@ -78,7 +78,7 @@ namespace com.branevia.input
         if(Input.GetKeyUp(comboKey[ix])) return comboKey[ix];
       }
 
-      return 0;
+      return KeyCode.None;
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ namespace com.branevia.input
     public void Update(float p_dt) {
       KeyCode down = KeyDown();
 
-      if(down != 0) {
+      if(down != KeyCode.None) {
 
         if(buffer.Count == 0) Dispatch(InputComboEventType.COMBO_START);
         // Presses past keyCount are dropped, though COMBO_START still fires on an empty buffer.
@@ -135,7 +135,7 @@ namespace com.branevia.input
           Dispatch(InputComboEventType.COMBO_MATCH);
 
           buffer.Clear();  
-          lastPressed = 0;
+          lastPressed = KeyCode.None;
           elapsed = 0;
 
         } else {
@@ -146,7 +146,7 @@ namespace com.branevia.input
           if(elapsed >= flushTime) {
             if(buffer.Count > 0) Dispatch(InputComboEventType.COMBO_MISS);
             buffer.Clear();
-            lastPressed = 0;
+            lastPressed = KeyCode.None;
             elapsed = 0;
          }
         }

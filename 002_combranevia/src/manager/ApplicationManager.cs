@@ -47,9 +47,7 @@ namespace com.branevia.manager
         /// </summary>
         static public NumberFormatInfo    FloatInfo(string p_separator)
         {
-            NumberFormatInfo    nfi = null;
-            CultureInfo         currentCulture = CultureInfo.InstalledUICulture;
-            nfi = (NumberFormatInfo)currentCulture.NumberFormat.Clone();
+            NumberFormatInfo    nfi = (NumberFormatInfo)CultureInfo.InstalledUICulture.NumberFormat.Clone();
             nfi.NumberDecimalSeparator = p_separator;
             return nfi;
         }

@@ -29,12 +29,12 @@ namespace com.branevia.manager
       // hasInitialized so this can rebuild it.
       if(InputLogManager.logList == null) InputLogManager.Initialize();
 
-      InputLog<T> comp = new InputLog<T>(p_input);
-      comp.AddListener(InputLogEventType.COMPLETE, p_callback);
-      comp.AddListener(InputLogEventType.START, p_callback);
-      comp.AddListener(InputLogEventType.UPDATE, p_callback);
+      InputLog<T> log = new InputLog<T>(p_input);
+      log.AddListener(InputLogEventType.COMPLETE, p_callback);
+      log.AddListener(InputLogEventType.START, p_callback);
+      log.AddListener(InputLogEventType.UPDATE, p_callback);
 
-      InputLogManager.logList.Add(comp);
+      InputLogManager.logList.Add(log);
     }
 
     /// <summary>

@@ -116,8 +116,7 @@ namespace com.branevia.manager
 
             for (int i = 0; i < replayList.Count; i++)
             {
-                Record r =  replayList[i];
-                r.Reset();
+                replayList[i].Reset();
             }
             state = ReplayState.IDLE;
         }
@@ -133,19 +132,15 @@ namespace com.branevia.manager
          
             if (recordCount > 0)
             {
-                Record r;
                 for (int i = 0; i < replayList.Count; i++)
                 {
-                    r = replayList[i];
-                    r.Play(ratio);
+                    replayList[i].Play(ratio);
                 }
             }            
         }
 
         public static void Update()
         {
-            Record r;
-
             float dt = Time.deltaTime;
 
             float nRatio; 
@@ -177,8 +172,7 @@ namespace com.branevia.manager
 
                         for (int i = 0; i < replayList.Count; i++)
                         {
-                            r = replayList[i];
-                            r.Play(nRatio);
+                            replayList[i].Play(nRatio);
                         }
                     }
                     break;
@@ -202,9 +196,8 @@ namespace com.branevia.manager
 
                         for (int i = 0; i < replayList.Count; i++)
                         {
-                            r = replayList[i];
                             // Unlike PLAY, there is no guard here, so a recordTime of 0 gives NaN.
-                            r.Play(ReplayManager.playTime / ReplayManager.recordTime);
+                            replayList[i].Play(ReplayManager.playTime / ReplayManager.recordTime);
                         }
                     }
                     break;
@@ -224,8 +217,7 @@ namespace com.branevia.manager
                         
                         for (int i = 0; i < replayList.Count; i++)
                         {
-                            r = replayList[i];
-                            r.Rec();
+                            replayList[i].Rec();
                         }
                         recordCount++;
                         // recordCount saturates at frameCount; Record.Rec keeps being called once

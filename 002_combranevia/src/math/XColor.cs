@@ -365,9 +365,9 @@ namespace com.branevia.math
         public static XColor Gradient(float t, params XColor[] p_colors)
         {
             float r = t * (p_colors.Length-1);
-            int size = (int)r;
+            int lowerIndex = (int)r;
 
-            return Lerp(p_colors[size], p_colors[(int)Mathf.Ceil(r)], r - size);
+            return Lerp(p_colors[lowerIndex], p_colors[(int)Mathf.Ceil(r)], r - lowerIndex);
         }
 
         public static uint RGB(XColor c)

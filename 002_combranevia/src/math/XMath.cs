@@ -85,7 +85,7 @@ namespace com.branevia.math
 		}
 		
 		public static Color RandomRange(XColor p_min, XColor p_max) {
-			return (Color)new XColor(
+			return new XColor(
 				Lerp(p_min.r, p_max.r, XMath.random), 
 				Lerp(p_min.g, p_max.g, XMath.random), 
 				Lerp(p_min.b, p_max.b, XMath.random),
