@@ -118,13 +118,13 @@ class DataSend : GUIContainer
 			{
 				error = "";
 				con = null;
-				this.Dispatch(0);
+				this.Dispatch((int)DataSendEvents.COMPLETE);
 			}
 			else
 			{
 				XmlNodeList message = doc.GetElementsByTagName("error");
 				error = message.Count > 0 ? message[0].InnerText : (con.error ?? "");
-				this.Dispatch(1);
+				this.Dispatch((int)DataSendEvents.ERROR);
 				con = null;
 			}
 		}

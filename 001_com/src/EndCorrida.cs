@@ -174,8 +174,8 @@ public class EndCorrida : GUIContainer
 
 		ByteTween.Add(_continuar, "alpha", 0.0f, 0.5f, 0.0f, CubicEase.Out);
 
-		// Dispatch(0) signals the end, after the hide tweens finish.
-		Timer.TimedFunction(2.6f, delegate { Dispatch(0); });
+		// END is dispatched after the hide tweens finish.
+		Timer.TimedFunction(2.6f, delegate { Dispatch((int)EndCorridaEvents.END); });
 	}
 	
 	public void Show()

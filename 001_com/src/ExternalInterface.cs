@@ -39,22 +39,21 @@ public class ExternalInterface : MonoBehaviour
 	/// </summary>
 	public static void DispatchFlashEvent(string p_flashID, string p_evt, params object[] p_params)
 	{
-		string text = string.Empty;
-		text = text + p_evt + "(";
+		string call = p_evt + "(";
 		if (p_params != null && p_params.Length > 0)
 		{
 			for (int i = 0; i < p_params.Length; i++)
 			{
-				text = text + p_params[i].ToString() + ",";
+				call = call + p_params[i].ToString() + ",";
 			}
 			// Drops only the trailing comma left by the loop.
-			text = text.Remove(text.LastIndexOf(","), 1);
+			call = call.Remove(call.LastIndexOf(","), 1);
 		}
-		text += ")";
-		Application.ExternalCall("callFlashFunction", new object[]
+		call += ")";
+		Application.ExternalCall(CALLFLASHFUNCTION, new object[]
 		{
 			p_flashID,
-			text
+			call
 		});
 	}
 
@@ -74,7 +73,7 @@ public class ExternalInterface : MonoBehaviour
 	{
 		// Progress is clamped to 0..1.
 		p_progress = Mathf.Clamp(p_progress, 0f, 1f);
-		Application.ExternalCall("callLoadProgress", new object[]
+		Application.ExternalCall(CALLLOADPROGRESS, new object[]
 		{
 			p_flashID,
 			p_progress.ToString().Replace(',', '.')
@@ -92,7 +91,7 @@ public class ExternalInterface : MonoBehaviour
 
 	public static void LoadComplete(string p_flashID)
 	{
-		Application.ExternalCall("callCompleted", new object[]
+		Application.ExternalCall(CALLCOMPLETED, new object[]
 		{
 			p_flashID
 		});
@@ -149,12 +148,12 @@ public class ExternalInterface : MonoBehaviour
 		}
 		string eventName = null;
 		string argumentString = null;
-		int num = p_param.IndexOf("(");
-		int num2 = p_param.IndexOf(")");
-		if (num != -1 && num2 != -1)
+		int openParen = p_param.IndexOf("(");
+		int closeParen = p_param.IndexOf(")");
+		if (openParen != -1 && closeParen != -1)
 		{
-			eventName = p_param.Substring(0, num);
-			argumentString = p_param.Substring(num + 1, num2 - num - 1);
+			eventName = p_param.Substring(0, openParen);
+			argumentString = p_param.Substring(openParen + 1, closeParen - openParen - 1);
 			if (string.IsNullOrEmpty(argumentString))
 			{
 				ExternalInterface.eventListener.Invoke(eventName, null);

@@ -53,24 +53,24 @@ public class FramePulator : MonoBehaviour
 	void Start()
 	{
 		oneTime = false;
-		List<CarUserManager> l = new List<CarUserManager>();
+		List<CarUserManager> ranking = new List<CarUserManager>();
 		
 		
 		foreach (CarUserManager u in GameManager.users.ToArray())
-			l.Add(u);
+			ranking.Add(u);
 		
 		
-		CarUserManager s = new CarUserManager(0 , 0);
+		CarUserManager comparer = new CarUserManager(0 , 0);
 		// The sort uses a CarUserManager as its comparer; index i in the sorted list is the
 		// finishing place.
-		l.Sort(s);
+		ranking.Sort(comparer);
 		
 		// Assumes at least four users; fewer throws an index error.
 		for (int i=0; i<4; i++)
 		{
-			if (l[i].isRealPlayer && l[i].idPlayer == 0)
+			if (ranking[i].isRealPlayer && ranking[i].idPlayer == 0)
 				HUDPodium.posPlayer1 = i;
-			if (l[i].isRealPlayer && l[i].idPlayer == 1)
+			if (ranking[i].isRealPlayer && ranking[i].idPlayer == 1)
 				HUDPodium.posPlayer2 = i;
 		}
 		// pos needs an entry for every place index from 0 to 3.

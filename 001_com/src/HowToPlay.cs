@@ -103,25 +103,23 @@ class HowToPlay : GUIContainer {
 	/// isNow hides at once; otherwise visible turns false only when the 0.5 s fade completes.
 	/// </summary>
 	public void Hide(bool isNow) {
-		var self = this;
 		
 		if (isNow) {
-			self.visible = false;
-			self.alpha = 0;
+			this.visible = false;
+			this.alpha = 0;
 		}
 		else {
-			ByteTween.Add(self, "alpha", 0f, 0.5f, 0, CubicEase.Out).AddListener(TweenEventType.COMPLETE, te => {
-				self.visible = false;
+			ByteTween.Add(this, "alpha", 0f, 0.5f, 0, CubicEase.Out).AddListener(TweenEventType.COMPLETE, te => {
+				this.visible = false;
 			});
 		}
 	}
 	
 	public void Show() {
-		var self = this;
 		
 		// Visible is set before the fade so the tween is seen from the current alpha.
 		visible = true;
-		ByteTween.Add(self, "alpha", 1f, 1.0f, 0, CubicEase.Out);
+		ByteTween.Add(this, "alpha", 1f, 1.0f, 0, CubicEase.Out);
 	}
 
 }

@@ -14,15 +14,12 @@ using System.Collections.Generic;
 			if(c1.AcumulatedPoints < c2.AcumulatedPoints)
 				return 1;
 	
-			float _time1 = 0;
-			float _time2 = 0;
+			float time1 = c1.timePistas;
+			float time2 = c2.timePistas;
 		
-			_time1 += c1.timePistas;
-			_time2 += c2.timePistas;
-		
-			if(_time1 > _time2)
+			if(time1 > time2)
 				return 1;
-			if(_time1 < _time2)
+			if(time1 < time2)
 				return -1;
 			return 0;
 		}

@@ -10,7 +10,7 @@ using com.branevia.motion.tween.transition;
 /// </summary>
 public class IconsIngame : GUIContainer
 {
-    public static AcceptWin a;
+    public static AcceptWin acceptWin;
     public GUIMovieClip _iconSom;
     public GUIMovieClip _iconFull;
     public GUIMovieClip _iconExit;
@@ -18,10 +18,10 @@ public class IconsIngame : GUIContainer
     /// <summary>
     /// The static fields hold the most recently created bar and window, so each race replaces them.
     /// </summary>
-    public static GUIContainer aa;
+    public static GUIContainer instance;
     public IconsIngame()
     {
-        aa = this;
+        instance = this;
         //ICONE SOM
         _iconSom = new GUIMovieClip();
         // The sheet holds 8 frames of 32x32. Frames 0-3 are the idle mute-off, mute-on, fullscreen
@@ -135,24 +135,24 @@ public class IconsIngame : GUIContainer
         {
             // The exit window starts faded out when created (see below), so this tween just shows
             // it.
-            ByteTween.Add<float>(a, "alpha", 1, .5f, 0, CubicEase.Out);
+            ByteTween.Add<float>(acceptWin, "alpha", 1, .5f, 0, CubicEase.Out);
         });
 
         //JANELA ACEITA
 
-        a = new AcceptWin();
+        acceptWin = new AcceptWin();
 
         // The window is centred from its size at creation time and recentred on every stage
         // resize.
-        a.x = UnityEngine.Screen.width * .5f - a.width * .5f;
-        a.y = UnityEngine.Screen.height * .5f - a.height * .5f;
-        a.icons = this;
+        acceptWin.x = UnityEngine.Screen.width * .5f - acceptWin.width * .5f;
+        acceptWin.y = UnityEngine.Screen.height * .5f - acceptWin.height * .5f;
+        acceptWin.icons = this;
         GUIStage.stage.AddListener(GUIStageEventType.RESIZE, (ev) =>
             {
                 this.x = UnityEngine.Screen.width - 50 ;
                 y = 10;
-                a.x = UnityEngine.Screen.width * .5f - a.width * .5f;
-                a.y = UnityEngine.Screen.height * .5f - a.height * .5f;
+                acceptWin.x = UnityEngine.Screen.width * .5f - acceptWin.width * .5f;
+                acceptWin.y = UnityEngine.Screen.height * .5f - acceptWin.height * .5f;
 
                 // The border shows only when the stage is at most 900x502 in both dimensions.
                 if (GUIStage.stage.width < 900 + 1 && GUIStage.stage.height < 502 + 1)
@@ -181,7 +181,7 @@ public class IconsIngame : GUIContainer
         AddChild(_iconExit);
         // The window goes on the stage directly, not into this bar, so it stays centred on screen
         // rather than moving with the icons.
-        GUIStage.stage.AddChild(a);
+        GUIStage.stage.AddChild(acceptWin);
 
     }
 }

@@ -13,7 +13,6 @@ public class IconsInterface : GUIContainer {
 	private bool sound;
 	
 	public IconsInterface() {
-		var self = this;
 		
 		var iconSom = new GUIMovieClip();
 		// Sheet has 8 frames of 32x32; frames 0 to 3 are the normal icons and 4 to 7 their hover
@@ -22,7 +21,7 @@ public class IconsInterface : GUIContainer {
 		
 		GUIEventHandler onOverSom = ev => {		
 			// Hover frame depends on mute state: 4 when muted, 5 when sound is on.
-			if(!self.sound){
+			if(!this.sound){
 				iconSom.frame = 4;
 			}else{
 				iconSom.frame = 5;		
@@ -30,7 +29,7 @@ public class IconsInterface : GUIContainer {
 		};
 		
 		GUIEventHandler onOutSom = ev => {
-			if(!self.sound){
+			if(!this.sound){
 				iconSom.frame = 0;
 			}else{
 				iconSom.frame = 1;
@@ -38,8 +37,8 @@ public class IconsInterface : GUIContainer {
 		};
 		GUIEventHandler onClickSom = ev => {	
 			// Toggles the global listener volume, so every audio source is muted, not just music.
-			self.sound = !self.sound;
-			if(!self.sound){
+			this.sound = !this.sound;
+			if(!this.sound){
 				iconSom.frame = 4;
 				AudioListener.volume = 0;
 			}else{
@@ -107,7 +106,7 @@ public class IconsInterface : GUIContainer {
 		GUIEventHandler onClickExit = ev => {	
 			
 			// Listeners get event 0 before any scene change, even when scene is not 1.
-			self.Dispatch(0, new object[0]);
+			this.Dispatch((int)IconsInterfaceEvents.CLOSE, new object[0]);
 			
 			// Only in scene 1 does exit leave; in web players it returns to loading, elsewhere the
 			// app quits.

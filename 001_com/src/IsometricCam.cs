@@ -29,21 +29,21 @@ public class IsometricCam : MonoBehaviour {
 		// The yaw is normalised to 0..1. With 8 offsets, 100 degrees gives 0.278*8 = 2.22, which
 		// is sector 2 at 22% toward sector 3.
 		float rot = target.rotation.eulerAngles.y / 360f;
-		int s = 0;
+		int sector = 0;
 		float interp = 0;
-		int s2 = 0;
+		int nextSector = 0;
 
 
 		if (relativeCarPosition.Length > 0) {
-			s = (int)(rot * relativeCarPosition.Length);
-			interp = (rot * relativeCarPosition.Length) - s;
+			sector = (int)(rot * relativeCarPosition.Length);
+			interp = (rot * relativeCarPosition.Length) - sector;
 			if (noInterpolation)
 				interp = 0;
-			s2 = s + 1; 
+			nextSector = sector + 1; 
 			// The last sector wraps to the first, so the heading is continuous at 360 degrees.
-			if ( s2 > relativeCarPosition.Length-1 )
-				s2 = 0;
-				desloc = Vector3.Lerp(desloc,Vector3.Lerp(relativeCarPosition[s], relativeCarPosition[s2], interp),Time.deltaTime * interpolationTargetSpeed);
+			if ( nextSector > relativeCarPosition.Length-1 )
+				nextSector = 0;
+				desloc = Vector3.Lerp(desloc,Vector3.Lerp(relativeCarPosition[sector], relativeCarPosition[nextSector], interp),Time.deltaTime * interpolationTargetSpeed);
 		} else {
 			desloc = Vector3.zero;
 		}
@@ -53,15 +53,15 @@ public class IsometricCam : MonoBehaviour {
 		carPos = Vector3.Lerp(carPos, car.transform.position , Time.deltaTime * 10);
 		// Unlike the car offsets, the camera table has no empty-length guard and must have at
 		// least one entry.
-		s = (int)(rot * relativeCamPosition.Length);
-		interp = (rot * relativeCamPosition.Length) - s;
+		sector = (int)(rot * relativeCamPosition.Length);
+		interp = (rot * relativeCamPosition.Length) - sector;
 		if (noInterpolation)
 				interp = 0;
-		s2 = s + 1; 
-		if ( s2 > relativeCamPosition.Length-1 )
-				s2 = 0;
+		nextSector = sector + 1; 
+		if ( nextSector > relativeCamPosition.Length-1 )
+				nextSector = 0;
 
-		relativeCamCurrentPosition = Vector3.Lerp(relativeCamCurrentPosition, Vector3.Lerp(relativeCamPosition[s], relativeCamPosition[s2], interp),Time.deltaTime * interpolationCameraSpeed);
+		relativeCamCurrentPosition = Vector3.Lerp(relativeCamCurrentPosition, Vector3.Lerp(relativeCamPosition[sector], relativeCamPosition[nextSector], interp),Time.deltaTime * interpolationCameraSpeed);
 		transform.position = carPos + relativeCamCurrentPosition + desloc;
 		
 		// The camera looks at the smoothed car position plus the same offset, so the view lags the

@@ -213,32 +213,32 @@ public class Level : MonoBehaviour {
 			
 			
 			cars = new Transform[car.Length];
-			int[] tt = new int[4];
+			int[] gridSlot = new int[4];
 			// One random car swaps grid slots with slot 0. Slots are 1 unit apart, starting 1.5 to
 			// the left of the start point.
 			switch (UnityEngine.Random.Range(0, 4))
 			{
 				case 0:
-					tt[0] = 0; tt[1] = 1; tt[2] = 2; tt[3] = 3;
+					gridSlot[0] = 0; gridSlot[1] = 1; gridSlot[2] = 2; gridSlot[3] = 3;
 					break;
 				case 1:
-					tt[0] = 1; tt[1] = 0; tt[2] = 2; tt[3] = 3;
+					gridSlot[0] = 1; gridSlot[1] = 0; gridSlot[2] = 2; gridSlot[3] = 3;
 					break;
 				case 2:
-					tt[0] = 2; tt[1] = 1; tt[2] = 0; tt[3] = 3;
+					gridSlot[0] = 2; gridSlot[1] = 1; gridSlot[2] = 0; gridSlot[3] = 3;
 					break;
 				case 3:
-					tt[0] = 3; tt[1] = 1; tt[2] = 2; tt[3] = 0;
+					gridSlot[0] = 3; gridSlot[1] = 1; gridSlot[2] = 2; gridSlot[3] = 0;
 					break;
 				default:
-					tt[0] = 0; tt[1] = 1; tt[2] = 2; tt[3] = 3;
+					gridSlot[0] = 0; gridSlot[1] = 1; gridSlot[2] = 2; gridSlot[3] = 3;
 					break;
 
 			}
 			for (int i = 0; i < car.Length; i++)
 			{
 				audios[i].clip = motores[car[i].carModel];
-				car[i].parentCar.position = startPoint.position - startPoint.right * 1.5f + startPoint.right * (float)tt[i];
+				car[i].parentCar.position = startPoint.position - startPoint.right * 1.5f + startPoint.right * (float)gridSlot[i];
 				car[i].childCar.localRotation = startPoint.localRotation;
 				cars[i] = car[i].childCar;
 				car[i].ways = ways;
@@ -312,14 +312,14 @@ public class Level : MonoBehaviour {
                 {
                     // In two-player mode, each car's sounds are measured from the nearer of the
                     // two cameras.
-                    mySide = GetNearestPassPoint(car[i].childCar, cams);
+                    mySide = GetNearestCamera(car[i].childCar, cams);
                 }
-                float threshold = 0; // quanto o som vai sair
+                float proximity = 0; // quanto o som vai sair
                 float dist = Vector3.SqrMagnitude(car[i].childCar.position - cams[mySide].transform.position);
                 // The volume falls off linearly with squared distance and is silent beyond 88,
                 // which is about 9.4 units.
                 if (dist < 88)
-                    threshold = 1 - dist / 88;
+                    proximity = 1 - dist / 88;
 
                 if (lastMarcha[i] != car[i].marcha)
                 { //mudou a marcha
@@ -330,13 +330,13 @@ public class Level : MonoBehaviour {
                 lastMarcha[i] = car[i].marcha;
                 audios[i].pitch = Mathf.Lerp(audios[i].pitch, Mathf.Clamp(Mathf.Abs(car[i].currentSpeed) * .05f, 0f, .5f) + .5f, Time.deltaTime * 2);
 
-                audios[i].volume = threshold * .25f;
+                audios[i].volume = proximity * .25f;
 
-                audios[i + 4].volume = Mathf.Lerp(audios[i + 4].volume, car[i].somFreio * threshold, Time.deltaTime * 5);
+                audios[i + 4].volume = Mathf.Lerp(audios[i + 4].volume, car[i].somFreio * proximity, Time.deltaTime * 5);
 
-                audios[i + 8].volume = threshold * .2f;
-                audios[i + 12].volume = threshold * .35f;
-                audios[i + 18].volume = threshold * 1f;
+                audios[i + 8].volume = proximity * .2f;
+                audios[i + 12].volume = proximity * .35f;
+                audios[i + 18].volume = proximity * 1f;
 
 
                 // Batida
@@ -376,7 +376,7 @@ public class Level : MonoBehaviour {
     {
         // This runs only once per scene instance, even if it is called from several cars
         // finishing.
-        if (!ontimefinalsound)
+        if (!finalSoundPlayed)
         {
             audios[17].Play();
             //MUSICA FINAL 
@@ -385,23 +385,22 @@ public class Level : MonoBehaviour {
             ByteTween.Add<float>(audios[audios.Length - 1], "volume", .52f, .5f, 0, LinearEase.Ease);
             ByteTween.Add<float>(audios[16], "volume", 0, .5f, 0, LinearEase.Ease);
             ByteTween.Add<float>(audios[audios.Length - 1], "volume", 0, .1f, 3, LinearEase.Ease);
-            ontimefinalsound = true;
+            finalSoundPlayed = true;
         }
     }
-    bool ontimefinalsound;
+    bool finalSoundPlayed;
 
     /// <summary>
-    /// Returns the index of the nearest camera, or -1 if none is closer than the squared distance
-    /// 100000.
+    /// Returns the index of the nearest camera, or -1 if there is none.
     /// </summary>
-    private int GetNearestPassPoint(Transform mine, Camera[] passPoint)
+    private int GetNearestCamera(Transform mine, Camera[] cameras)
     {
         float dist = float.PositiveInfinity;
         int result = -1;
 
-        for (int i = 0; i < passPoint.Length; i++)
+        for (int i = 0; i < cameras.Length; i++)
         {
-            float d = Vector3.SqrMagnitude(mine.position - passPoint[i].transform.position);
+            float d = Vector3.SqrMagnitude(mine.position - cameras[i].transform.position);
             if (d < dist)
             {
                 dist = d;

@@ -67,12 +67,12 @@ public class NumberPlayers : GUIContainer
 			GameManager.NumPlayers = 1;
 			Hide(false);
 			// Event 1000 fires as soon as the fade-out starts, not after it ends.
-			Dispatch(1000, null);
+			Dispatch((int)ScreenControlEvent.PROXIMO, null);
 		});	
 		_play2.AddListener(GUIMouseEventType.CLICK,delegate(GUIBaseEvent be){
 			GameManager.NumPlayers = 2;
 			Hide(false);
-			Dispatch(1000, null);
+			Dispatch((int)ScreenControlEvent.PROXIMO, null);
 		});
 	}
 	

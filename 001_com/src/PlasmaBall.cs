@@ -64,11 +64,9 @@ public class PlasmaBall : MonoBehaviour {
 		for(int i=0; i < t.Length; i++){
 			
 			if(i != ignoreID){
-				float car = Vector3.SqrMagnitude(transform.position-t[i].position);
-				if( car < dist && car < 5){
+				float sqrDist = Vector3.SqrMagnitude(transform.position-t[i].position);
+				if( sqrDist < dist && sqrDist < 5){
 					
-				    Vector3 dir = t[i].position;
-					dir.y = startPos.y;
 					
 					Vector3 cross = Vector3.Cross(startDir,t[i].position - startPos);	
 					if(cross.y < 0){

@@ -75,12 +75,12 @@ public class RaceManager : MonoBehaviour {
 			// Current lap time, indexed by maxLap; timeOfLaps needs at least nLaps+1 entries.
 			text1[1].text = ""+NumberToTime(cars[0].timeOfLaps[cars[0].maxLap]);
 			
-			float media = 0;			
+			float totalTime = 0;			
 			// Sums all lap times, including the current one, into the total race time.
 			for(int i=0; i<=cars[0].nLaps; i++){
-				media+=cars[0].timeOfLaps[i];
+				totalTime+=cars[0].timeOfLaps[i];
 			}
-			text1[2].text = ""+NumberToTime(media);
+			text1[2].text = ""+NumberToTime(totalTime);
 
 
 			// Textures are ordered by place, so textures[0] is first.
@@ -122,11 +122,11 @@ public class RaceManager : MonoBehaviour {
 			text2[0].text = ""+cars[1].maxLap+"/"+cars[1].nLaps;
 			text2[1].text = ""+NumberToTime(cars[1].timeOfLaps[cars[1].maxLap]);
 			
-			float media2 = 0;
+			float totalTime2 = 0;
 			for(int i=0; i<=cars[1].nLaps; i++){
-				media2+=cars[1].timeOfLaps[i];
+				totalTime2+=cars[1].timeOfLaps[i];
 			}
-			text2[2].text = ""+NumberToTime(media2);
+			text2[2].text = ""+NumberToTime(totalTime2);
 			
 
 			position2.texture = textures[pos2-1];
@@ -144,12 +144,12 @@ public class RaceManager : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Formats as minutes:seconds:hundredths despite the names; 75.678 gives "1:15:67".
+	/// Formats as minutes:seconds:hundredths; 75.678 gives "1:15:67".
 	/// </summary>
 	string NumberToTime(double p_seconds) {
-		int l_hour = (int)p_seconds/60;
-		int l_min = (int)p_seconds%60;
-		string l_secs = ""+l_min;
+		int l_minutes = (int)p_seconds/60;
+		int l_seconds = (int)p_seconds%60;
+		string l_secs = ""+l_seconds;
 		// Add leading zero if needed for seconds
 		l_secs = l_secs.Length==1?"0"+l_secs:l_secs;
 		// Milliseconds are truncated, padded to three digits, then cut to the first two.
@@ -160,7 +160,7 @@ public class RaceManager : MonoBehaviour {
 		if(ml.Length >2){
 			ml = ""+ml.Substring(0,2);
 		}
-		return l_hour+":"+l_secs+":"+ml;
+		return l_minutes+":"+l_secs+":"+ml;
 	}
 
 	string GetPlaceName(int place){

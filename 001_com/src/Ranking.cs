@@ -107,40 +107,40 @@ class Ranking: GUIContainer{
 					//######## Standard
 					XmlElement standard = (XmlElement)_xml.GetElementsByTagName("standard").Item(0);
                     
-                    List<BarraRank> _users = new List<BarraRank>();
+                    List<BarraRank> standardUsers = new List<BarraRank>();
                     for(int i = 0; i < standard.GetElementsByTagName("user").Count;i++){
                         XmlElement item = (XmlElement)standard.GetElementsByTagName("user").Item(i);
                         // Names are cut to at most 8 characters, and ranks count from 1 in
                         // document order.
-                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points").ToString(),item.GetAttribute("time").ToString());
-                        _users.Add(user);
+                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points"),item.GetAttribute("time"));
+                        standardUsers.Add(user);
                     }
 					
-					_standard.UpdateRank(_users);
+					_standard.UpdateRank(standardUsers);
 					
 					//######### Master
 					XmlElement master = (XmlElement)_xml.GetElementsByTagName("master").Item(0);
                     
-                    List<BarraRank> _users1 = new List<BarraRank>();
+                    List<BarraRank> masterUsers = new List<BarraRank>();
                     for(int i = 0; i < master.GetElementsByTagName("user").Count;i++){
                         XmlElement item = (XmlElement)master.GetElementsByTagName("user").Item(i);
-                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points").ToString(),item.GetAttribute("time").ToString());
-                        _users1.Add(user);
+                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points"),item.GetAttribute("time"));
+                        masterUsers.Add(user);
                     }
 					
-					_master.UpdateRank(_users1);
+					_master.UpdateRank(masterUsers);
 					
 					//######### Expert
 					XmlElement expert = (XmlElement)_xml.GetElementsByTagName("expert").Item(0);
                     
-                    List<BarraRank> _users2 = new List<BarraRank>();
+                    List<BarraRank> expertUsers = new List<BarraRank>();
                     for(int i = 0; i < expert.GetElementsByTagName("user").Count;i++){
                         XmlElement item = (XmlElement)expert.GetElementsByTagName("user").Item(i);
-                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points").ToString(),item.GetAttribute("time").ToString());
-                        _users2.Add(user);
+                        BarraRank user = new BarraRank(i+1,item.GetAttribute("name").Substring(0,(item.GetAttribute("name").Length <= 8 ? item.GetAttribute("name").Length : 8)),item.GetAttribute("points"),item.GetAttribute("time"));
+                        expertUsers.Add(user);
                     }
 					
-					_expert.UpdateRank(_users2);
+					_expert.UpdateRank(expertUsers);
 					
                     con = null;
 					

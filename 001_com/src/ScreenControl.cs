@@ -58,27 +58,27 @@ internal class ScreenControl: GUIContainer {
         // The panel is hidden at once, then shown, so it animates in from the hidden state.
         select_quality.Show();
         // Event 1000 from each panel drives ChangeScene. select_car also forwards 1001 and 1002.
-        select_quality.AddListener(1000, ChangeScene);
+        select_quality.AddListener((int)ScreenControlEvent.PROXIMO, ChangeScene);
 
         // seleção de carro
         select_car = new SelectCar();
         AddChild(select_car);
         select_car.Hide(true);
-        select_car.AddListener(1000, ChangeScene);
-        select_car.AddListener(1001, ChangeScene);
-        select_car.AddListener(1002, ChangeScene);
+        select_car.AddListener((int)ScreenControlEvent.PROXIMO, ChangeScene);
+        select_car.AddListener((int)ScreenControlEvent.SELECT_PLAYER_1, ChangeScene);
+        select_car.AddListener((int)ScreenControlEvent.SELECT_PLAYER_2, ChangeScene);
 
         // numero de jogadores
         number_players = new NumberPlayers();
         AddChild(number_players);
         number_players.Hide(true);
-        number_players.AddListener(1000, ChangeScene);
+        number_players.AddListener((int)ScreenControlEvent.PROXIMO, ChangeScene);
 
         // Seleçao de nivel
         select_nivel = new SelectNivel();
         // select_nivel takes a second Hide argument, and BackScene passes the same second value.
         select_nivel.Hide(true, true);
-        select_nivel.AddListener(1000, ChangeScene);
+        select_nivel.AddListener((int)ScreenControlEvent.PROXIMO, ChangeScene);
         AddChild(select_nivel);
 
 
@@ -116,13 +116,13 @@ internal class ScreenControl: GUIContainer {
     /// </summary>
     public override float width
     {
-        get { return (float)900; }
+        get { return 900f; }
         set { base.width = value; }
     }
 
     public override float height
     {
-        get { return (float)500; }
+        get { return 500f; }
         set { base.height = value; }
     }
 
@@ -144,11 +144,11 @@ internal class ScreenControl: GUIContainer {
             HideOk();
 
             // The buttons are made invisible only when the fade ends, so they fade out first.
-            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonRank, "alpha", 0f, 0.5f, 0f, CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonRank.visible = false;
             });
-            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonHowToPlay, "alpha", 0f, 0.5f, 0f, CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonHowToPlay.visible = false;
             });
@@ -199,8 +199,8 @@ internal class ScreenControl: GUIContainer {
                 _buttonRank.visible = true;
                 _buttonHowToPlay.visible = true;
 
-                ByteTween.Add<float>(_buttonRank, "alpha", (float)1.0, (float)0.5, ((float)0.0), CubicEase.Out);
-                ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)1.0, (float)0.5, ((float)0.0), CubicEase.Out);
+                ByteTween.Add<float>(_buttonRank, "alpha", 1f, 0.5f, 0f, CubicEase.Out);
+                ByteTween.Add<float>(_buttonHowToPlay, "alpha", 1f, 0.5f, 0f, CubicEase.Out);
 
                 if (currentScene == 0)
                 {
@@ -229,11 +229,11 @@ internal class ScreenControl: GUIContainer {
             HideOk();
             ShowVoltar();
 
-            ByteTween.Add<float>(_buttonRank, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonRank, "alpha", 0f, 0.5f, 0f, CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonRank.visible = false;
             });
-            ByteTween.Add<float>(_buttonHowToPlay, "alpha", (float)0.0, (float)0.5, ((float)0.0), CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
+            ByteTween.Add<float>(_buttonHowToPlay, "alpha", 0f, 0.5f, 0f, CubicEase.Out).AddListener(TweenEventType.COMPLETE, delegate(TweenEvent te)
             {
                 _buttonHowToPlay.visible = false;
             });
@@ -584,18 +584,18 @@ internal class ScreenControl: GUIContainer {
 
     public void HideVoltar()
     {
-        ByteTween.Add<float>(_voltar, "alpha", (float)0, (float)1.0, ((float)0.0), CubicEase.Out);
+        ByteTween.Add<float>(_voltar, "alpha", 0f, 1f, 0f, CubicEase.Out);
     }
 
     public void ShowVoltar()
     {
-        ByteTween.Add<float>(_voltar, "alpha", (float)1.0, (float)0.5, ((float)0.0), CubicEase.In);
+        ByteTween.Add<float>(_voltar, "alpha", 1f, 0.5f, 0f, CubicEase.In);
     }
 
     public void Show()
     {
-        ByteTween.Add<float>(_top, "y", (float)0, (float)0.5, ((float)0.0), CubicEase.Out);
-        ByteTween.Add<float>(_top, "alpha", (float)1, (float)1.0, ((float)0.0), CubicEase.Out);
+        ByteTween.Add<float>(_top, "y", 0f, 0.5f, 0f, CubicEase.Out);
+        ByteTween.Add<float>(_top, "alpha", 1f, 1f, 0f, CubicEase.Out);
     }
 
     /// <summary>
@@ -607,10 +607,10 @@ internal class ScreenControl: GUIContainer {
         if (isNow)
         {
             // Alpha is set slightly below zero, not exactly zero.
-            _top.alpha = (float)-0.1;
+            _top.alpha = -0.1f;
             _top.y = -_top.height;
 
-            _footer.alpha = (float)-0.1;
+            _footer.alpha = -0.1f;
 
             _top.visible = false;
             _footer.visible = false;
@@ -634,10 +634,10 @@ internal class ScreenControl: GUIContainer {
         }
         else
         {
-            _top.alpha = (float)-0.1;
+            _top.alpha = -0.1f;
             _top.y = -_top.height;
 
-            _footer.alpha = (float)-0.1;
+            _footer.alpha = -0.1f;
         }
     }
 }

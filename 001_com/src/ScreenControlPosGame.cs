@@ -138,11 +138,11 @@ class ScreenControlPosGame : GUIContainer
 
 			// These listeners are set again on every click, replacing those of an earlier click;
 			// the success handler clears both event types once it fires.
-			data.RemoveAllListeners(0);
-			data.RemoveAllListeners(1);
-			data.AddListener(0, delegate(GUIBaseEvent ev){
-				data.RemoveAllListeners(0);
-				data.RemoveAllListeners(1);
+			data.RemoveAllListeners((int)DataSendEvents.COMPLETE);
+			data.RemoveAllListeners((int)DataSendEvents.ERROR);
+			data.AddListener((int)DataSendEvents.COMPLETE, delegate(GUIBaseEvent ev){
+				data.RemoveAllListeners((int)DataSendEvents.COMPLETE);
+				data.RemoveAllListeners((int)DataSendEvents.ERROR);
 				_endGame.Error.text = "Dados enviados com sucesso!";
 				Timer.TimedFunction(1, ()=>{		
 					GameManager.Border.visible = false;
@@ -156,7 +156,7 @@ class ScreenControlPosGame : GUIContainer
 					});
 				});
 			});
-			data.AddListener(1, delegate(GUIBaseEvent ev){
+			data.AddListener((int)DataSendEvents.ERROR, delegate(GUIBaseEvent ev){
 				_endGame.Error.text = data.error;
 			});
 		});
@@ -181,14 +181,14 @@ class ScreenControlPosGame : GUIContainer
 		wc.alpha = 1f;
 
 		if(Scene == 2)
-			_iconInterface.AddListener(0,delegate(GUIBaseEvent be){
+			_iconInterface.AddListener((int)IconsInterfaceEvents.CLOSE,delegate(GUIBaseEvent be){
 				wc.visible = true;
 				wc.alpha = 1;
 				wc.x = (width - 535) / 2;
 				wc.y = (height - 222) / 2;
 			});
 		else
-			_iconInterface.AddListener(0,delegate(GUIBaseEvent be){
+			_iconInterface.AddListener((int)IconsInterfaceEvents.CLOSE,delegate(GUIBaseEvent be){
 				aw.visible = true;
 				aw.alpha = 1;
 				aw.x = (width - 535) / 2;

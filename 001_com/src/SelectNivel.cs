@@ -68,17 +68,17 @@ class SelectNivel : GUIContainer
 														// event 1000 already sees the new value.
 														GameManager.Dificuldade = 1;
 														Hide(false, false);
-														Dispatch(1000);
+														Dispatch((int)ScreenControlEvent.PROXIMO);
 													});
 		_normal.AddListener(GUIMouseEventType.CLICK, (GUIBaseEvent be) => {
 														GameManager.Dificuldade = 2;
 														Hide(false, false);
-														Dispatch(1000);
+														Dispatch((int)ScreenControlEvent.PROXIMO);
 													});
 		_dificil.AddListener(GUIMouseEventType.CLICK, (GUIBaseEvent be) => {
 														GameManager.Dificuldade = 3;
 														Hide(false, false);
-														Dispatch(1000);
+														Dispatch((int)ScreenControlEvent.PROXIMO);
 													});
 		
 	}

@@ -75,21 +75,21 @@ class SelectQuality: GUIContainer{
 		_alta.AddListener(GUIMouseEventType.CLICK,delegate(GUIBaseEvent be) {
 			GameManager.Qualidade = 3;
 			Hide(false);
-			Dispatch(1000);
+			Dispatch((int)ScreenControlEvent.PROXIMO);
 			
 		});
 		
 		_media.AddListener(GUIMouseEventType.CLICK,delegate(GUIBaseEvent be) {
 			GameManager.Qualidade = 2;
 			Hide(false);
-			Dispatch(1000,10);
+			Dispatch((int)ScreenControlEvent.PROXIMO,10);
 			
 		});
 		
 		_baixa.AddListener(GUIMouseEventType.CLICK,delegate(GUIBaseEvent be) {
 			GameManager.Qualidade = 1;
 			Hide(false);
-			Dispatch(1000);
+			Dispatch((int)ScreenControlEvent.PROXIMO);
 		});
 		
 	}

@@ -148,9 +148,7 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 		set
 		{
 			// Seeking also resets elapsed, so completion is measured from the new point.
-			float num = this.length * value;
-			this.time = num;
-			this.elapsed = num;
+			this.elapsed = this.time = this.length * value;
 		}
 	}
 
@@ -224,10 +222,9 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 		// Stopping first restarts a source that is already playing.
 		this.content.Stop();
 		this.content.Play();
-		float num = p_time;
-		this.time = num;
-		this.elapsed = num;
-		this.last_time = num;
+		this.time = p_time;
+		this.elapsed = p_time;
+		this.last_time = p_time;
 		this.Dispatch(SoundEventType.PLAY, new object[]
 		{
 			p_time
@@ -281,17 +278,17 @@ public class Sound : EventDispatcher<SoundEventType, SoundEventHandler>
 		{
 			return;
 		}
-		float num = this.time - this.last_time;
+		float delta = this.time - this.last_time;
 		// When the time goes backwards, the source has wrapped, as in a loop, so the pass is
 		// counted as finished.
-		if (num < 0f)
+		if (delta < 0f)
 		{
 			this.elapsed = this.length;
 			this.last_time = this.time;
 		}
 		else
 		{
-			this.elapsed += num;
+			this.elapsed += delta;
 			this.last_time = this.time;
 		}
 		if (this.elapsed >= this.length)

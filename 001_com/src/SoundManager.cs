@@ -130,8 +130,8 @@ public class SoundManager : MonoBehaviour
 		{
 			return;
 		}
-		int num = this.audioClipList.Length;
-		for (int i = 0; i < num; i++)
+		int count = this.audioClipList.Length;
+		for (int i = 0; i < count; i++)
 		{
 			// Clips are registered under their asset names, which Play and Sound then look up.
 			SoundManager.RegisterAudio(this.audioClipList[i].name, this.audioClipList[i]);
@@ -157,7 +157,7 @@ public class SoundManager : MonoBehaviour
 		for (int i = 0; i < count; i++)
 		{
 			Sound sound = sounds[i];
-			if (!(sound == null))
+			if (sound != null)
 			{
 				sound.Update();
 			}

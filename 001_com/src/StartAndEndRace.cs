@@ -212,8 +212,8 @@ public class StartAndEndRace : MonoBehaviour{
 					if(GameManager.PistasConcluidas.Count < 4){
 						
 						GUIStage.stage.RemoveChild(end);
-						GUIStage.stage.RemoveChild(IconsIngame.a);
-						GUIStage.stage.RemoveChild(IconsIngame.aa);
+						GUIStage.stage.RemoveChild(IconsIngame.acceptWin);
+						GUIStage.stage.RemoveChild(IconsIngame.instance);
 										
 					
 						// These managers are reached through static calls, so their contents
@@ -237,9 +237,9 @@ public class StartAndEndRace : MonoBehaviour{
 						}
 			
 						// Used only as the comparer for Sort.
-						CarUserManager filter = new CarUserManager(0, 0 );
+						CarUserManager comparer = new CarUserManager(0, 0 );
 						
-						arrayFinal.Sort(filter);
+						arrayFinal.Sort(comparer);
 						
 						for(int i = 0 ; i < 4 ; i++){
 							
@@ -252,8 +252,8 @@ public class StartAndEndRace : MonoBehaviour{
 						}
 						
 						GUIStage.stage.RemoveChild(end);
-						GUIStage.stage.RemoveChild(IconsIngame.a);
-						GUIStage.stage.RemoveChild(IconsIngame.aa);
+						GUIStage.stage.RemoveChild(IconsIngame.acceptWin);
+						GUIStage.stage.RemoveChild(IconsIngame.instance);
 					
 						// In one-player mode, last place overall (index 3) leads to the game-over
 						// scene.
@@ -293,7 +293,7 @@ public class StartAndEndRace : MonoBehaviour{
 				});
 				
 				
-				GUIStage.stage.SwapChildren(end, IconsIngame.a);
+				GUIStage.stage.SwapChildren(end, IconsIngame.acceptWin);
 				
 			}
 			

@@ -18,7 +18,6 @@ public class WindowClose : GUIContainer {
 	public GUIContainer icons;
 	
 	public WindowClose() {
-		var self = this;
 		var imgJanela = new GUISprite(RocknrollGUI.LoadTexture("fundo_posicoes2"));
 		imgJanela.size = new Vector2(535, 222);
 		imgJanela.alpha = 1.0f;
@@ -38,15 +37,15 @@ public class WindowClose : GUIContainer {
 		GUIEventHandler btnNaoOver = ev => { btnNaoBg.texture = RocknrollGUI.LoadTexture("cancelar2"); };
 		GUIEventHandler btnNaoOut = ev => { btnNaoBg.texture = RocknrollGUI.LoadTexture("cancelar"); };
 
-		// Handler of the button built from "sair_sem_registro". Unlike click02 it also removes the
+		// Handler of the button built from "sair_sem_registro". Unlike btnSimClick it also removes the
 		// parent and leaves input log and combo managers alone.
-		GUIEventHandler click = ev => { 
-			GUIStage.stage.RemoveChild(self.icons);
+		GUIEventHandler btnSairClick = ev => { 
+			GUIStage.stage.RemoveChild(this.icons);
 			if (StartAndEndRace.end != null)  {
 				GUIStage.stage.RemoveChild(StartAndEndRace.end);
 				StartAndEndRace.end = null;
 			}
-			self.visible = false;
+			this.visible = false;
 			// Events, tweens and timers are cleared before the scene changes so none fire against
 			// objects being removed.
 			EventManager.ClearAll();
@@ -55,27 +54,27 @@ public class WindowClose : GUIContainer {
 			// Border is shown, then removed and nulled; any later code reading GameManager.Border
 			// will see null.
 			GameManager.Border.visible = true;
-			GUIStage.stage.RemoveChild(self);
-			GUIStage.stage.RemoveChild(self.parent);
+			GUIStage.stage.RemoveChild(this);
+			GUIStage.stage.RemoveChild(this.parent);
 			GUIStage.stage.RemoveChild(GameManager.Border);
 			GameManager.Border = null;
 			
 			Application.LoadLevel("interface");
 		};
-		GUIEventHandler click02 = ev => { 
-			GUIStage.stage.RemoveChild(self.icons);
+		GUIEventHandler btnSimClick = ev => { 
+			GUIStage.stage.RemoveChild(this.icons);
 			if (StartAndEndRace.end != null){
 				GUIStage.stage.RemoveChild(StartAndEndRace.end);
 				StartAndEndRace.end = null;
 			}
-			self.visible = false;
+			this.visible = false;
 			EventManager.ClearAll();
 			ByteTween.CancelAll();		
 			TimerManager.RemoveAll();	
 			InputLogManager.RemoveAll();
 			InputComboManager.RemoveAll();
 			GameManager.Border.visible = true;
-			GUIStage.stage.RemoveChild(self);
+			GUIStage.stage.RemoveChild(this);
 			GUIStage.stage.RemoveChild(GameManager.Border);
 			GameManager.Border = null;
 			
@@ -84,11 +83,11 @@ public class WindowClose : GUIContainer {
 		};
 		// Fades to alpha -1 rather than 0; the dialog stays on stage and visible, so clicks may
 		// still reach it.
-		GUIEventHandler close = ev => { ByteTween.Add(self, "alpha", -1.0f, 0.5f, 0f, CubicEase.Out); };
+		GUIEventHandler close = ev => { ByteTween.Add(this, "alpha", -1.0f, 0.5f, 0f, CubicEase.Out); };
 
 		GUIEventHandler onLayout = be => {
-				self.x = (GUIStage.stage.width - self.width) / 2;
-				self.y = (GUIStage.stage.height - self.height) / 2;
+				this.x = (GUIStage.stage.width - this.width) / 2;
+				this.y = (GUIStage.stage.height - this.height) / 2;
 		};
 		
 		// Starts at -1 so the dialog is hidden until something tweens its alpha up.
@@ -100,8 +99,8 @@ public class WindowClose : GUIContainer {
 		btnSairBg.AddListener(GUIMouseEventType.OUT, btnSairOut);
 		btnNaoBg.AddListener(GUIMouseEventType.OVER, btnNaoOver);
 		btnNaoBg.AddListener(GUIMouseEventType.OUT, btnNaoOut);
-		btnSairBg.AddListener(GUIMouseEventType.DOWN, click);
-		btnSimBg.AddListener(GUIMouseEventType.DOWN, click02);
+		btnSairBg.AddListener(GUIMouseEventType.DOWN, btnSairClick);
+		btnSimBg.AddListener(GUIMouseEventType.DOWN, btnSimClick);
 		btnNaoBg.AddListener(GUIMouseEventType.DOWN, close);
 		
 		btnSairBg.y = 25;

@@ -10,11 +10,9 @@ class XTween : ByteTween
 {
     public void from(object obj, float duration, Dictionary<string, object> options)
     {
-        string id;
         foreach (string key in options.Keys)
         {
-            id = key;
-            switch (options[id].GetType().ToString())
+            switch (options[key].GetType().ToString())
             {
                 case "float":
                     break;
