@@ -160,7 +160,7 @@ namespace com.branevia.gui
 			
 			if (Event.current.type == EventType.Repaint)
 			{
-				float scaleU = 1, scaleV = 1;
+				float fitScaleU = 1, fitScaleV = 1;
 				// rw and rt are the aspect ratios of the object and of the texture, used to keep
 				// proportions in the fit modes.
 				float rw = width / height;
@@ -168,26 +168,26 @@ namespace com.branevia.gui
 				
 				switch (_scaleMode) {
 				// Pattern repeats the texture at its pixel size, e.g. width 200 on a 50 px texture
-				// gives scaleU 4, which relies on Repeat wrapping.
+				// gives fitScaleU 4, which relies on Repeat wrapping.
 				case BitmapScaleMode.Pattern:
-					scaleU = width / (float)texture.width;
-					scaleV = height / (float)texture.height;
+					fitScaleU = width / (float)texture.width;
+					fitScaleV = height / (float)texture.height;
 					break;
 				case BitmapScaleMode.FitWidth:
-					scaleU = 1;
+					fitScaleU = 1;
 					// FitWidth keeps full width and scales height by aspect, e.g. rt 2 and rw 1
-					// give scaleV 2.
-					scaleV = rt / rw;
+					// give fitScaleV 2.
+					fitScaleV = rt / rw;
 					break;
 				case BitmapScaleMode.FitHeight:
-					scaleU = rw / rt;
-					scaleV = 1; 
+					fitScaleU = rw / rt;
+					fitScaleV = 1; 
 					break;
 				}
 				
 				// Only repaint to scene.
 				if (Event.current.type == EventType.Repaint)
-					Graphics.DrawTexture(rect, texture, new Rect(_u, _v, _scaleU * scaleU, _scaleV * scaleV), sliceLeft, sliceRight, sliceTop, sliceBottom, material);
+					Graphics.DrawTexture(rect, texture, new Rect(_u, _v, _scaleU * fitScaleU, _scaleV * fitScaleV), sliceLeft, sliceRight, sliceTop, sliceBottom, material);
 			}
 			
 			base.Draw();
@@ -195,7 +195,7 @@ namespace com.branevia.gui
 
 
 		public GUIBitmap()
-			: this(defaultName, (Texture2D)null)
+			: this(defaultName, null)
 		{
 		}
 		
@@ -207,7 +207,7 @@ namespace com.branevia.gui
 		
 		
 		public GUIBitmap(string p_name)
-			: this(p_name, (Texture2D)null)
+			: this(p_name, null)
 		{
 		}
 		

@@ -226,7 +226,7 @@ namespace com.branevia.gui {
 				int len = childCount;
 
 				GUIDisplayObject child;
-				Rect rect = screenRect, temp_child;
+				Rect rect = screenRect, childRect;
 				float minX = rect.xMin, maxX = rect.xMax, minY = rect.yMin, maxY = rect.yMax;
 
 				for (int i = 0; i < len; i ++) {
@@ -241,19 +241,19 @@ namespace com.branevia.gui {
 
 					if(child is GUIContainer) {
 						
-						temp_child = (child as GUIContainer).maxScreenRect;
+						childRect = (child as GUIContainer).maxScreenRect;
 
 					} else {
 						
-						temp_child = child.screenRect;
+						childRect = child.screenRect;
 					}
 					
 					// Union of own and child rects. (0,0,100,50) with a child at (80,40,50,20)
 					// gives (0,0,130,60).
-					minX = Mathf.Min(temp_child.x, minX);
-					maxX = Mathf.Max(temp_child.x + temp_child.width, maxX);
-					minY = Mathf.Min(temp_child.y, minY);
-					maxY = Mathf.Max(temp_child.y + temp_child.height, maxY);
+					minX = Mathf.Min(childRect.x, minX);
+					maxX = Mathf.Max(childRect.x + childRect.width, maxX);
+					minY = Mathf.Min(childRect.y, minY);
+					maxY = Mathf.Max(childRect.y + childRect.height, maxY);
 				}
 
 				return new Rect(minX, minY, (maxX - minX), (maxY - minY));
@@ -264,19 +264,18 @@ namespace com.branevia.gui {
 
 			get {
 
-				float x, y, width, height;
+				float x, y, xMax, yMax;
                 Vector2 p0, p1;
 
 				Rect maxRect = maxScreenRect;
 				x = maxRect.x;
 				y = maxRect.y;
-				// width and height hold the far corner here. The size comes from subtracting the
-				// converted corners.
-				width = maxRect.xMax;
-				height = maxRect.yMax;
+				// The size comes from subtracting the converted corners.
+				xMax = maxRect.xMax;
+				yMax = maxRect.yMax;
 
 				p0 = ScreenToLocal(new Vector2(x, y));
-				p1 = ScreenToLocal(new Vector2(width, height));
+				p1 = ScreenToLocal(new Vector2(xMax, yMax));
 
 				return new Rect(p0.x, p0.y, (p1.x - p0.x), (p1.y - p0.y));
 			}

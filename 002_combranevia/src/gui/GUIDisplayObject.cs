@@ -89,20 +89,20 @@ namespace com.branevia.gui
 		private GUIStyle _style;
 		private bool _visible;
 		private Matrix4x4 _screenTransform;
-		private float __a;
-		private float __b;
-		private float __c;
-		private float __d;
-		private float __e;
-		private float __f;
-		private float __g;
-		private float __h;
-		private float __i;
-		private float __j;
-		private float __k;
-		private float __l;
-		private float __m;
-		private float __n;
+		private float _offsetX;
+		private float _offsetY;
+		private float _viewScaleX;
+		private float _viewScaleY;
+		private float _pixelX;
+		private float _pixelY;
+		private float _objectScaleX;
+		private float _objectScaleY;
+		private float _rot00;
+		private float _rot01;
+		private float _rot10;
+		private float _rot11;
+		private float _negPivotX;
+		private float _negPivotY;
 		private Matrix4x4 _transform;
 		private Texture2D _texture;
 		private TextureWrapMode _wrapMode;
@@ -145,7 +145,7 @@ namespace com.branevia.gui
 		{
 			set
 			{
-				value._parent = (GUIContainer)(object)this;
+				value._parent = (GUIContainer)this;
 			}
 		}
 
@@ -1103,9 +1103,7 @@ namespace com.branevia.gui
 		{
 			// The cached screen transform is from the last Transform call, so the result lags one
 			// frame behind changes. It is identity when there is no parent.
-			Matrix4x4 _invertedScreenTransform = screenTransform;
-			_invertedScreenTransform = _invertedScreenTransform.inverse;
-			return _invertedScreenTransform.MultiplyPoint(p_point);
+			return screenTransform.inverse.MultiplyPoint(p_point);
 		}
 
 		public virtual Vector2 ScreenToLocal(float p_x, float p_y)
@@ -1141,10 +1139,8 @@ namespace com.branevia.gui
 
 		public virtual bool LocalHitTest(float p_x, float p_y)
 		{
-			var _x = p_x;
-			var _y = p_y;
 			// Edges count as inside. A negative width or height means nothing hits.
-			return _x >= 0 && _x <= width && _y >= 0 && _y <= height;
+			return p_x >= 0 && p_x <= width && p_y >= 0 && p_y <= height;
 		}
 
 		public virtual bool LocalHitTest(Vector2 p_point)
@@ -1177,57 +1173,57 @@ namespace com.branevia.gui
 
 		protected Matrix4x4 GetTransform(float p_pivot_x, float p_pivot_y, float p_x, float p_y, float p_scale_x, float p_scale_y, float p_rotation, Rect p_viewport)
 		{
-			Matrix4x4 _transform = Matrix4x4.identity;
+			Matrix4x4 matrix = Matrix4x4.identity;
 
-			float minX = p_viewport.x;
-			float minY = p_viewport.y;
-			float maxX = p_viewport.width;
-			float maxY = p_viewport.height;
+			float viewportX = p_viewport.x;
+			float viewportY = p_viewport.y;
+			float viewportWidth = p_viewport.width;
+			float viewportHeight = p_viewport.height;
 
 			float s_w = stage.width;
 			float s_h = stage.height;
 
 			// Rotates about Vector3.back so that positive degrees turn clockwise in y-down screen
 			// space.
-			Matrix4x4 _rotation = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(p_rotation, Vector3.back), Vector3.one);
+			Matrix4x4 rotationMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(p_rotation, Vector3.back), Vector3.one);
 			
 			// Translation terms are truncated to whole pixels. The viewport origin is undone and
 			// the mask offset added, so drawing is relative to a clipped viewport.
-			__a = (int)(-minX + maskOffsetX);
-			__b = (int)(-minY + maskOffsetY);
+			_offsetX = (int)(-viewportX + maskOffsetX);
+			_offsetY = (int)(-viewportY + maskOffsetY);
 					
 			// Scales stage units into viewport units. For example, a stage width of 800 with a
 			// viewport width of 400 gives 2. A zero viewport size gives infinity.
-			__c = s_w / maxX;
-			__d = s_h / maxY;
+			_viewScaleX = s_w / viewportWidth;
+			_viewScaleY = s_h / viewportHeight;
 
-			__e = (int)p_x;
-			__f = (int)p_y;
+			_pixelX = (int)p_x;
+			_pixelY = (int)p_y;
 
-			__g = p_scale_x;
-			__h = p_scale_y;
+			_objectScaleX = p_scale_x;
+			_objectScaleY = p_scale_y;
 
-			__i = _rotation.m00;
-			__j = _rotation.m01;
-			__k = _rotation.m10;
-			__l = _rotation.m11;
+			_rot00 = rotationMatrix.m00;
+			_rot01 = rotationMatrix.m01;
+			_rot10 = rotationMatrix.m10;
+			_rot11 = rotationMatrix.m11;
 
-			__m = (int)-p_pivot_x;
-			__n = (int)-p_pivot_y;
+			_negPivotX = (int)-p_pivot_x;
+			_negPivotY = (int)-p_pivot_y;
 
 			// The result is viewport scale × object scale × rotation, applied after translating by
 			// -pivot, plus the position. For example, with identity rotation, scale 1, pivot 10
 			// and x 30, m03 = 20 + offset.
-			float vx = (__c) * (__g);
-			float vy = (__d) * (__h);
-			_transform.m00 = vx * __i;
-			_transform.m01 = vx * __j;
-			_transform.m03 = _transform.m00 * __m + _transform.m01 * __n +((__c) * __e + __a);
-			_transform.m10 = vy * __k;
-			_transform.m11 = vy * __l;
-			_transform.m13 = _transform.m10 * __m + _transform.m11 * __n + ((__d) * __f + __b);
+			float vx = (_viewScaleX) * (_objectScaleX);
+			float vy = (_viewScaleY) * (_objectScaleY);
+			matrix.m00 = vx * _rot00;
+			matrix.m01 = vx * _rot01;
+			matrix.m03 = matrix.m00 * _negPivotX + matrix.m01 * _negPivotY +((_viewScaleX) * _pixelX + _offsetX);
+			matrix.m10 = vy * _rot10;
+			matrix.m11 = vy * _rot11;
+			matrix.m13 = matrix.m10 * _negPivotX + matrix.m11 * _negPivotY + ((_viewScaleY) * _pixelY + _offsetY);
 
-			return _transform;
+			return matrix;
 		}
 
 		/// <summary>
@@ -1301,10 +1297,7 @@ namespace com.branevia.gui
 				// The mask viewport is placed at the masked object's pivot-adjusted origin within
 				// the accumulated matrix.
 				Matrix4x4 _mat = displayState.matrix * l_transform;
-				Vector2 _maskPos;
-				_maskPos.x = _mat.m03;
-				_maskPos.y = _mat.m13;
-				Rect _maskViewPort = new Rect(_maskPos.x, _maskPos.y, _mask.width, _mask.height);
+				Rect _maskViewPort = new Rect(_mat.m03, _mat.m13, _mask.width, _mask.height);
 				SetViewport(_maskViewPort);
 			}
 

@@ -25,7 +25,7 @@ namespace com.branevia.mesh
         private Vector3 n;
         private Vector3 p;
         private Vector3 iniPivot;
-        private float ft; //used to compute onece the fading rate
+        private float iniFade; //used to compute onece the fading rate
         #endregion
 
         #region Constructors
@@ -44,7 +44,7 @@ namespace com.branevia.mesh
             w = iniWidth = p_width;
             dir = Vector3.zero;
             duration = p_duration;
-            fade = ft = p_fade;
+            fade = iniFade = p_fade;
             iniPivot = p_pivot;
         }
         #endregion
@@ -120,7 +120,7 @@ namespace com.branevia.mesh
 
         #region Update Method
 
-        float a = 0;
+        float phase = 0;
         /// <summary>
         /// Returns true while the point is alive or fading, and false once it has fully faded.
         /// While fading it pulls next onto this point, so the trail end collapses.
@@ -131,8 +131,8 @@ namespace com.branevia.mesh
             {
                 // Oscillates the pivot along world forward by ±0.3. The phase advances by
                 // Time.deltaTime, not by p_deltatime.
-                pivot = iniPivot + (Vector3.forward * Mathf.Sin(a) * 0.3f );
-                a += Time.deltaTime;
+                pivot = iniPivot + (Vector3.forward * Mathf.Sin(phase) * 0.3f );
+                phase += Time.deltaTime;
             }
             if(life < duration)
             {
@@ -147,7 +147,7 @@ namespace com.branevia.mesh
                     fade -= p_deltatime;
                     // rt goes from 0 to 1 as fade runs out, blending next toward this point. A
                     // fade duration of 0 or less gives rt 1 at once.
-                    float rt = 1.0f - (ft <= 0 ? 0 : (fade / ft));
+                    float rt = 1.0f - (iniFade <= 0 ? 0 : (fade / iniFade));
                     // next must be set before the point reaches the fade stage. Otherwise this
                     // throws.
                     next.direction = this.pivot - next.pivot;

@@ -13,15 +13,15 @@ namespace com.branevia.net
     {
         static public WebNode   Load(string p_url, WebEventHandler p_callback, float p_time_out, int p_retries)
         {
-            WebNode code = new WebNode(p_url);
+            WebNode node = new WebNode(p_url);
             // Listeners are added before Load, so no event is dispatched before they exist.
-            code.AddListener (WebEventType.COMPLETE, p_callback);
-            code.AddListener (WebEventType.ERROR, p_callback);
-            code.AddListener (WebEventType.PROGRESS, p_callback);
-            code.AddListener (WebEventType.START, p_callback);
-            code.AddListener (WebEventType.TIMEOUT, p_callback);
-            code.Load (p_time_out, p_retries);
-            return code;
+            node.AddListener (WebEventType.COMPLETE, p_callback);
+            node.AddListener (WebEventType.ERROR, p_callback);
+            node.AddListener (WebEventType.PROGRESS, p_callback);
+            node.AddListener (WebEventType.START, p_callback);
+            node.AddListener (WebEventType.TIMEOUT, p_callback);
+            node.Load (p_time_out, p_retries);
+            return node;
         }
         /// <summary>
         /// Effectively no timeout and no retries.
@@ -35,14 +35,14 @@ namespace com.branevia.net
 
         static public WebNode   Send(WWWForm p_form, string p_url, WebEventHandler p_callback, float p_time_out, int p_retries)
         {
-            WebNode code = new WebNode(p_url);
-            code.AddListener (WebEventType.COMPLETE, p_callback);
-            code.AddListener (WebEventType.ERROR, p_callback);
-            code.AddListener (WebEventType.PROGRESS, p_callback);
-            code.AddListener (WebEventType.START, p_callback);
-            code.AddListener (WebEventType.TIMEOUT, p_callback);
-            code.Send (p_time_out, p_retries, p_form);
-            return code;
+            WebNode node = new WebNode(p_url);
+            node.AddListener (WebEventType.COMPLETE, p_callback);
+            node.AddListener (WebEventType.ERROR, p_callback);
+            node.AddListener (WebEventType.PROGRESS, p_callback);
+            node.AddListener (WebEventType.START, p_callback);
+            node.AddListener (WebEventType.TIMEOUT, p_callback);
+            node.Send (p_time_out, p_retries, p_form);
+            return node;
         }
 
         /// <summary>
@@ -56,14 +56,14 @@ namespace com.branevia.net
         //-------------------
         static public WebNode   Send(byte[] p_data, string p_url, WebEventHandler p_callback, float p_time_out, int p_retries)
         {
-            WebNode code = new WebNode(p_url);
-            code.AddListener (WebEventType.COMPLETE, p_callback);
-            code.AddListener (WebEventType.ERROR, p_callback);
-            code.AddListener (WebEventType.PROGRESS, p_callback);
-            code.AddListener (WebEventType.START, p_callback);
-            code.AddListener (WebEventType.TIMEOUT, p_callback);
-            code.Send (p_time_out, p_retries, p_data);
-            return code;
+            WebNode node = new WebNode(p_url);
+            node.AddListener (WebEventType.COMPLETE, p_callback);
+            node.AddListener (WebEventType.ERROR, p_callback);
+            node.AddListener (WebEventType.PROGRESS, p_callback);
+            node.AddListener (WebEventType.START, p_callback);
+            node.AddListener (WebEventType.TIMEOUT, p_callback);
+            node.Send (p_time_out, p_retries, p_data);
+            return node;
         }
 
         static public WebNode   Send(byte[] p_data, string p_url, WebEventHandler p_callback)

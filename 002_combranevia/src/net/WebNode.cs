@@ -17,7 +17,7 @@ namespace com.branevia.net
         public WWW                  connection;
 
         //--------------------
-        private Timer               _t;
+        private Timer               _timer;
         protected bool              isUpload;
         private bool                firstProgress;
         private float               lastRatio;
@@ -33,8 +33,7 @@ namespace com.branevia.net
             get {
                 try
                 {
-                    XML     xml = new XML (connection.data.Replace("&gt;", ">").Replace("&lt;", "<"));
-                    return xml;
+                    return new XML (connection.data.Replace("&gt;", ">").Replace("&lt;", "<"));
                 }
                 catch (Exception ex) {
                     Debug.Log ("WebNode> Error " + ex);
@@ -135,7 +134,7 @@ namespace com.branevia.net
         /// </summary>
         public  void    Cancel()
         {
-            if (_t != null)  _t.Stop();
+            if (_timer != null)  _timer.Stop();
             if (connection != null) connection.Dispose();
         }
         /// <summary>
@@ -148,11 +147,11 @@ namespace com.branevia.net
             isUpload = p_is_upload;
             firstProgress = true;
             lastRatio = 0f;
-            _t = new Timer(p_time_out, p_retries);
-            _t.AddListener(TimerEventType.RESET, WWWTick);
-            _t.AddListener(TimerEventType.COMPLETE, WWWTick);
-            _t.AddListener(TimerEventType.UPDATE, WWWTick);
-            _t.Start();
+            _timer = new Timer(p_time_out, p_retries);
+            _timer.AddListener(TimerEventType.RESET, WWWTick);
+            _timer.AddListener(TimerEventType.COMPLETE, WWWTick);
+            _timer.AddListener(TimerEventType.UPDATE, WWWTick);
+            _timer.Start();
         }
 
         //-------------------------
@@ -205,7 +204,7 @@ namespace com.branevia.net
                 case TimerEventType.COMPLETE:
                 // The timer expired with no progress. Only after the repeats run out is it
                 // reported as a timeout; before that it keeps waiting.
-                if (_t.repeat <= 0)
+                if (_timer.repeat <= 0)
                 {
                     Dispatch(WebEventType.TIMEOUT);
                     Cancel();
@@ -239,7 +238,7 @@ namespace com.branevia.net
                     Dispatch(WebEventType.START);
                     firstProgress = false;
                 }
-                _t.Reset();
+                _timer.Reset();
                 Dispatch(WebEventType.PROGRESS);
             }
             // COMPLETE fires after any final PROGRESS. The timer then stops, so COMPLETE is not
@@ -247,7 +246,7 @@ namespace com.branevia.net
             if (connection.isDone)
             {
                 Dispatch(WebEventType.COMPLETE);
-                _t.Stop();
+                _timer.Stop();
             }
         }
         /// <summary>

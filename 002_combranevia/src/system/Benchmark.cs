@@ -19,44 +19,44 @@ namespace com.branevia.system
             float result0 = 0f;
             float result1 = 0f;
             float delta   = 0;
-            long  dt      = 0;
+            long  start   = 0;
             int times     = 100;
 
             for(int i = 0; i < times; i++)
             {
                  if((i&0x1) == 0)
                  {
-                        dt = ticks;
+                        start = ticks;
                         // Each callback runs p_steps/2 times per round, so an odd count drops one:
                         // 7 runs each 3 times.
                         for(int j = 0; j < (p_steps/2); j++)
                             p_callback0();
 
-                        delta = ((ticks - dt) / 10000f);
+                        delta = ((ticks - start) / 10000f);
                         // A negative delta, such as after a clock change, counts as zero.
                         result0 += delta < 0 ? 0 : delta;
 
-                        dt = ticks;
+                        start = ticks;
                         for(int j = 0; j < (p_steps/2); j++)
                             p_callback1();
 
-                        delta = ((ticks - dt) / 10000f);
+                        delta = ((ticks - start) / 10000f);
                         result1 += delta < 0 ? 0 : delta;  
                  } 
                  else
                  {        
-                        dt = ticks;
+                        start = ticks;
                         for(int j = 0; j < (p_steps/2); j++)
                             p_callback1();
 
-                        delta = ((ticks - dt) / 10000f);
+                        delta = ((ticks - start) / 10000f);
                         result1 += delta < 0 ? 0 : delta;
 
-                        dt = ticks;
+                        start = ticks;
                         for(int j = 0; j < (p_steps/2); j++)
                             p_callback0();
 
-                        delta = ((ticks - dt) / 10000f);
+                        delta = ((ticks - start) / 10000f);
                         result0 += delta < 0 ? 0 : delta;  
                  }                
             }
@@ -69,10 +69,10 @@ namespace com.branevia.system
                  return "Benchmark " + p_steps + " steps> [" + p_test0 + " @ " + result0 + "ms] [" + p_test1 + " @ " + result1 + "ms] Tests runs at similar speed.";
 
             // Slower time divided by faster time: 3 ms against 1.5 ms reads 2x.
-            float cf = (result0 < result1 ? result1/result0 : result0/result1);
-            string fr = (result0 < result1 ? p_test0 : p_test1);
-            string fl = (result0 < result1 ? p_test1 : p_test0);
-            string txt = "[" + fr + "] is " + cf + "x faster than [" + fl + "]";
+            float factor = (result0 < result1 ? result1/result0 : result0/result1);
+            string faster = (result0 < result1 ? p_test0 : p_test1);
+            string slower = (result0 < result1 ? p_test1 : p_test0);
+            string txt = "[" + faster + "] is " + factor + "x faster than [" + slower + "]";
 
             return "Benchmark @ " + p_steps + " steps> [" + p_test0 + ": " + result0 + " ms] [" + p_test1 + ": " + result1 + " ms] " + txt;
         }

@@ -153,8 +153,7 @@ namespace com.branevia.system
 
         public static Timer Create(float p_duration, int p_repeat)
         {
-            Timer t = new Timer(p_duration, p_repeat);
-            return t;
+            return new Timer(p_duration, p_repeat);
         }
 
         public static Timer Create(float p_duration, int p_repeat, TimerEventHandler p_callback)

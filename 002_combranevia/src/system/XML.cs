@@ -146,10 +146,10 @@ namespace com.branevia.system
 				return Vector2.zero;
 			}
 			
-			float r = float.Parse(s[0] == null ? "0" : s[0], ApplicationManager.FloatInfo());
-			float g = float.Parse(s[1] == null ? "0" : s[1], ApplicationManager.FloatInfo());
+			float x = float.Parse(s[0] == null ? "0" : s[0], ApplicationManager.FloatInfo());
+			float y = float.Parse(s[1] == null ? "0" : s[1], ApplicationManager.FloatInfo());
 			
-			return new Vector2 (r, g);
+			return new Vector2 (x, y);
 		}
 
 		public static implicit operator Vector3(XML v)

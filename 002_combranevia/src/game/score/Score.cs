@@ -37,17 +37,17 @@ namespace com.branevia.game.score
 		/// </summary>
 		public float total {
 			get {
-				float tw = 0;
-				float s = 0;
+				float totalWeight = 0;
+				float weightedSum = 0;
 				
 				foreach(KeyValuePair<int, ScoreValue> kvp in _table) {
-					s += (kvp.Value.weight * kvp.Value.value);
-					tw += kvp.Value.weight;
+					weightedSum += (kvp.Value.weight * kvp.Value.value);
+					totalWeight += kvp.Value.weight;
 				}
 				
 				// Weighted mean; e.g. weights 1 and 3 with values 1 and 0 give 0.25. Empty or zero
 				// total weight gives 0.
-				return (tw <= 0) ? 0 : s / tw;
+				return (totalWeight <= 0) ? 0 : weightedSum / totalWeight;
 			}
 		}
 	}

@@ -64,7 +64,7 @@ namespace com.branevia.math.spline
             period = npos - (int)npos;
             int start = (int)npos;
             int end = (int)(npos + 1);
-            Vector3 vs = p_spline[(int)start];
+            Vector3 vs = p_spline[start];
             Vector3 ve = p_spline[end];
 
             SplinePoint<Vector3> sp = SplinePoint<Vector3>.zero;           
@@ -112,21 +112,21 @@ namespace com.branevia.math.spline
             
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
-            float d2 = seg_dir.magnitude;
+            float segLength = seg_dir.magnitude;
             // Scalar projection of the point onto the segment, as a fraction of the segment's
             // length. It can fall outside 0..1; a segment of no length gives its start.
-            float nRatio = d2 > 0f ? Vector3.Dot(pDir, seg_dir) / (d2 * d2) : 0f;
+            float nRatio = segLength > 0f ? Vector3.Dot(pDir, seg_dir) / (segLength * segLength) : 0f;
 
             
             projectedPoint = sp + (ep - sp) * nRatio;
 
             float distance = 0f;
             if(nearestSeg == Count-1){
-                distance = lenght - vSizes[vSizes.Count - 1] + (nRatio * d2);
+                distance = lenght - vSizes[vSizes.Count - 1] + (nRatio * segLength);
             }
             else if (nearestSeg == 0)
             {
-                distance = (nRatio * d2);
+                distance = (nRatio * segLength);
             }
             else
             {               
@@ -134,7 +134,7 @@ namespace com.branevia.math.spline
                 {
                     distance += vSizes[i]; 
                  }
-                distance += (nRatio * d2);
+                distance += (nRatio * segLength);
             }
 
             // Turns the distance along the path into a 0..1 ratio of the perimeter.
@@ -184,8 +184,8 @@ namespace com.branevia.math.spline
 
             Vector3 seg_dir = (ep - sp);
             Vector3 pDir = (p_point - sp);
-            float d2 = seg_dir.magnitude;
-            float nRatio = d2 > 0f ? Vector3.Dot(pDir, seg_dir) / (d2 * d2) : 0f;
+            float segLength = seg_dir.magnitude;
+            float nRatio = segLength > 0f ? Vector3.Dot(pDir, seg_dir) / (segLength * segLength) : 0f;
 
 
             projectedPoint = sp + (ep - sp) * nRatio;
@@ -193,11 +193,11 @@ namespace com.branevia.math.spline
             float distance = 0f;
             if (nearestSeg == Count - 1)
             {
-                distance = lenght - vSizes[vSizes.Count - 1] + (nRatio * d2);
+                distance = lenght - vSizes[vSizes.Count - 1] + (nRatio * segLength);
             }
             else if (nearestSeg == 0)
             {
-                distance = (nRatio * d2);
+                distance = (nRatio * segLength);
             }
             else
             {
@@ -205,7 +205,7 @@ namespace com.branevia.math.spline
                 {
                     distance += vSizes[i];
                 }
-                distance += (nRatio * d2);
+                distance += (nRatio * segLength);
             }
 
             nRatio = distance / lenght;

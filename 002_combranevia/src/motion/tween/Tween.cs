@@ -66,8 +66,8 @@ namespace com.branevia.motion.tween
         {
             if (p_overlap.hasAwaken)
             {
-                TweenNode   code = (p_node.elapsed < p_overlap.elapsed) ? p_overlap : p_node;
-                code.Cancel ();
+                TweenNode   toCancel = (p_node.elapsed < p_overlap.elapsed) ? p_overlap : p_node;
+                toCancel.Cancel ();
                 return true;
             }
             return false;

@@ -96,17 +96,16 @@ namespace com.branevia.manager
             float fromAngle= Mathf.Atan(deltaY/deltaX);
             float angle    = p_angle + fromAngle*0.5f;
 
-            float g        = p_gravity;
-            float tanAlpha = Mathf.Cos(angle)*Mathf.Sin(angle - fromAngle);
+            float cosSinTerm = Mathf.Cos(angle)*Mathf.Sin(angle - fromAngle);
             // Slope range formula, v² = d·g·cos²θ / (2·cosα·sin(α−θ)). For flat ground with α =
             // 45°, d = 10 and g = 9.8, this gives v = √98 ≈ 9.9.
-            float speed    = Mathf.Sqrt(distance*g*Mathf.Cos(fromAngle)*Mathf.Cos(fromAngle)*0.5f/tanAlpha);
+            float speed    = Mathf.Sqrt(distance*p_gravity*Mathf.Cos(fromAngle)*Mathf.Cos(fromAngle)*0.5f/cosSinTerm);
 
             // The angle does not clear the line to the target, so launch straight up at √(2gΔy)
             // instead, which reaches the target's height at the top of the arc. The horizontal
             // speed spreads deltaX over that rise time jumpspeed/g: Δy 5, g 10 and deltaX 8 give
             // jumpspeed 10, 1 s and 8 horizontally.
-            if(tanAlpha <= 0)
+            if(cosSinTerm <= 0)
             {
                 deltaY         = p_final.y-p_start.y;
                 float jumpspeed = Mathf.Sqrt( 2*p_gravity*deltaY );

@@ -27,10 +27,8 @@ namespace com.branevia.motion.tween.transition
                 return 0.5f * t * t;
             }
 
-            float scale = -0.5f;
-            float shifted = t - 1f;
-            t = shifted;
-            return scale * (shifted * (t - 2f) - 1f);
+            t -= 1f;
+            return -0.5f * (t * (t - 2f) - 1f);
         };
         /// <summary>
         /// OutIn curves run an out curve to 0.5 over the first half, then an in curve from 0.5 to
@@ -60,10 +58,8 @@ namespace com.branevia.motion.tween.transition
                 return 0.5f * t * t * t;
             }
 
-            float scale = 0.5f;
-            float shifted = t - 2f;
-            t = shifted;
-            return scale * (shifted * t * t + 2f);
+            t -= 2f;
+            return 0.5f * (t * t * t + 2f);
         };
 
         public static TransitionHandler EaseOutInCubic = delegate(float t)
@@ -91,10 +87,8 @@ namespace com.branevia.motion.tween.transition
                 return 0.5f * t * t * t * t;
             }
 
-            float scale = -0.5f;
-            float shifted = t - 2f;
-            t = shifted;
-            return scale * (shifted * t * t * t - 2f);
+            t -= 2f;
+            return -0.5f * (t * t * t * t - 2f);
         };
 
         public static TransitionHandler EaseOutInQuart = delegate(float t)
@@ -122,10 +116,8 @@ namespace com.branevia.motion.tween.transition
                 return 0.5f * t * t * t * t * t;
             }
 
-            float scale = 0.5f;
-            float shifted = t - 2f;
-            t = shifted;
-            return scale * (shifted * t * t * t * t + 2f);
+            t -= 2f;
+            return 0.5f * (t * t * t * t * t + 2f);
         };
 
         public static TransitionHandler EaseInSine = delegate(float t)
@@ -140,7 +132,7 @@ namespace com.branevia.motion.tween.transition
         public static TransitionHandler EaseInOutSine = delegate(float t)
         {
             // Half a cosine turn gives 0 at t=0, 0.5 at t=0.5 and 1 at t=1.
-            return -0.5f * (Mathf.Cos(3.1415927f * t) - 1f);
+            return -0.5f * (Mathf.Cos(Mathf.PI * t) - 1f);
         };
 
         public static TransitionHandler EaseOutInSine = delegate(float t)
@@ -159,10 +151,8 @@ namespace com.branevia.motion.tween.transition
         /// </summary>
         private static float _EaseInQuad(float t, float b, float c, float d)
         {
-            float change = c;
-            float ratio = t / d;
-            t = ratio;
-            return change * ratio * t + b;
+            t /= d;
+            return c * t * t + b;
         }
 
         /// <summary>
@@ -170,42 +160,32 @@ namespace com.branevia.motion.tween.transition
         /// </summary>
         private static float _EaseOutQuad(float t, float b, float c, float d)
         {
-            float change = -c;
-            float ratio = t / d;
-            t = ratio;
-            return change * ratio * (t - 2f) + b;
+            t /= d;
+            return -c * t * (t - 2f) + b;
         }
 
         private static float _EaseInCubic(float t, float b, float c, float d)
         {
-            float change = c;
-            float ratio = t / d;
-            t = ratio;
-            return change * ratio * t * t + b;
+            t /= d;
+            return c * t * t * t + b;
         }
 
         private static float _EaseOutCubic(float t, float b, float c, float d)
         {
-            float change = c;
-            float ratio = t / d - 1f;
-            t = ratio;
-            return change * (ratio * t * t + 1f) + b;
+            t = t / d - 1f;
+            return c * (t * t * t + 1f) + b;
         }
 
         private static float _EaseInQuart(float t, float b, float c, float d)
         {
-            float change = c;
-            float ratio = t / d;
-            t = ratio;
-            return change * ratio * t * t * t + b;
+            t /= d;
+            return c * t * t * t * t + b;
         }
 
         private static float _EaseOutQuart(float t, float b, float c, float d)
         {
-            float change = -c;
-            float ratio = t / d - 1f;
-            t = ratio;
-            return change * (ratio * t * t * t - 1f) + b;
+            t = t / d - 1f;
+            return -c * (t * t * t * t - 1f) + b;
         }
 
         private static float _EaseInSine(float t, float b, float c, float d)

@@ -53,9 +53,9 @@ namespace com.branevia.system.collections.generic
             {
 
                 int pos = XMath.RandomRange(0, size - 1);
-                T obj = this[pos];
+                T item = this[pos];
                 RemoveAt(pos);
-                this.Add(obj);
+                this.Add(item);
             }
         }
 

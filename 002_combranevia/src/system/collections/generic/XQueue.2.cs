@@ -23,9 +23,9 @@ namespace com.branevia.system.collections.generic
         /// </summary>
         public T Dequeue()
         {
-            T obj = this[0];
+            T item = this[0];
             RemoveAt(0);
-            return obj;
+            return item;
         }
 
         public new string ToString()

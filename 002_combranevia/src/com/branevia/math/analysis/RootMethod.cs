@@ -19,7 +19,6 @@ namespace com.branevia.math.analysis {
 		public static float Bipartition(Polynomial p, float x_min, float x_max, float precision, int max_iteractions) {
 			
 			float min_value = p.Solve(x_min);
-			float max_value = p.Solve(x_max);
 			
 			int iteractions = 0;
 			
@@ -29,12 +28,9 @@ namespace com.branevia.math.analysis {
 				
 				iteractions ++;
 
-				float v_min = min_value;
-				float v_max = p.Solve(x = (x_min + x_max) / 2);
+				v = p.Solve(x = (x_min + x_max) / 2);
 				
-				v = v_max;
-				
-				if(v_min * v_max < 0) {
+				if(min_value * v < 0) {
 					
 					x_max = x;
 				}
