@@ -28,7 +28,7 @@ public class PlasmaBall : MonoBehaviour {
 		
 		// Steers toward a car only when one is close and on the required side of the launch line;
 		// otherwise keeps its heading.
-		int carID = GetNearestPassPoint(Level.cars);
+		int carID = GetNearestCar(Level.cars);
 		if(  carID != -1 ){
 			Vector3 car = Level.cars[carID].position;
 			car.y = 0;
@@ -58,7 +58,7 @@ public class PlasmaBall : MonoBehaviour {
 	/// Returns the nearest car, other than ignoreID, within squared distance 5 (about 2.2 units)
 	/// and on the negative-cross side of the start direction, or -1.
 	/// </summary>
-	int GetNearestPassPoint(Transform[] t){
+	int GetNearestCar(Transform[] t){
 		float dist = 100000;
 		int index = -1;
 		for(int i=0; i < t.Length; i++){

@@ -214,8 +214,8 @@ class Posicoes : GUIContainer {
 			}
 			
 			// This instance is used only as the comparer.
-			CarUserManager testComparer = new CarUserManager(0,0);
-			usersHelper.Sort(testComparer);
+			CarUserManager comparer = new CarUserManager(0,0);
+			usersHelper.Sort(comparer);
 
 			pos1 = new Posicao(1,usersHelper[0].idPlayer,usersHelper[0].timePistas,usersHelper[0].AcumulatedPoints,usersHelper[0].isRealPlayer);
 			pos2 = new Posicao(2,usersHelper[1].idPlayer,usersHelper[1].timePistas,usersHelper[1].AcumulatedPoints,usersHelper[1].isRealPlayer);
@@ -223,8 +223,8 @@ class Posicoes : GUIContainer {
 			pos4 = new Posicao(4,usersHelper[3].idPlayer,usersHelper[3].timePistas,usersHelper[3].AcumulatedPoints,usersHelper[3].isRealPlayer);
 		} else {
 
-			PointsFinalCorrida testComparer = new PointsFinalCorrida(0,0,0,0);
-			GameManager.finalCorrida.Sort(testComparer);
+			PointsFinalCorrida comparer = new PointsFinalCorrida(0,0,0,0);
+			GameManager.finalCorrida.Sort(comparer);
 					
 			// The highlight is looked up through the result's User id in GameManager.users, so
 			// that id must be a valid index there.
